@@ -83,7 +83,7 @@ namespace Library.Business
         #region METHOD
         public static int countRows(Boolean Hidden)
         {
-            SqlConnection conn = new Library.AccessData.AccessDB().Conn;
+            SqlConnection conn = new Library.DataAccess.AccessDB().Conn;
             SqlCommand cmd;
             cmd = new SqlCommand("st_LoaiKhachHang_Count", conn);
             cmd.CommandType = CommandType.StoredProcedure;
@@ -107,7 +107,7 @@ namespace Library.Business
 
         public Boolean Exits_Key()
         {
-            SqlConnection conn = new Library.AccessData.AccessDB().Conn;
+            SqlConnection conn = new Library.DataAccess.AccessDB().Conn;
             SqlCommand cmd = new SqlCommand("st_LoaiKhachHang_Count_Key", conn);
             cmd.CommandType = CommandType.StoredProcedure;
 
@@ -129,7 +129,7 @@ namespace Library.Business
 
         public static Boolean Exits_Key(Int32 key_LoaiKhachHang)
         {
-            SqlConnection conn = new Library.AccessData.AccessDB().Conn;
+            SqlConnection conn = new Library.DataAccess.AccessDB().Conn;
             SqlCommand cmd;
             cmd = new SqlCommand("st_LoaiKhachHang_Count_Key", conn);
             cmd.CommandType = CommandType.StoredProcedure;
@@ -153,7 +153,7 @@ namespace Library.Business
         /* Ham dung lay table NULL */
         public static DataTable getDataTable_NULL()
         {
-            SqlConnection conn = new Library.AccessData.AccessDB().Conn;
+            SqlConnection conn = new Library.DataAccess.AccessDB().Conn;
             SqlCommand cmd = new SqlCommand("Select Top 0 * From tbLoaiKhachHang", conn); cmd.CommandType = CommandType.Text;
 
             try
@@ -175,7 +175,7 @@ namespace Library.Business
 
         public static DataTable getDataTable_My_Key()
         {
-            SqlConnection conn = new Library.AccessData.AccessDB().Conn;
+            SqlConnection conn = new Library.DataAccess.AccessDB().Conn;
             SqlCommand cmd;
             cmd = new SqlCommand(st_LoaiKhachHang_SelectAll_Key, conn);
             cmd.CommandType = System.Data.CommandType.StoredProcedure;
@@ -228,7 +228,7 @@ namespace Library.Business
 
         public static DataTable getDataTable_SQL_pro(string sSQL)
         {
-            SqlConnection conn = new Library.AccessData.AccessDB().Conn;
+            SqlConnection conn = new Library.DataAccess.AccessDB().Conn;
             SqlCommand cmd;
             cmd = new SqlCommand("st_processSQL", conn);
             cmd.CommandType = CommandType.StoredProcedure;
@@ -257,7 +257,7 @@ namespace Library.Business
 
         public static DataTable getDataTable_My()
         {
-            SqlConnection conn = new Library.AccessData.AccessDB().Conn;
+            SqlConnection conn = new Library.DataAccess.AccessDB().Conn;
             SqlCommand cmd;
             cmd = new SqlCommand(st_LoaiKhachHang_SelectAll, conn);
             cmd.CommandType = System.Data.CommandType.StoredProcedure;
@@ -281,7 +281,7 @@ namespace Library.Business
 
         public static DataTable getDataTable_Hidden(Boolean Hidden)
         {
-            SqlConnection conn = new Library.AccessData.AccessDB().Conn;
+            SqlConnection conn = new Library.DataAccess.AccessDB().Conn;
             SqlCommand cmd;
             cmd = new SqlCommand("st_LoaiKhachHang_SelectAll_Hidden", conn);
             cmd.CommandType = CommandType.StoredProcedure;
@@ -307,7 +307,7 @@ namespace Library.Business
 
         public static DataTable getDataTable_My(Int32 key_LoaiKhachHang)
         {
-            SqlConnection conn = new Library.AccessData.AccessDB().Conn;
+            SqlConnection conn = new Library.DataAccess.AccessDB().Conn;
             SqlCommand cmd = new SqlCommand(Cls_LoaiKhachHang.st_LoaiKhachHang_SelectByID, conn);
             cmd.CommandType = CommandType.StoredProcedure;
 
@@ -334,7 +334,7 @@ namespace Library.Business
         {
             String sql = "SELECT Max(STT) FROM tbLoaiKhachHang";
 
-            SqlConnection conn = new Library.AccessData.AccessDB().Conn;
+            SqlConnection conn = new Library.DataAccess.AccessDB().Conn;
             SqlCommand cmd = new SqlCommand(sql, conn);
 
             try
@@ -357,7 +357,7 @@ namespace Library.Business
 
         public static string getIdBySTT(int STT)
         {
-            SqlConnection conn = new Library.AccessData.AccessDB().Conn;
+            SqlConnection conn = new Library.DataAccess.AccessDB().Conn;
             SqlCommand cmd = new SqlCommand("st_LoaiKhachHang_getIDbySTT", conn);
             try
             {
@@ -381,7 +381,7 @@ namespace Library.Business
         /* Thuc hien Lenh SQL */
         public static Boolean doSQL(string sSQL)
         {
-            SqlConnection conn = new Library.AccessData.AccessDB().Conn;
+            SqlConnection conn = new Library.DataAccess.AccessDB().Conn;
             SqlCommand cmd;
             cmd = new SqlCommand("st_processSQL", conn);
             cmd.CommandType = CommandType.StoredProcedure;
@@ -399,7 +399,7 @@ namespace Library.Business
 
         public int doInsert()
         {
-            SqlConnection conn = new Library.AccessData.AccessDB().Conn;
+            SqlConnection conn = new Library.DataAccess.AccessDB().Conn;
             SqlCommand cmd = new SqlCommand(Cls_LoaiKhachHang.st_LoaiKhachHang_Insert, conn);
             cmd.CommandType = CommandType.StoredProcedure;
             try
@@ -424,7 +424,7 @@ namespace Library.Business
 
         public int doUpdate()
         {
-            SqlConnection conn = new Library.AccessData.AccessDB().Conn;
+            SqlConnection conn = new Library.DataAccess.AccessDB().Conn;
             SqlCommand cmd = new SqlCommand(Cls_LoaiKhachHang.st_LoaiKhachHang_Update, conn);
             cmd.CommandType = CommandType.StoredProcedure;
             try
@@ -448,7 +448,7 @@ namespace Library.Business
 
         public static int doUpdate_KEY(String Key_LoaiKhachHang_Old, String Key_LoaiKhachHang_New)
         {
-            SqlConnection conn = new Library.AccessData.AccessDB().Conn;
+            SqlConnection conn = new Library.DataAccess.AccessDB().Conn;
 
             string sql = "Update tbLoaiKhachHang Set LoaiKhachHang=@LoaiKhachHang_New Where LoaiKhachHang=@LoaiKhachHang_old";
             SqlCommand cmd = new SqlCommand(sql, conn);
@@ -472,7 +472,7 @@ namespace Library.Business
 
         public int doUpdateHidden()
         {
-            SqlConnection conn = new Library.AccessData.AccessDB().Conn;
+            SqlConnection conn = new Library.DataAccess.AccessDB().Conn;
             SqlCommand cmd;
             string sql = "st_LoaiKhachHang_Update_Hidden";
             cmd = new SqlCommand(sql, conn);
@@ -497,7 +497,7 @@ namespace Library.Business
 
         public int doUpdateList()
         {
-            SqlConnection conn = new Library.AccessData.AccessDB().Conn;
+            SqlConnection conn = new Library.DataAccess.AccessDB().Conn;
             SqlCommand cmd;
             cmd = new SqlCommand("st_LoaiKhachHang_Update_List", conn);
             cmd.CommandType = CommandType.StoredProcedure;
@@ -521,7 +521,7 @@ namespace Library.Business
 
         public int doDelete()
         {
-            SqlConnection conn = new Library.AccessData.AccessDB().Conn;
+            SqlConnection conn = new Library.DataAccess.AccessDB().Conn;
             SqlCommand cmd;
             cmd = new SqlCommand(Cls_LoaiKhachHang.st_LoaiKhachHang_Delete, conn);
             cmd.CommandType = CommandType.StoredProcedure;

@@ -1,8 +1,7 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
-using ConnectDB;
-using DBcommon_techonology;
+using Library.DataAccess;
 
 namespace Library.Business
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
-using LibraryConnectDB;
+using Library.DataAccess;
 namespace Library.Business
 {
 	public class Cls_NhapHangChiTiet_PhanChia

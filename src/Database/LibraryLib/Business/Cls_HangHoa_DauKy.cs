@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 
-using LibraryConnect;
+using Library.DataAccess;
 using MyLog;
 
 namespace Library.Business

@@ -3,8 +3,7 @@ using System.Data.SqlClient;
 using System.Data;
 using MyLog;
 
-using Library.Connect;
-using Library.Common;
+using Library.DataAccess;
 
 namespace Library.Business
 {
