@@ -140,4 +140,361 @@ BEGIN
   SELECT * FROM tbDVT d WHERE d.MaDVT = MaDVT;
 END //
 
+-- ============== tbDVTHoanDoi (Cls_DVTHoanDoi) ==============
+
+CREATE TABLE tbDVTHoanDoi (
+  Id INT AUTO_INCREMENT PRIMARY KEY,
+  MaDVT_GOC VARCHAR(10),
+  MaDVT_HOANDOI VARCHAR(10),
+  HeSo INT,
+  Hidden BOOLEAN NOT NULL DEFAULT 0,
+  FOREIGN KEY (MaDVT_GOC) REFERENCES tbDVT (MaDVT) ON UPDATE CASCADE,
+  FOREIGN KEY (MaDVT_HOANDOI) REFERENCES tbDVT (MaDVT) ON UPDATE CASCADE
+) ENGINE=InnoDB //
+
+CREATE PROCEDURE st_DVTHoanDoi_Insert(IN MaDVT_GOC VARCHAR(10), IN MaDVT_HOANDOI VARCHAR(10), IN HeSo INT, IN Hidden BOOLEAN)
+BEGIN
+  INSERT INTO tbDVTHoanDoi (MaDVT_GOC, MaDVT_HOANDOI, HeSo, Hidden) VALUES (MaDVT_GOC, MaDVT_HOANDOI, HeSo, Hidden);
+END //
+
+CREATE PROCEDURE st_DVTHoanDoi_Update(IN Id_find INT, IN MaDVT_GOC VARCHAR(10), IN MaDVT_HOANDOI VARCHAR(10), IN HeSo INT)
+BEGIN
+  UPDATE tbDVTHoanDoi h SET h.MaDVT_GOC = MaDVT_GOC, h.MaDVT_HOANDOI = MaDVT_HOANDOI, h.HeSo = HeSo WHERE h.Id = Id_find;
+END //
+
+CREATE PROCEDURE st_DVTHoanDoi_Update_Hidden(IN Id INT, IN Hidden BOOLEAN)
+BEGIN
+  UPDATE tbDVTHoanDoi h SET h.Hidden = Hidden WHERE h.Id = Id;
+END //
+
+CREATE PROCEDURE st_DVTHoanDoi_Delete(IN Id INT)
+BEGIN
+  DELETE h FROM tbDVTHoanDoi h WHERE h.Id = Id;
+END //
+
+CREATE PROCEDURE st_DVTHoanDoi_Count(IN Hidden BOOLEAN)
+BEGIN
+  DECLARE n INT;
+  SELECT COUNT(*) INTO n FROM tbDVTHoanDoi h WHERE h.Hidden = Hidden;
+  SELECT n;
+END //
+
+CREATE PROCEDURE st_DVTHoanDoi_Count_Key(IN Id INT)
+BEGIN
+  DECLARE n INT;
+  SELECT COUNT(*) INTO n FROM tbDVTHoanDoi h WHERE h.Id = Id;
+  SELECT n;
+END //
+
+CREATE PROCEDURE st_DVTHoanDoi_SelectAll()
+BEGIN
+  SELECT * FROM tbDVTHoanDoi h ORDER BY h.Id;
+END //
+
+CREATE PROCEDURE st_DVTHoanDoi_SelectAll_Key()
+BEGIN
+  SELECT h.Id FROM tbDVTHoanDoi h ORDER BY h.Id;
+END //
+
+CREATE PROCEDURE st_DVTHoanDoi_SelectAll_Hidden(IN Hidden BOOLEAN)
+BEGIN
+  SELECT * FROM tbDVTHoanDoi h WHERE h.Hidden = Hidden ORDER BY h.Id;
+END //
+
+CREATE PROCEDURE st_DVTHoanDoi_SelectByID(IN Id INT)
+BEGIN
+  SELECT * FROM tbDVTHoanDoi h WHERE h.Id = Id;
+END //
+
+-- ============== tbLoaiHang (Cls_LoaiHang) ==============
+
+CREATE TABLE tbLoaiHang (
+  STT INT,
+  LoaiHang INT PRIMARY KEY,
+  MoTaLoaiHang VARCHAR(100),
+  Hidden BOOLEAN NOT NULL DEFAULT 0
+) ENGINE=InnoDB //
+
+CREATE PROCEDURE st_LoaiHang_Insert(IN STT INT, IN LoaiHang INT, IN MoTaLoaiHang VARCHAR(100), IN Hidden BOOLEAN)
+BEGIN
+  INSERT INTO tbLoaiHang (STT, LoaiHang, MoTaLoaiHang, Hidden) VALUES (STT, LoaiHang, MoTaLoaiHang, Hidden);
+END //
+
+CREATE PROCEDURE st_LoaiHang_Update(IN STT INT, IN LoaiHang_find INT, IN LoaiHang INT, IN MoTaLoaiHang VARCHAR(100))
+BEGIN
+  UPDATE tbLoaiHang l SET l.STT = STT, l.LoaiHang = LoaiHang, l.MoTaLoaiHang = MoTaLoaiHang WHERE l.LoaiHang = LoaiHang_find;
+END //
+
+CREATE PROCEDURE st_LoaiHang_Update_Hidden(IN LoaiHang INT, IN Hidden BOOLEAN)
+BEGIN
+  UPDATE tbLoaiHang l SET l.Hidden = Hidden WHERE l.LoaiHang = LoaiHang;
+END //
+
+CREATE PROCEDURE st_LoaiHang_Update_List(IN STT INT, IN LoaiHang_find INT)
+BEGIN
+  UPDATE tbLoaiHang l SET l.STT = STT WHERE l.LoaiHang = LoaiHang_find;
+END //
+
+CREATE PROCEDURE st_LoaiHang_Delete(IN LoaiHang INT)
+BEGIN
+  DELETE l FROM tbLoaiHang l WHERE l.LoaiHang = LoaiHang;
+END //
+
+CREATE PROCEDURE st_LoaiHang_Count(IN Hidden BOOLEAN)
+BEGIN
+  DECLARE n INT;
+  SELECT COUNT(*) INTO n FROM tbLoaiHang l WHERE l.Hidden = Hidden;
+  SELECT n;
+END //
+
+CREATE PROCEDURE st_LoaiHang_Count_Key(IN LoaiHang INT)
+BEGIN
+  DECLARE n INT;
+  SELECT COUNT(*) INTO n FROM tbLoaiHang l WHERE l.LoaiHang = LoaiHang;
+  SELECT n;
+END //
+
+CREATE PROCEDURE st_LoaiHang_SelectAll()
+BEGIN
+  SELECT * FROM tbLoaiHang l ORDER BY l.STT;
+END //
+
+CREATE PROCEDURE st_LoaiHang_SelectAll_Key()
+BEGIN
+  SELECT l.LoaiHang FROM tbLoaiHang l ORDER BY l.STT;
+END //
+
+CREATE PROCEDURE st_LoaiHang_SelectAll_Hidden(IN Hidden BOOLEAN)
+BEGIN
+  SELECT * FROM tbLoaiHang l WHERE l.Hidden = Hidden ORDER BY l.STT;
+END //
+
+CREATE PROCEDURE st_LoaiHang_SelectByID(IN LoaiHang INT)
+BEGIN
+  SELECT * FROM tbLoaiHang l WHERE l.LoaiHang = LoaiHang;
+END //
+
+-- One row: the category at that position, NULL when there is none.
+CREATE PROCEDURE st_LoaiHang_getIDbySTT(IN STT INT)
+BEGIN
+  SELECT (SELECT l.LoaiHang FROM tbLoaiHang l WHERE l.STT = STT ORDER BY l.LoaiHang LIMIT 1) AS LoaiHang;
+END //
+
+-- ============== tbHangHoa (Cls_HangHoa) ==============
+
+CREATE TABLE tbHangHoa (
+  ViTriRec INT,
+  MaHangHoa VARCHAR(20) PRIMARY KEY,
+  TenHangHoa VARCHAR(50),
+  MaDVT VARCHAR(10),
+  LoaiHang INT,
+  QuyDoiRaKg DOUBLE,
+  MoTaHangHoa VARCHAR(100),
+  Hidden BOOLEAN NOT NULL DEFAULT 0,
+  FOREIGN KEY (MaDVT) REFERENCES tbDVT (MaDVT) ON UPDATE CASCADE,
+  FOREIGN KEY (LoaiHang) REFERENCES tbLoaiHang (LoaiHang) ON UPDATE CASCADE
+) ENGINE=InnoDB //
+
+CREATE PROCEDURE st_HangHoa_Insert(IN ViTriRec INT, IN MaHangHoa VARCHAR(20), IN TenHangHoa VARCHAR(50), IN MaDVT VARCHAR(10), IN LoaiHang INT, IN QuyDoiRaKg DOUBLE, IN MoTaHangHoa VARCHAR(100), IN Hidden BOOLEAN)
+BEGIN
+  INSERT INTO tbHangHoa (ViTriRec, MaHangHoa, TenHangHoa, MaDVT, LoaiHang, QuyDoiRaKg, MoTaHangHoa, Hidden)
+  VALUES (ViTriRec, MaHangHoa, TenHangHoa, MaDVT, LoaiHang, QuyDoiRaKg, MoTaHangHoa, Hidden);
+END //
+
+CREATE PROCEDURE st_HangHoa_Update(IN MaHangHoa_find VARCHAR(20), IN MaHangHoa VARCHAR(20), IN TenHangHoa VARCHAR(50), IN MaDVT VARCHAR(10), IN LoaiHang INT, IN QuyDoiRaKg DOUBLE, IN MoTaHangHoa VARCHAR(100))
+BEGIN
+  UPDATE tbHangHoa h SET h.MaHangHoa = MaHangHoa, h.TenHangHoa = TenHangHoa, h.MaDVT = MaDVT, h.LoaiHang = LoaiHang,
+    h.QuyDoiRaKg = QuyDoiRaKg, h.MoTaHangHoa = MoTaHangHoa
+  WHERE h.MaHangHoa = MaHangHoa_find;
+END //
+
+CREATE PROCEDURE st_HangHoa_Update_Hidden(IN MaHangHoa VARCHAR(20), IN Hidden BOOLEAN)
+BEGIN
+  UPDATE tbHangHoa h SET h.Hidden = Hidden WHERE h.MaHangHoa = MaHangHoa;
+END //
+
+CREATE PROCEDURE st_HangHoa_Update_List(IN ViTriRec INT, IN MaHangHoa_find VARCHAR(20))
+BEGIN
+  UPDATE tbHangHoa h SET h.ViTriRec = ViTriRec WHERE h.MaHangHoa = MaHangHoa_find;
+END //
+
+CREATE PROCEDURE st_HangHoa_Delete(IN MaHangHoa VARCHAR(20))
+BEGIN
+  DELETE h FROM tbHangHoa h WHERE h.MaHangHoa = MaHangHoa;
+END //
+
+CREATE PROCEDURE st_HangHoa_Count(IN Hidden BOOLEAN)
+BEGIN
+  DECLARE n INT;
+  SELECT COUNT(*) INTO n FROM tbHangHoa h WHERE h.Hidden = Hidden;
+  SELECT n;
+END //
+
+CREATE PROCEDURE st_HangHoa_Count_Key(IN MaHangHoa VARCHAR(20))
+BEGIN
+  DECLARE n INT;
+  SELECT COUNT(*) INTO n FROM tbHangHoa h WHERE h.MaHangHoa = MaHangHoa;
+  SELECT n;
+END //
+
+CREATE PROCEDURE st_HangHoa_CountByLoaiHang(IN LoaiHang INT, IN Hidden BOOLEAN)
+BEGIN
+  DECLARE n INT;
+  SELECT COUNT(*) INTO n FROM tbHangHoa h WHERE h.LoaiHang = LoaiHang AND h.Hidden = Hidden;
+  SELECT n;
+END //
+
+CREATE PROCEDURE st_HangHoa_CountByMaDVT(IN MaDVT VARCHAR(10), IN Hidden BOOLEAN)
+BEGIN
+  DECLARE n INT;
+  SELECT COUNT(*) INTO n FROM tbHangHoa h WHERE h.MaDVT = MaDVT AND h.Hidden = Hidden;
+  SELECT n;
+END //
+
+CREATE PROCEDURE st_HangHoa_SelectAll()
+BEGIN
+  SELECT * FROM tbHangHoa h ORDER BY h.LoaiHang, h.ViTriRec;
+END //
+
+CREATE PROCEDURE st_HangHoa_SelectAll_Key()
+BEGIN
+  SELECT h.MaHangHoa FROM tbHangHoa h ORDER BY h.LoaiHang, h.ViTriRec;
+END //
+
+CREATE PROCEDURE st_HangHoa_SelectAll_Hidden(IN Hidden BOOLEAN)
+BEGIN
+  SELECT * FROM tbHangHoa h WHERE h.Hidden = Hidden ORDER BY h.LoaiHang, h.ViTriRec;
+END //
+
+CREATE PROCEDURE st_HangHoa_SelectByID(IN MaHangHoa VARCHAR(20))
+BEGIN
+  SELECT * FROM tbHangHoa h WHERE h.MaHangHoa = MaHangHoa;
+END //
+
+CREATE PROCEDURE st_HangHoa_SelectByLoaiHang(IN LoaiHang INT, IN Hidden BOOLEAN)
+BEGIN
+  SELECT * FROM tbHangHoa h WHERE h.LoaiHang = LoaiHang AND h.Hidden = Hidden ORDER BY h.ViTriRec;
+END //
+
+CREATE PROCEDURE st_HangHoa_SelectByLoaiHang_All(IN LoaiHang INT)
+BEGIN
+  SELECT * FROM tbHangHoa h WHERE h.LoaiHang = LoaiHang ORDER BY h.ViTriRec;
+END //
+
+CREATE PROCEDURE st_HangHoa_SelectByMaDVT(IN MaDVT VARCHAR(10), IN Hidden BOOLEAN)
+BEGIN
+  SELECT * FROM tbHangHoa h WHERE h.MaDVT = MaDVT AND h.Hidden = Hidden ORDER BY h.LoaiHang, h.ViTriRec;
+END //
+
+CREATE PROCEDURE st_HangHoa_SelectByMaDVT_All(IN MaDVT VARCHAR(10))
+BEGIN
+  SELECT * FROM tbHangHoa h WHERE h.MaDVT = MaDVT ORDER BY h.LoaiHang, h.ViTriRec;
+END //
+
+-- One row: the product at that position, NULL when there is none.
+CREATE PROCEDURE st_HangHoa_getIDbySTT(IN STT INT)
+BEGIN
+  SELECT (SELECT h.MaHangHoa FROM tbHangHoa h WHERE h.ViTriRec = STT ORDER BY h.LoaiHang, h.MaHangHoa LIMIT 1) AS MaHangHoa;
+END //
+
+-- Products with their category's description.
+CREATE VIEW v_HangHoa_TenLoaiHang AS
+  SELECT h.*, l.MoTaLoaiHang
+  FROM tbHangHoa h LEFT JOIN tbLoaiHang l ON l.LoaiHang = h.LoaiHang //
+
+-- Visible products for a combo box.
+CREATE VIEW v_HangHoa_Combo AS
+  SELECT h.MaHangHoa, h.TenHangHoa, d.TenDVT
+  FROM tbHangHoa h LEFT JOIN tbDVT d ON d.MaDVT = h.MaDVT
+  WHERE h.Hidden = 0 //
+
+-- ============== tbHangHoa_DauKy (Cls_HangHoa_DauKy) ==============
+
+CREATE TABLE tbHangHoa_DauKy (
+  ID INT AUTO_INCREMENT PRIMARY KEY,
+  MaHangHoa VARCHAR(20),
+  Nam INT,
+  TonDauKy DOUBLE,
+  Hidden BOOLEAN NOT NULL DEFAULT 0,
+  FOREIGN KEY (MaHangHoa) REFERENCES tbHangHoa (MaHangHoa) ON UPDATE CASCADE
+) ENGINE=InnoDB //
+
+CREATE PROCEDURE st_HangHoa_DauKy_Insert(IN MaHangHoa VARCHAR(20), IN Nam INT, IN TonDauKy DOUBLE, IN Hidden BOOLEAN)
+BEGIN
+  INSERT INTO tbHangHoa_DauKy (MaHangHoa, Nam, TonDauKy, Hidden) VALUES (MaHangHoa, Nam, TonDauKy, Hidden);
+END //
+
+CREATE PROCEDURE st_HangHoa_DauKy_Update(IN ID_find INT, IN MaHangHoa VARCHAR(20), IN Nam INT, IN TonDauKy DOUBLE)
+BEGIN
+  UPDATE tbHangHoa_DauKy k SET k.MaHangHoa = MaHangHoa, k.Nam = Nam, k.TonDauKy = TonDauKy WHERE k.ID = ID_find;
+END //
+
+CREATE PROCEDURE st_HangHoa_DauKy_Update_Hidden(IN ID INT, IN Hidden BOOLEAN)
+BEGIN
+  UPDATE tbHangHoa_DauKy k SET k.Hidden = Hidden WHERE k.ID = ID;
+END //
+
+CREATE PROCEDURE st_HangHoa_DauKy_Delete(IN ID INT)
+BEGIN
+  DELETE k FROM tbHangHoa_DauKy k WHERE k.ID = ID;
+END //
+
+CREATE PROCEDURE st_HangHoa_DauKy_Count(IN Hidden BOOLEAN)
+BEGIN
+  DECLARE n INT;
+  SELECT COUNT(*) INTO n FROM tbHangHoa_DauKy k WHERE k.Hidden = Hidden;
+  SELECT n;
+END //
+
+CREATE PROCEDURE st_HangHoa_DauKy_Count_Key(IN ID INT)
+BEGIN
+  DECLARE n INT;
+  SELECT COUNT(*) INTO n FROM tbHangHoa_DauKy k WHERE k.ID = ID;
+  SELECT n;
+END //
+
+CREATE PROCEDURE st_HangHoa_DauKy_CountByMaHangHoa(IN MaHangHoa VARCHAR(20), IN Hidden BOOLEAN)
+BEGIN
+  DECLARE n INT;
+  SELECT COUNT(*) INTO n FROM tbHangHoa_DauKy k WHERE k.MaHangHoa = MaHangHoa AND k.Hidden = Hidden;
+  SELECT n;
+END //
+
+CREATE PROCEDURE st_HangHoa_DauKy_SelectAll()
+BEGIN
+  SELECT * FROM tbHangHoa_DauKy k ORDER BY k.Nam, k.MaHangHoa;
+END //
+
+CREATE PROCEDURE st_HangHoa_DauKy_SelectAll_Key()
+BEGIN
+  SELECT k.ID FROM tbHangHoa_DauKy k ORDER BY k.ID;
+END //
+
+CREATE PROCEDURE st_HangHoa_DauKy_SelectAll_Hidden(IN Hidden BOOLEAN)
+BEGIN
+  SELECT * FROM tbHangHoa_DauKy k WHERE k.Hidden = Hidden ORDER BY k.Nam, k.MaHangHoa;
+END //
+
+CREATE PROCEDURE st_HangHoa_DauKy_SelectByID(IN ID INT)
+BEGIN
+  SELECT * FROM tbHangHoa_DauKy k WHERE k.ID = ID;
+END //
+
+CREATE PROCEDURE st_HangHoa_DauKy_SelectByMaHangHoa(IN MaHangHoa VARCHAR(20), IN Hidden BOOLEAN)
+BEGIN
+  SELECT * FROM tbHangHoa_DauKy k WHERE k.MaHangHoa = MaHangHoa AND k.Hidden = Hidden ORDER BY k.Nam;
+END //
+
+CREATE PROCEDURE st_HangHoa_DauKy_SelectByMaHangHoa_All(IN MaHangHoa VARCHAR(20))
+BEGIN
+  SELECT * FROM tbHangHoa_DauKy k WHERE k.MaHangHoa = MaHangHoa ORDER BY k.Nam;
+END //
+
+-- Opening stock with the product's and its unit's names (filtered on Nam by the caller).
+CREATE VIEW v_HangHoa_DauKy_Has_TenHangHoa_And_TenDVT AS
+  SELECT k.*, h.TenHangHoa, d.TenDVT
+  FROM tbHangHoa_DauKy k
+  JOIN tbHangHoa h ON h.MaHangHoa = k.MaHangHoa
+  LEFT JOIN tbDVT d ON d.MaDVT = h.MaDVT //
+
 DELIMITER ;
