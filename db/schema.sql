@@ -497,4 +497,440 @@ CREATE VIEW v_HangHoa_DauKy_Has_TenHangHoa_And_TenDVT AS
   JOIN tbHangHoa h ON h.MaHangHoa = k.MaHangHoa
   LEFT JOIN tbDVT d ON d.MaDVT = h.MaDVT //
 
+-- ============== tbLoaiKhachHang (Cls_LoaiKhachHang) ==============
+
+CREATE TABLE tbLoaiKhachHang (
+  STT INT,
+  LoaiKhachHang INT PRIMARY KEY,
+  MoTaLoaiKhachHang VARCHAR(100),
+  Hidden BOOLEAN NOT NULL DEFAULT 0
+) ENGINE=InnoDB //
+
+CREATE PROCEDURE st_LoaiKhachHang_Insert(IN STT INT, IN LoaiKhachHang INT, IN MoTaLoaiKhachHang VARCHAR(100), IN Hidden BOOLEAN)
+BEGIN
+  INSERT INTO tbLoaiKhachHang (STT, LoaiKhachHang, MoTaLoaiKhachHang, Hidden) VALUES (STT, LoaiKhachHang, MoTaLoaiKhachHang, Hidden);
+END //
+
+CREATE PROCEDURE st_LoaiKhachHang_Update(IN STT INT, IN LoaiKhachHang_find INT, IN LoaiKhachHang INT, IN MoTaLoaiKhachHang VARCHAR(100))
+BEGIN
+  UPDATE tbLoaiKhachHang l SET l.STT = STT, l.LoaiKhachHang = LoaiKhachHang, l.MoTaLoaiKhachHang = MoTaLoaiKhachHang
+  WHERE l.LoaiKhachHang = LoaiKhachHang_find;
+END //
+
+CREATE PROCEDURE st_LoaiKhachHang_Update_Hidden(IN LoaiKhachHang INT, IN Hidden BOOLEAN)
+BEGIN
+  UPDATE tbLoaiKhachHang l SET l.Hidden = Hidden WHERE l.LoaiKhachHang = LoaiKhachHang;
+END //
+
+CREATE PROCEDURE st_LoaiKhachHang_Update_List(IN STT INT, IN LoaiKhachHang_find INT)
+BEGIN
+  UPDATE tbLoaiKhachHang l SET l.STT = STT WHERE l.LoaiKhachHang = LoaiKhachHang_find;
+END //
+
+CREATE PROCEDURE st_LoaiKhachHang_Delete(IN LoaiKhachHang INT)
+BEGIN
+  DELETE l FROM tbLoaiKhachHang l WHERE l.LoaiKhachHang = LoaiKhachHang;
+END //
+
+CREATE PROCEDURE st_LoaiKhachHang_Count(IN Hidden BOOLEAN)
+BEGIN
+  DECLARE n INT;
+  SELECT COUNT(*) INTO n FROM tbLoaiKhachHang l WHERE l.Hidden = Hidden;
+  SELECT n;
+END //
+
+CREATE PROCEDURE st_LoaiKhachHang_Count_Key(IN LoaiKhachHang INT)
+BEGIN
+  DECLARE n INT;
+  SELECT COUNT(*) INTO n FROM tbLoaiKhachHang l WHERE l.LoaiKhachHang = LoaiKhachHang;
+  SELECT n;
+END //
+
+CREATE PROCEDURE st_LoaiKhachHang_SelectAll()
+BEGIN
+  SELECT * FROM tbLoaiKhachHang l ORDER BY l.STT;
+END //
+
+CREATE PROCEDURE st_LoaiKhachHang_SelectAll_Key()
+BEGIN
+  SELECT l.LoaiKhachHang FROM tbLoaiKhachHang l ORDER BY l.STT;
+END //
+
+CREATE PROCEDURE st_LoaiKhachHang_SelectAll_Hidden(IN Hidden BOOLEAN)
+BEGIN
+  SELECT * FROM tbLoaiKhachHang l WHERE l.Hidden = Hidden ORDER BY l.STT;
+END //
+
+CREATE PROCEDURE st_LoaiKhachHang_SelectByID(IN LoaiKhachHang INT)
+BEGIN
+  SELECT * FROM tbLoaiKhachHang l WHERE l.LoaiKhachHang = LoaiKhachHang;
+END //
+
+-- One row: the customer type at that position, NULL when there is none.
+CREATE PROCEDURE st_LoaiKhachHang_getIDbySTT(IN STT INT)
+BEGIN
+  SELECT (SELECT l.LoaiKhachHang FROM tbLoaiKhachHang l WHERE l.STT = STT ORDER BY l.LoaiKhachHang LIMIT 1) AS LoaiKhachHang;
+END //
+
+-- ============== tbKhachHang (Cls_KhachHang) ==============
+
+CREATE TABLE tbKhachHang (
+  MaKhachHang VARCHAR(20) PRIMARY KEY,
+  TenKhachHang VARCHAR(120) NOT NULL,
+  LoaiKhachHang INT,
+  DiaChi VARCHAR(150) NULL,
+  DienThoai VARCHAR(50) NULL,
+  NoDauKy DOUBLE,
+  Hidden BOOLEAN NOT NULL DEFAULT 0,
+  FOREIGN KEY (LoaiKhachHang) REFERENCES tbLoaiKhachHang (LoaiKhachHang) ON UPDATE CASCADE
+) ENGINE=InnoDB //
+
+CREATE PROCEDURE st_KhachHang_Insert(IN MaKhachHang VARCHAR(20), IN TenKhachHang VARCHAR(120), IN LoaiKhachHang INT, IN DiaChi VARCHAR(150), IN DienThoai VARCHAR(50), IN NoDauKy DOUBLE, IN Hidden BOOLEAN)
+BEGIN
+  INSERT INTO tbKhachHang (MaKhachHang, TenKhachHang, LoaiKhachHang, DiaChi, DienThoai, NoDauKy, Hidden)
+  VALUES (MaKhachHang, TenKhachHang, LoaiKhachHang, DiaChi, DienThoai, NoDauKy, Hidden);
+END //
+
+CREATE PROCEDURE st_KhachHang_Update(IN MaKhachHang_find VARCHAR(20), IN MaKhachHang VARCHAR(20), IN TenKhachHang VARCHAR(120), IN LoaiKhachHang INT, IN DiaChi VARCHAR(150), IN DienThoai VARCHAR(50), IN NoDauKy DOUBLE)
+BEGIN
+  UPDATE tbKhachHang k SET k.MaKhachHang = MaKhachHang, k.TenKhachHang = TenKhachHang, k.LoaiKhachHang = LoaiKhachHang,
+    k.DiaChi = DiaChi, k.DienThoai = DienThoai, k.NoDauKy = NoDauKy
+  WHERE k.MaKhachHang = MaKhachHang_find;
+END //
+
+CREATE PROCEDURE st_KhachHang_Update_Hidden(IN MaKhachHang VARCHAR(20), IN Hidden BOOLEAN)
+BEGIN
+  UPDATE tbKhachHang k SET k.Hidden = Hidden WHERE k.MaKhachHang = MaKhachHang;
+END //
+
+CREATE PROCEDURE st_KhachHang_Delete(IN MaKhachHang VARCHAR(20))
+BEGIN
+  DELETE k FROM tbKhachHang k WHERE k.MaKhachHang = MaKhachHang;
+END //
+
+CREATE PROCEDURE st_KhachHang_Count(IN Hidden BOOLEAN)
+BEGIN
+  DECLARE n INT;
+  SELECT COUNT(*) INTO n FROM tbKhachHang k WHERE k.Hidden = Hidden;
+  SELECT n;
+END //
+
+CREATE PROCEDURE st_KhachHang_Count_Key(IN MaKhachHang VARCHAR(20))
+BEGIN
+  DECLARE n INT;
+  SELECT COUNT(*) INTO n FROM tbKhachHang k WHERE k.MaKhachHang = MaKhachHang;
+  SELECT n;
+END //
+
+CREATE PROCEDURE st_KhachHang_CountByLoaiKhachHang(IN LoaiKhachHang INT, IN Hidden BOOLEAN)
+BEGIN
+  DECLARE n INT;
+  SELECT COUNT(*) INTO n FROM tbKhachHang k WHERE k.LoaiKhachHang = LoaiKhachHang AND k.Hidden = Hidden;
+  SELECT n;
+END //
+
+CREATE PROCEDURE st_KhachHang_SelectAll()
+BEGIN
+  SELECT * FROM tbKhachHang k ORDER BY k.MaKhachHang;
+END //
+
+CREATE PROCEDURE st_KhachHang_SelectAll_Key()
+BEGIN
+  SELECT k.MaKhachHang FROM tbKhachHang k ORDER BY k.MaKhachHang;
+END //
+
+CREATE PROCEDURE st_KhachHang_SelectAll_Hidden(IN Hidden BOOLEAN)
+BEGIN
+  SELECT * FROM tbKhachHang k WHERE k.Hidden = Hidden ORDER BY k.MaKhachHang;
+END //
+
+CREATE PROCEDURE st_KhachHang_SelectByID(IN MaKhachHang VARCHAR(20))
+BEGIN
+  SELECT * FROM tbKhachHang k WHERE k.MaKhachHang = MaKhachHang;
+END //
+
+CREATE PROCEDURE st_KhachHang_SelectByLoaiKhachHang(IN LoaiKhachHang INT, IN Hidden BOOLEAN)
+BEGIN
+  SELECT * FROM tbKhachHang k WHERE k.LoaiKhachHang = LoaiKhachHang AND k.Hidden = Hidden ORDER BY k.MaKhachHang;
+END //
+
+CREATE PROCEDURE st_KhachHang_SelectByLoaiKhachHang_All(IN LoaiKhachHang INT)
+BEGIN
+  SELECT * FROM tbKhachHang k WHERE k.LoaiKhachHang = LoaiKhachHang ORDER BY k.MaKhachHang;
+END //
+
+-- Visible customers for a combo box.
+CREATE VIEW v_KhachHang_Combo AS
+  SELECT k.MaKhachHang, k.TenKhachHang FROM tbKhachHang k WHERE k.Hidden = 0 //
+
+-- ============== tbKhachHang_DauKy (Cls_KhachHang_DauKy) ==============
+
+CREATE TABLE tbKhachHang_DauKy (
+  ID INT AUTO_INCREMENT PRIMARY KEY,
+  MaKhachHang VARCHAR(20),
+  Nam INT,
+  SoDuDauKy INT,
+  Hidden BOOLEAN NOT NULL DEFAULT 0,
+  FOREIGN KEY (MaKhachHang) REFERENCES tbKhachHang (MaKhachHang) ON UPDATE CASCADE
+) ENGINE=InnoDB //
+
+CREATE PROCEDURE st_KhachHang_DauKy_Insert(IN MaKhachHang VARCHAR(20), IN Nam INT, IN SoDuDauKy INT, IN Hidden BOOLEAN)
+BEGIN
+  INSERT INTO tbKhachHang_DauKy (MaKhachHang, Nam, SoDuDauKy, Hidden) VALUES (MaKhachHang, Nam, SoDuDauKy, Hidden);
+END //
+
+CREATE PROCEDURE st_KhachHang_DauKy_Update(IN ID_find INT, IN MaKhachHang VARCHAR(20), IN Nam INT, IN SoDuDauKy INT)
+BEGIN
+  UPDATE tbKhachHang_DauKy k SET k.MaKhachHang = MaKhachHang, k.Nam = Nam, k.SoDuDauKy = SoDuDauKy WHERE k.ID = ID_find;
+END //
+
+CREATE PROCEDURE st_KhachHang_DauKy_Update_Hidden(IN ID INT, IN Hidden BOOLEAN)
+BEGIN
+  UPDATE tbKhachHang_DauKy k SET k.Hidden = Hidden WHERE k.ID = ID;
+END //
+
+CREATE PROCEDURE st_KhachHang_DauKy_Delete(IN ID INT)
+BEGIN
+  DELETE k FROM tbKhachHang_DauKy k WHERE k.ID = ID;
+END //
+
+CREATE PROCEDURE st_KhachHang_DauKy_Count(IN Hidden BOOLEAN)
+BEGIN
+  DECLARE n INT;
+  SELECT COUNT(*) INTO n FROM tbKhachHang_DauKy k WHERE k.Hidden = Hidden;
+  SELECT n;
+END //
+
+CREATE PROCEDURE st_KhachHang_DauKy_Count_Key(IN ID INT)
+BEGIN
+  DECLARE n INT;
+  SELECT COUNT(*) INTO n FROM tbKhachHang_DauKy k WHERE k.ID = ID;
+  SELECT n;
+END //
+
+CREATE PROCEDURE st_KhachHang_DauKy_CountByMaKhachHang(IN MaKhachHang VARCHAR(20), IN Hidden BOOLEAN)
+BEGIN
+  DECLARE n INT;
+  SELECT COUNT(*) INTO n FROM tbKhachHang_DauKy k WHERE k.MaKhachHang = MaKhachHang AND k.Hidden = Hidden;
+  SELECT n;
+END //
+
+CREATE PROCEDURE st_KhachHang_DauKy_SelectAll()
+BEGIN
+  SELECT * FROM tbKhachHang_DauKy k ORDER BY k.Nam, k.MaKhachHang;
+END //
+
+CREATE PROCEDURE st_KhachHang_DauKy_SelectAll_Key()
+BEGIN
+  SELECT k.ID FROM tbKhachHang_DauKy k ORDER BY k.ID;
+END //
+
+CREATE PROCEDURE st_KhachHang_DauKy_SelectAll_Hidden(IN Hidden BOOLEAN)
+BEGIN
+  SELECT * FROM tbKhachHang_DauKy k WHERE k.Hidden = Hidden ORDER BY k.Nam, k.MaKhachHang;
+END //
+
+CREATE PROCEDURE st_KhachHang_DauKy_SelectByID(IN ID INT)
+BEGIN
+  SELECT * FROM tbKhachHang_DauKy k WHERE k.ID = ID;
+END //
+
+CREATE PROCEDURE st_KhachHang_DauKy_SelectByMaKhachHang(IN MaKhachHang VARCHAR(20), IN Hidden BOOLEAN)
+BEGIN
+  SELECT * FROM tbKhachHang_DauKy k WHERE k.MaKhachHang = MaKhachHang AND k.Hidden = Hidden ORDER BY k.Nam;
+END //
+
+CREATE PROCEDURE st_KhachHang_DauKy_SelectByMaKhachHang_All(IN MaKhachHang VARCHAR(20))
+BEGIN
+  SELECT * FROM tbKhachHang_DauKy k WHERE k.MaKhachHang = MaKhachHang ORDER BY k.Nam;
+END //
+
+-- Opening balances with the customer's name and type (filtered on Nam by the caller).
+CREATE VIEW v_KhachHang_DauKy_SoDuDauKy AS
+  SELECT d.*, k.TenKhachHang, k.LoaiKhachHang, l.MoTaLoaiKhachHang
+  FROM tbKhachHang_DauKy d
+  JOIN tbKhachHang k ON k.MaKhachHang = d.MaKhachHang
+  LEFT JOIN tbLoaiKhachHang l ON l.LoaiKhachHang = k.LoaiKhachHang //
+
+-- ============== tbKhachHang_TraNo (Cls_KhachHang_TraNo) ==============
+
+CREATE TABLE tbKhachHang_TraNo (
+  ID INT AUTO_INCREMENT PRIMARY KEY,
+  NgayTra DATETIME NULL,
+  MaKhachHang VARCHAR(20),
+  SoTienTra INT,
+  GhiChu VARCHAR(100),
+  Hidden BOOLEAN NOT NULL DEFAULT 0,
+  FOREIGN KEY (MaKhachHang) REFERENCES tbKhachHang (MaKhachHang) ON UPDATE CASCADE
+) ENGINE=InnoDB //
+
+CREATE PROCEDURE st_KhachHang_TraNo_Insert(IN NgayTra DATETIME, IN MaKhachHang VARCHAR(20), IN SoTienTra INT, IN GhiChu VARCHAR(100), IN Hidden BOOLEAN)
+BEGIN
+  INSERT INTO tbKhachHang_TraNo (NgayTra, MaKhachHang, SoTienTra, GhiChu, Hidden) VALUES (NgayTra, MaKhachHang, SoTienTra, GhiChu, Hidden);
+END //
+
+CREATE PROCEDURE st_KhachHang_TraNo_Update(IN ID_find INT, IN NgayTra DATETIME, IN MaKhachHang VARCHAR(20), IN SoTienTra INT, IN GhiChu VARCHAR(100))
+BEGIN
+  UPDATE tbKhachHang_TraNo t SET t.NgayTra = NgayTra, t.MaKhachHang = MaKhachHang, t.SoTienTra = SoTienTra, t.GhiChu = GhiChu
+  WHERE t.ID = ID_find;
+END //
+
+CREATE PROCEDURE st_KhachHang_TraNo_Update_Hidden(IN ID INT, IN Hidden BOOLEAN)
+BEGIN
+  UPDATE tbKhachHang_TraNo t SET t.Hidden = Hidden WHERE t.ID = ID;
+END //
+
+CREATE PROCEDURE st_KhachHang_TraNo_Delete(IN ID INT)
+BEGIN
+  DELETE t FROM tbKhachHang_TraNo t WHERE t.ID = ID;
+END //
+
+CREATE PROCEDURE st_KhachHang_TraNo_Count(IN Hidden BOOLEAN)
+BEGIN
+  DECLARE n INT;
+  SELECT COUNT(*) INTO n FROM tbKhachHang_TraNo t WHERE t.Hidden = Hidden;
+  SELECT n;
+END //
+
+CREATE PROCEDURE st_KhachHang_TraNo_Count_Key(IN ID INT)
+BEGIN
+  DECLARE n INT;
+  SELECT COUNT(*) INTO n FROM tbKhachHang_TraNo t WHERE t.ID = ID;
+  SELECT n;
+END //
+
+-- Hidden = true counts the hidden payments too (the comment beside countByMaKhachHang).
+CREATE PROCEDURE st_KhachHang_TraNo_CountByMaKhachHang(IN MaKhachHang VARCHAR(20), IN Hidden BOOLEAN)
+BEGIN
+  DECLARE n INT;
+  SELECT COUNT(*) INTO n FROM tbKhachHang_TraNo t WHERE t.MaKhachHang = MaKhachHang AND (Hidden OR t.Hidden = 0);
+  SELECT n;
+END //
+
+CREATE PROCEDURE st_KhachHang_TraNo_SelectAll()
+BEGIN
+  SELECT * FROM tbKhachHang_TraNo t ORDER BY t.NgayTra, t.ID;
+END //
+
+CREATE PROCEDURE st_KhachHang_TraNo_SelectAll_Key()
+BEGIN
+  SELECT t.ID FROM tbKhachHang_TraNo t ORDER BY t.ID;
+END //
+
+CREATE PROCEDURE st_KhachHang_TraNo_SelectAll_Hidden(IN Hidden BOOLEAN)
+BEGIN
+  SELECT * FROM tbKhachHang_TraNo t WHERE t.Hidden = Hidden ORDER BY t.NgayTra, t.ID;
+END //
+
+CREATE PROCEDURE st_KhachHang_TraNo_SelectByID(IN ID INT)
+BEGIN
+  SELECT * FROM tbKhachHang_TraNo t WHERE t.ID = ID;
+END //
+
+CREATE PROCEDURE st_KhachHang_TraNo_SelectByMaKhachHang(IN MaKhachHang VARCHAR(20), IN Hidden BOOLEAN)
+BEGIN
+  SELECT * FROM tbKhachHang_TraNo t WHERE t.MaKhachHang = MaKhachHang AND t.Hidden = Hidden ORDER BY t.NgayTra, t.ID;
+END //
+
+CREATE PROCEDURE st_KhachHang_TraNo_SelectByMaKhachHang_All(IN MaKhachHang VARCHAR(20))
+BEGIN
+  SELECT * FROM tbKhachHang_TraNo t WHERE t.MaKhachHang = MaKhachHang ORDER BY t.NgayTra, t.ID;
+END //
+
+-- Payments with the customer's name (filtered on NgayTra by the caller).
+CREATE VIEW v_KhachHang_TraNo_Has_TenKhachHang AS
+  SELECT t.*, k.TenKhachHang
+  FROM tbKhachHang_TraNo t JOIN tbKhachHang k ON k.MaKhachHang = t.MaKhachHang //
+
+-- ============== tbDonGiaKhachHang (Cls_DonGiaKhachHang) ==============
+
+CREATE TABLE tbDonGiaKhachHang (
+  ID_DonGiaKhachHang INT AUTO_INCREMENT PRIMARY KEY,
+  MaHangHoa VARCHAR(20),
+  DonGiaBanLe INT,
+  DonGiaBanSi INT,
+  Hidden BOOLEAN NOT NULL DEFAULT 0,
+  FOREIGN KEY (MaHangHoa) REFERENCES tbHangHoa (MaHangHoa) ON UPDATE CASCADE
+) ENGINE=InnoDB //
+
+CREATE PROCEDURE st_DonGiaKhachHang_Insert(IN MaHangHoa VARCHAR(20), IN DonGiaBanLe INT, IN DonGiaBanSi INT, IN Hidden BOOLEAN)
+BEGIN
+  INSERT INTO tbDonGiaKhachHang (MaHangHoa, DonGiaBanLe, DonGiaBanSi, Hidden) VALUES (MaHangHoa, DonGiaBanLe, DonGiaBanSi, Hidden);
+END //
+
+CREATE PROCEDURE st_DonGiaKhachHang_Update(IN ID_DonGiaKhachHang_find INT, IN MaHangHoa VARCHAR(20), IN DonGiaBanLe INT, IN DonGiaBanSi INT)
+BEGIN
+  UPDATE tbDonGiaKhachHang g SET g.MaHangHoa = MaHangHoa, g.DonGiaBanLe = DonGiaBanLe, g.DonGiaBanSi = DonGiaBanSi
+  WHERE g.ID_DonGiaKhachHang = ID_DonGiaKhachHang_find;
+END //
+
+CREATE PROCEDURE st_DonGiaKhachHang_Update_Hidden(IN ID_DonGiaKhachHang INT, IN Hidden BOOLEAN)
+BEGIN
+  UPDATE tbDonGiaKhachHang g SET g.Hidden = Hidden WHERE g.ID_DonGiaKhachHang = ID_DonGiaKhachHang;
+END //
+
+CREATE PROCEDURE st_DonGiaKhachHang_Delete(IN ID_DonGiaKhachHang INT)
+BEGIN
+  DELETE g FROM tbDonGiaKhachHang g WHERE g.ID_DonGiaKhachHang = ID_DonGiaKhachHang;
+END //
+
+CREATE PROCEDURE st_DonGiaKhachHang_Count(IN Hidden BOOLEAN)
+BEGIN
+  DECLARE n INT;
+  SELECT COUNT(*) INTO n FROM tbDonGiaKhachHang g WHERE g.Hidden = Hidden;
+  SELECT n;
+END //
+
+CREATE PROCEDURE st_DonGiaKhachHang_Count_Key(IN ID_DonGiaKhachHang INT)
+BEGIN
+  DECLARE n INT;
+  SELECT COUNT(*) INTO n FROM tbDonGiaKhachHang g WHERE g.ID_DonGiaKhachHang = ID_DonGiaKhachHang;
+  SELECT n;
+END //
+
+CREATE PROCEDURE st_DonGiaKhachHang_CountByMaHangHoa(IN MaHangHoa VARCHAR(20), IN Hidden BOOLEAN)
+BEGIN
+  DECLARE n INT;
+  SELECT COUNT(*) INTO n FROM tbDonGiaKhachHang g WHERE g.MaHangHoa = MaHangHoa AND g.Hidden = Hidden;
+  SELECT n;
+END //
+
+CREATE PROCEDURE st_DonGiaKhachHang_SelectAll()
+BEGIN
+  SELECT * FROM tbDonGiaKhachHang g ORDER BY g.MaHangHoa, g.ID_DonGiaKhachHang;
+END //
+
+CREATE PROCEDURE st_DonGiaKhachHang_SelectAll_Key()
+BEGIN
+  SELECT g.ID_DonGiaKhachHang FROM tbDonGiaKhachHang g ORDER BY g.ID_DonGiaKhachHang;
+END //
+
+CREATE PROCEDURE st_DonGiaKhachHang_SelectAll_Hidden(IN Hidden BOOLEAN)
+BEGIN
+  SELECT * FROM tbDonGiaKhachHang g WHERE g.Hidden = Hidden ORDER BY g.MaHangHoa, g.ID_DonGiaKhachHang;
+END //
+
+CREATE PROCEDURE st_DonGiaKhachHang_SelectByID(IN ID_DonGiaKhachHang INT)
+BEGIN
+  SELECT * FROM tbDonGiaKhachHang g WHERE g.ID_DonGiaKhachHang = ID_DonGiaKhachHang;
+END //
+
+CREATE PROCEDURE st_DonGiaKhachHang_SelectByMaHangHoa(IN MaHangHoa VARCHAR(20), IN Hidden BOOLEAN)
+BEGIN
+  SELECT * FROM tbDonGiaKhachHang g WHERE g.MaHangHoa = MaHangHoa AND g.Hidden = Hidden ORDER BY g.ID_DonGiaKhachHang;
+END //
+
+CREATE PROCEDURE st_DonGiaKhachHang_SelectByMaHangHoa_All(IN MaHangHoa VARCHAR(20))
+BEGIN
+  SELECT * FROM tbDonGiaKhachHang g WHERE g.MaHangHoa = MaHangHoa ORDER BY g.ID_DonGiaKhachHang;
+END //
+
+-- Prices with the product's name, its category's description and its unit's name.
+CREATE VIEW v_DonGiaKhachHang_Has_TenHangHoa_MoTaLoaiHang_TenDVT AS
+  SELECT g.*, h.TenHangHoa, l.MoTaLoaiHang, d.TenDVT
+  FROM tbDonGiaKhachHang g
+  JOIN tbHangHoa h ON h.MaHangHoa = g.MaHangHoa
+  LEFT JOIN tbLoaiHang l ON l.LoaiHang = h.LoaiHang
+  LEFT JOIN tbDVT d ON d.MaDVT = h.MaDVT //
+
 DELIMITER ;
