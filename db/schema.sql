@@ -933,4 +933,286 @@ CREATE VIEW v_DonGiaKhachHang_Has_TenHangHoa_MoTaLoaiHang_TenDVT AS
   LEFT JOIN tbLoaiHang l ON l.LoaiHang = h.LoaiHang
   LEFT JOIN tbDVT d ON d.MaDVT = h.MaDVT //
 
+-- ============== tbNhapHang (Cls_NhapHang) ==============
+
+CREATE TABLE tbNhapHang (
+  ID_NhapHang INT AUTO_INCREMENT PRIMARY KEY,
+  MaNhapHang VARCHAR(10),
+  NgayNhap DATETIME NULL,
+  GhiChu VARCHAR(100),
+  Hidden BOOLEAN NOT NULL DEFAULT 0
+) ENGINE=InnoDB //
+
+CREATE PROCEDURE st_NhapHang_Insert(IN MaNhapHang VARCHAR(10), IN NgayNhap DATETIME, IN GhiChu VARCHAR(100), IN Hidden BOOLEAN)
+BEGIN
+  INSERT INTO tbNhapHang (MaNhapHang, NgayNhap, GhiChu, Hidden) VALUES (MaNhapHang, NgayNhap, GhiChu, Hidden);
+END //
+
+CREATE PROCEDURE st_NhapHang_Update(IN ID_NhapHang_find INT, IN MaNhapHang VARCHAR(10), IN NgayNhap DATETIME, IN GhiChu VARCHAR(100))
+BEGIN
+  UPDATE tbNhapHang n SET n.MaNhapHang = MaNhapHang, n.NgayNhap = NgayNhap, n.GhiChu = GhiChu WHERE n.ID_NhapHang = ID_NhapHang_find;
+END //
+
+CREATE PROCEDURE st_NhapHang_Update_Hidden(IN ID_NhapHang INT, IN Hidden BOOLEAN)
+BEGIN
+  UPDATE tbNhapHang n SET n.Hidden = Hidden WHERE n.ID_NhapHang = ID_NhapHang;
+END //
+
+CREATE PROCEDURE st_NhapHang_Delete(IN ID_NhapHang INT)
+BEGIN
+  DELETE n FROM tbNhapHang n WHERE n.ID_NhapHang = ID_NhapHang;
+END //
+
+CREATE PROCEDURE st_NhapHang_Count(IN Hidden BOOLEAN)
+BEGIN
+  DECLARE n INT;
+  SELECT COUNT(*) INTO n FROM tbNhapHang h WHERE h.Hidden = Hidden;
+  SELECT n;
+END //
+
+CREATE PROCEDURE st_NhapHang_Count_Key(IN ID_NhapHang INT)
+BEGIN
+  DECLARE n INT;
+  SELECT COUNT(*) INTO n FROM tbNhapHang h WHERE h.ID_NhapHang = ID_NhapHang;
+  SELECT n;
+END //
+
+CREATE PROCEDURE st_NhapHang_SelectAll()
+BEGIN
+  SELECT * FROM tbNhapHang n ORDER BY n.NgayNhap, n.MaNhapHang;
+END //
+
+CREATE PROCEDURE st_NhapHang_SelectAll_Key()
+BEGIN
+  SELECT n.ID_NhapHang FROM tbNhapHang n ORDER BY n.ID_NhapHang;
+END //
+
+CREATE PROCEDURE st_NhapHang_SelectAll_Hidden(IN Hidden BOOLEAN)
+BEGIN
+  SELECT * FROM tbNhapHang n WHERE n.Hidden = Hidden ORDER BY n.NgayNhap, n.MaNhapHang;
+END //
+
+CREATE PROCEDURE st_NhapHang_SelectByID(IN ID_NhapHang INT)
+BEGIN
+  SELECT * FROM tbNhapHang n WHERE n.ID_NhapHang = ID_NhapHang;
+END //
+
+-- ============== tbNhapHangChiTiet (Cls_NhapHangChiTiet) ==============
+
+CREATE TABLE tbNhapHangChiTiet (
+  ID_NhapHangCT INT AUTO_INCREMENT PRIMARY KEY,
+  ID_NhapHang INT,
+  MaHangHoa VARCHAR(10),
+  DonGia INT,
+  SoLuong DOUBLE,
+  MaDVT VARCHAR(10),
+  Hidden BOOLEAN NOT NULL DEFAULT 0,
+  FOREIGN KEY (ID_NhapHang) REFERENCES tbNhapHang (ID_NhapHang) ON UPDATE CASCADE,
+  FOREIGN KEY (MaHangHoa) REFERENCES tbHangHoa (MaHangHoa) ON UPDATE CASCADE,
+  FOREIGN KEY (MaDVT) REFERENCES tbDVT (MaDVT) ON UPDATE CASCADE
+) ENGINE=InnoDB //
+
+CREATE PROCEDURE st_NhapHangChiTiet_Insert(IN ID_NhapHang INT, IN MaHangHoa VARCHAR(10), IN DonGia INT, IN SoLuong DOUBLE, IN MaDVT VARCHAR(10), IN Hidden BOOLEAN)
+BEGIN
+  INSERT INTO tbNhapHangChiTiet (ID_NhapHang, MaHangHoa, DonGia, SoLuong, MaDVT, Hidden) VALUES (ID_NhapHang, MaHangHoa, DonGia, SoLuong, MaDVT, Hidden);
+END //
+
+CREATE PROCEDURE st_NhapHangChiTiet_Update(IN ID_NhapHangCT_find INT, IN ID_NhapHang INT, IN MaHangHoa VARCHAR(10), IN DonGia INT, IN SoLuong DOUBLE, IN MaDVT VARCHAR(10))
+BEGIN
+  UPDATE tbNhapHangChiTiet c SET c.ID_NhapHang = ID_NhapHang, c.MaHangHoa = MaHangHoa, c.DonGia = DonGia, c.SoLuong = SoLuong, c.MaDVT = MaDVT
+  WHERE c.ID_NhapHangCT = ID_NhapHangCT_find;
+END //
+
+CREATE PROCEDURE st_NhapHangChiTiet_Update_Hidden(IN ID_NhapHangCT INT, IN Hidden BOOLEAN)
+BEGIN
+  UPDATE tbNhapHangChiTiet c SET c.Hidden = Hidden WHERE c.ID_NhapHangCT = ID_NhapHangCT;
+END //
+
+CREATE PROCEDURE st_NhapHangChiTiet_Delete(IN ID_NhapHangCT INT)
+BEGIN
+  DELETE c FROM tbNhapHangChiTiet c WHERE c.ID_NhapHangCT = ID_NhapHangCT;
+END //
+
+CREATE PROCEDURE st_NhapHangChiTiet_Count(IN Hidden BOOLEAN)
+BEGIN
+  DECLARE n INT;
+  SELECT COUNT(*) INTO n FROM tbNhapHangChiTiet c WHERE c.Hidden = Hidden;
+  SELECT n;
+END //
+
+CREATE PROCEDURE st_NhapHangChiTiet_Count_Key(IN ID_NhapHangCT INT)
+BEGIN
+  DECLARE n INT;
+  SELECT COUNT(*) INTO n FROM tbNhapHangChiTiet c WHERE c.ID_NhapHangCT = ID_NhapHangCT;
+  SELECT n;
+END //
+
+CREATE PROCEDURE st_NhapHangChiTiet_CountByID_NhapHang(IN ID_NhapHang INT, IN Hidden BOOLEAN)
+BEGIN
+  DECLARE n INT;
+  SELECT COUNT(*) INTO n FROM tbNhapHangChiTiet c WHERE c.ID_NhapHang = ID_NhapHang AND c.Hidden = Hidden;
+  SELECT n;
+END //
+
+CREATE PROCEDURE st_NhapHangChiTiet_CountByMaDVT(IN MaDVT VARCHAR(10), IN Hidden BOOLEAN)
+BEGIN
+  DECLARE n INT;
+  SELECT COUNT(*) INTO n FROM tbNhapHangChiTiet c WHERE c.MaDVT = MaDVT AND c.Hidden = Hidden;
+  SELECT n;
+END //
+
+CREATE PROCEDURE st_NhapHangChiTiet_SelectAll()
+BEGIN
+  SELECT * FROM tbNhapHangChiTiet c ORDER BY c.ID_NhapHang, c.ID_NhapHangCT;
+END //
+
+CREATE PROCEDURE st_NhapHangChiTiet_SelectAll_Key()
+BEGIN
+  SELECT c.ID_NhapHangCT FROM tbNhapHangChiTiet c ORDER BY c.ID_NhapHangCT;
+END //
+
+CREATE PROCEDURE st_NhapHangChiTiet_SelectAll_Hidden(IN Hidden BOOLEAN)
+BEGIN
+  SELECT * FROM tbNhapHangChiTiet c WHERE c.Hidden = Hidden ORDER BY c.ID_NhapHang, c.ID_NhapHangCT;
+END //
+
+CREATE PROCEDURE st_NhapHangChiTiet_SelectByID(IN ID_NhapHangCT INT)
+BEGIN
+  SELECT * FROM tbNhapHangChiTiet c WHERE c.ID_NhapHangCT = ID_NhapHangCT;
+END //
+
+CREATE PROCEDURE st_NhapHangChiTiet_SelectByID_NhapHang(IN ID_NhapHang INT, IN Hidden BOOLEAN)
+BEGIN
+  SELECT * FROM tbNhapHangChiTiet c WHERE c.ID_NhapHang = ID_NhapHang AND c.Hidden = Hidden ORDER BY c.ID_NhapHangCT;
+END //
+
+CREATE PROCEDURE st_NhapHangChiTiet_SelectByID_NhapHang_All(IN ID_NhapHang INT)
+BEGIN
+  SELECT * FROM tbNhapHangChiTiet c WHERE c.ID_NhapHang = ID_NhapHang ORDER BY c.ID_NhapHangCT;
+END //
+
+CREATE PROCEDURE st_NhapHangChiTiet_SelectByMaDVT(IN MaDVT VARCHAR(10), IN Hidden BOOLEAN)
+BEGIN
+  SELECT * FROM tbNhapHangChiTiet c WHERE c.MaDVT = MaDVT AND c.Hidden = Hidden ORDER BY c.ID_NhapHangCT;
+END //
+
+CREATE PROCEDURE st_NhapHangChiTiet_SelectByMaDVT_All(IN MaDVT VARCHAR(10))
+BEGIN
+  SELECT * FROM tbNhapHangChiTiet c WHERE c.MaDVT = MaDVT ORDER BY c.ID_NhapHangCT;
+END //
+
+-- Receipt lines with their receipt's code and date, product and unit names
+-- (GetXemNhapHangChiTiet adds the column CoChiaBanh itself).
+CREATE VIEW v_NhapHangChiTiet AS
+  SELECT c.*, n.MaNhapHang, n.NgayNhap, h.TenHangHoa, d.TenDVT
+  FROM tbNhapHangChiTiet c
+  JOIN tbNhapHang n ON n.ID_NhapHang = c.ID_NhapHang
+  LEFT JOIN tbHangHoa h ON h.MaHangHoa = c.MaHangHoa
+  LEFT JOIN tbDVT d ON d.MaDVT = c.MaDVT //
+
+-- A product's receipt journal (filtered on the year of NgayNhap and MaHangHoa by the caller).
+CREATE VIEW v_NhatKyNhapHang_ChiTiet AS
+  SELECT * FROM v_NhapHangChiTiet //
+
+-- The receipt journal: every receipt line from the day TuNgay to the day DenNgay.
+CREATE PROCEDURE uc_NhatKyNhapHang(IN TuNgay DATETIME, IN DenNgay DATETIME)
+BEGIN
+  SELECT v.* FROM v_NhapHangChiTiet v
+  WHERE DATEDIFF(v.NgayNhap, TuNgay) >= 0 AND DATEDIFF(DenNgay, v.NgayNhap) >= 0
+  ORDER BY v.NgayNhap, v.MaNhapHang, v.ID_NhapHangCT;
+END //
+
+-- ============== tbNhapHangChiTiet_PhanChia (Cls_NhapHangChiTiet_PhanChia) ==============
+
+-- ID_XuatHang is the bill that a piece was sold on, -1 while it is not sold: no foreign key.
+CREATE TABLE tbNhapHangChiTiet_PhanChia (
+  ID_NHPC INT AUTO_INCREMENT PRIMARY KEY,
+  ID_NhapHangCT INT,
+  SoThuTu INT,
+  TrongLuong DOUBLE,
+  ID_XuatHang INT,
+  Hidden BOOLEAN NOT NULL DEFAULT 0,
+  FOREIGN KEY (ID_NhapHangCT) REFERENCES tbNhapHangChiTiet (ID_NhapHangCT) ON UPDATE CASCADE
+) ENGINE=InnoDB //
+
+CREATE PROCEDURE st_NhapHangChiTiet_PhanChia_Insert(IN ID_NhapHangCT INT, IN SoThuTu INT, IN TrongLuong DOUBLE, IN ID_XuatHang INT, IN Hidden BOOLEAN)
+BEGIN
+  INSERT INTO tbNhapHangChiTiet_PhanChia (ID_NhapHangCT, SoThuTu, TrongLuong, ID_XuatHang, Hidden) VALUES (ID_NhapHangCT, SoThuTu, TrongLuong, ID_XuatHang, Hidden);
+END //
+
+CREATE PROCEDURE st_NhapHangChiTiet_PhanChia_Update(IN ID_NHPC_find INT, IN ID_NhapHangCT INT, IN SoThuTu INT, IN TrongLuong DOUBLE, IN ID_XuatHang INT)
+BEGIN
+  UPDATE tbNhapHangChiTiet_PhanChia p SET p.ID_NhapHangCT = ID_NhapHangCT, p.SoThuTu = SoThuTu, p.TrongLuong = TrongLuong, p.ID_XuatHang = ID_XuatHang
+  WHERE p.ID_NHPC = ID_NHPC_find;
+END //
+
+CREATE PROCEDURE st_NhapHangChiTiet_PhanChia_Update_Hidden(IN ID_NHPC INT, IN Hidden BOOLEAN)
+BEGIN
+  UPDATE tbNhapHangChiTiet_PhanChia p SET p.Hidden = Hidden WHERE p.ID_NHPC = ID_NHPC;
+END //
+
+CREATE PROCEDURE st_NhapHangChiTiet_PhanChia_Delete(IN ID_NHPC INT)
+BEGIN
+  DELETE p FROM tbNhapHangChiTiet_PhanChia p WHERE p.ID_NHPC = ID_NHPC;
+END //
+
+CREATE PROCEDURE st_NhapHangChiTiet_PhanChia_Count(IN Hidden BOOLEAN)
+BEGIN
+  DECLARE n INT;
+  SELECT COUNT(*) INTO n FROM tbNhapHangChiTiet_PhanChia p WHERE p.Hidden = Hidden;
+  SELECT n;
+END //
+
+CREATE PROCEDURE st_NhapHangChiTiet_PhanChia_Count_Key(IN ID_NHPC INT)
+BEGIN
+  DECLARE n INT;
+  SELECT COUNT(*) INTO n FROM tbNhapHangChiTiet_PhanChia p WHERE p.ID_NHPC = ID_NHPC;
+  SELECT n;
+END //
+
+CREATE PROCEDURE st_NhapHangChiTiet_PhanChia_CountByID_NhapHangCT(IN ID_NhapHangCT INT, IN Hidden BOOLEAN)
+BEGIN
+  DECLARE n INT;
+  SELECT COUNT(*) INTO n FROM tbNhapHangChiTiet_PhanChia p WHERE p.ID_NhapHangCT = ID_NhapHangCT AND p.Hidden = Hidden;
+  SELECT n;
+END //
+
+CREATE PROCEDURE st_NhapHangChiTiet_PhanChia_SelectAll()
+BEGIN
+  SELECT * FROM tbNhapHangChiTiet_PhanChia p ORDER BY p.ID_NhapHangCT, p.SoThuTu;
+END //
+
+CREATE PROCEDURE st_NhapHangChiTiet_PhanChia_SelectAll_Key()
+BEGIN
+  SELECT p.ID_NHPC FROM tbNhapHangChiTiet_PhanChia p ORDER BY p.ID_NHPC;
+END //
+
+CREATE PROCEDURE st_NhapHangChiTiet_PhanChia_SelectAll_Hidden(IN Hidden BOOLEAN)
+BEGIN
+  SELECT * FROM tbNhapHangChiTiet_PhanChia p WHERE p.Hidden = Hidden ORDER BY p.ID_NhapHangCT, p.SoThuTu;
+END //
+
+CREATE PROCEDURE st_NhapHangChiTiet_PhanChia_SelectByID(IN ID_NHPC INT)
+BEGIN
+  SELECT * FROM tbNhapHangChiTiet_PhanChia p WHERE p.ID_NHPC = ID_NHPC;
+END //
+
+CREATE PROCEDURE st_NhapHangChiTiet_PhanChia_SelectByID_NhapHangCT(IN ID_NhapHangCT INT, IN Hidden BOOLEAN)
+BEGIN
+  SELECT * FROM tbNhapHangChiTiet_PhanChia p WHERE p.ID_NhapHangCT = ID_NhapHangCT AND p.Hidden = Hidden ORDER BY p.SoThuTu;
+END //
+
+CREATE PROCEDURE st_NhapHangChiTiet_PhanChia_SelectByID_NhapHangCT_All(IN ID_NhapHangCT INT)
+BEGIN
+  SELECT * FROM tbNhapHangChiTiet_PhanChia p WHERE p.ID_NhapHangCT = ID_NhapHangCT ORDER BY p.SoThuTu;
+END //
+
+-- Pieces with their receipt line's product and receipt, and names for display.
+CREATE VIEW v_NhapHangChiTiet_PhanChia AS
+  SELECT p.*, c.MaHangHoa, c.ID_NhapHang, n.MaNhapHang, n.NgayNhap, h.TenHangHoa
+  FROM tbNhapHangChiTiet_PhanChia p
+  JOIN tbNhapHangChiTiet c ON c.ID_NhapHangCT = p.ID_NhapHangCT
+  JOIN tbNhapHang n ON n.ID_NhapHang = c.ID_NhapHang
+  LEFT JOIN tbHangHoa h ON h.MaHangHoa = c.MaHangHoa //
+
 DELIMITER ;

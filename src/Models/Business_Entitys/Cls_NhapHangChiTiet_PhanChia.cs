@@ -173,7 +173,7 @@ namespace Library.Business
         {
             try
             {
-                string strSQL = "Select Count(*) From vNhapHangChiTiet_PhanChia Where ID_XuatHang=-1 AND MaHangHoa=@MaHangHoa";
+                string strSQL = "Select Count(*) From v_NhapHangChiTiet_PhanChia Where ID_XuatHang=-1 AND MaHangHoa=@MaHangHoa";
                 SqlParameter prMaHH = new SqlParameter("MaHangHoa", SqlDbType.NVarChar);
                 prMaHH.Value = maHangHoa;
                 string strKQ= DBcommon.GetValue_SQL(strSQL, prMaHH);
