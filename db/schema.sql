@@ -1215,4 +1215,328 @@ CREATE VIEW v_NhapHangChiTiet_PhanChia AS
   JOIN tbNhapHang n ON n.ID_NhapHang = c.ID_NhapHang
   LEFT JOIN tbHangHoa h ON h.MaHangHoa = c.MaHangHoa //
 
+-- ============== tbXuatHang (Cls_XuatHang) ==============
+
+CREATE TABLE tbXuatHang (
+  ID_XuatHang INT AUTO_INCREMENT PRIMARY KEY,
+  NgayXuat DATETIME NULL,
+  MaXuatHang VARCHAR(10),
+  MaKhachHang VARCHAR(20),
+  TenKhachHang VARCHAR(100),
+  CoHoaDonDo BOOLEAN NOT NULL DEFAULT 0,
+  NguoiNhanTien VARCHAR(150),
+  ThanhToan INT,
+  PhiVanChuyen INT,
+  Hidden BOOLEAN NOT NULL DEFAULT 0,
+  FOREIGN KEY (MaKhachHang) REFERENCES tbKhachHang (MaKhachHang) ON UPDATE CASCADE
+) ENGINE=InnoDB //
+
+CREATE PROCEDURE st_XuatHang_Insert(IN NgayXuat DATETIME, IN MaXuatHang VARCHAR(10), IN MaKhachHang VARCHAR(20), IN TenKhachHang VARCHAR(100),
+  IN CoHoaDonDo BOOLEAN, IN NguoiNhanTien VARCHAR(150), IN ThanhToan INT, IN PhiVanChuyen INT, IN Hidden BOOLEAN)
+BEGIN
+  INSERT INTO tbXuatHang (NgayXuat, MaXuatHang, MaKhachHang, TenKhachHang, CoHoaDonDo, NguoiNhanTien, ThanhToan, PhiVanChuyen, Hidden)
+  VALUES (NgayXuat, MaXuatHang, MaKhachHang, TenKhachHang, CoHoaDonDo, NguoiNhanTien, ThanhToan, PhiVanChuyen, Hidden);
+END //
+
+CREATE PROCEDURE st_XuatHang_Update(IN ID_XuatHang_find INT, IN NgayXuat DATETIME, IN MaXuatHang VARCHAR(10), IN MaKhachHang VARCHAR(20),
+  IN TenKhachHang VARCHAR(100), IN CoHoaDonDo BOOLEAN, IN NguoiNhanTien VARCHAR(150), IN ThanhToan INT, IN PhiVanChuyen INT)
+BEGIN
+  UPDATE tbXuatHang x SET x.NgayXuat = NgayXuat, x.MaXuatHang = MaXuatHang, x.MaKhachHang = MaKhachHang, x.TenKhachHang = TenKhachHang,
+    x.CoHoaDonDo = CoHoaDonDo, x.NguoiNhanTien = NguoiNhanTien, x.ThanhToan = ThanhToan, x.PhiVanChuyen = PhiVanChuyen
+  WHERE x.ID_XuatHang = ID_XuatHang_find;
+END //
+
+CREATE PROCEDURE st_XuatHang_Update_Hidden(IN ID_XuatHang INT, IN Hidden BOOLEAN)
+BEGIN
+  UPDATE tbXuatHang x SET x.Hidden = Hidden WHERE x.ID_XuatHang = ID_XuatHang;
+END //
+
+CREATE PROCEDURE st_XuatHang_Delete(IN ID_XuatHang INT)
+BEGIN
+  DELETE x FROM tbXuatHang x WHERE x.ID_XuatHang = ID_XuatHang;
+END //
+
+CREATE PROCEDURE st_XuatHang_Count(IN Hidden BOOLEAN)
+BEGIN
+  DECLARE n INT;
+  SELECT COUNT(*) INTO n FROM tbXuatHang x WHERE x.Hidden = Hidden;
+  SELECT n;
+END //
+
+CREATE PROCEDURE st_XuatHang_Count_Key(IN ID_XuatHang INT)
+BEGIN
+  DECLARE n INT;
+  SELECT COUNT(*) INTO n FROM tbXuatHang x WHERE x.ID_XuatHang = ID_XuatHang;
+  SELECT n;
+END //
+
+CREATE PROCEDURE st_XuatHang_SelectAll()
+BEGIN
+  SELECT * FROM tbXuatHang x ORDER BY x.NgayXuat, x.MaXuatHang;
+END //
+
+CREATE PROCEDURE st_XuatHang_SelectAll_Key()
+BEGIN
+  SELECT x.ID_XuatHang FROM tbXuatHang x ORDER BY x.ID_XuatHang;
+END //
+
+CREATE PROCEDURE st_XuatHang_SelectAll_Hidden(IN Hidden BOOLEAN)
+BEGIN
+  SELECT * FROM tbXuatHang x WHERE x.Hidden = Hidden ORDER BY x.NgayXuat, x.MaXuatHang;
+END //
+
+CREATE PROCEDURE st_XuatHang_SelectByID(IN ID_XuatHang INT)
+BEGIN
+  SELECT * FROM tbXuatHang x WHERE x.ID_XuatHang = ID_XuatHang;
+END //
+
+-- Bills to print, with the customer's address and phone (filtered on NgayXuat by the caller).
+CREATE VIEW v_DanhSachXuatHang_InDonHang AS
+  SELECT x.*, k.DiaChi, k.DienThoai
+  FROM tbXuatHang x LEFT JOIN tbKhachHang k ON k.MaKhachHang = x.MaKhachHang //
+
+-- ============== tbXuatHangChiTiet (Cls_XuatHangChiTiet) ==============
+
+CREATE TABLE tbXuatHangChiTiet (
+  ID_XuatHang_CT INT AUTO_INCREMENT PRIMARY KEY,
+  ID_XuatHang INT,
+  MaHangHoa VARCHAR(10),
+  SoLuong DOUBLE,
+  DonGia INT,
+  MaDVT VARCHAR(10),
+  HangTraLai BOOLEAN NOT NULL DEFAULT 0,
+  Hidden BOOLEAN NOT NULL DEFAULT 0,
+  FOREIGN KEY (ID_XuatHang) REFERENCES tbXuatHang (ID_XuatHang) ON UPDATE CASCADE,
+  FOREIGN KEY (MaHangHoa) REFERENCES tbHangHoa (MaHangHoa) ON UPDATE CASCADE,
+  FOREIGN KEY (MaDVT) REFERENCES tbDVT (MaDVT) ON UPDATE CASCADE
+) ENGINE=InnoDB //
+
+CREATE PROCEDURE st_XuatHangChiTiet_Insert(IN ID_XuatHang INT, IN MaHangHoa VARCHAR(10), IN SoLuong DOUBLE, IN DonGia INT, IN MaDVT VARCHAR(10), IN HangTraLai BOOLEAN, IN Hidden BOOLEAN)
+BEGIN
+  INSERT INTO tbXuatHangChiTiet (ID_XuatHang, MaHangHoa, SoLuong, DonGia, MaDVT, HangTraLai, Hidden)
+  VALUES (ID_XuatHang, MaHangHoa, SoLuong, DonGia, MaDVT, HangTraLai, Hidden);
+END //
+
+CREATE PROCEDURE st_XuatHangChiTiet_Update(IN ID_XuatHang_CT_find INT, IN ID_XuatHang INT, IN MaHangHoa VARCHAR(10), IN SoLuong DOUBLE, IN DonGia INT, IN MaDVT VARCHAR(10), IN HangTraLai BOOLEAN)
+BEGIN
+  UPDATE tbXuatHangChiTiet c SET c.ID_XuatHang = ID_XuatHang, c.MaHangHoa = MaHangHoa, c.SoLuong = SoLuong, c.DonGia = DonGia,
+    c.MaDVT = MaDVT, c.HangTraLai = HangTraLai
+  WHERE c.ID_XuatHang_CT = ID_XuatHang_CT_find;
+END //
+
+CREATE PROCEDURE st_XuatHangChiTiet_Update_Hidden(IN ID_XuatHang_CT INT, IN Hidden BOOLEAN)
+BEGIN
+  UPDATE tbXuatHangChiTiet c SET c.Hidden = Hidden WHERE c.ID_XuatHang_CT = ID_XuatHang_CT;
+END //
+
+CREATE PROCEDURE st_XuatHangChiTiet_Delete(IN ID_XuatHang_CT INT)
+BEGIN
+  DELETE c FROM tbXuatHangChiTiet c WHERE c.ID_XuatHang_CT = ID_XuatHang_CT;
+END //
+
+CREATE PROCEDURE st_XuatHangChiTiet_Count(IN Hidden BOOLEAN)
+BEGIN
+  DECLARE n INT;
+  SELECT COUNT(*) INTO n FROM tbXuatHangChiTiet c WHERE c.Hidden = Hidden;
+  SELECT n;
+END //
+
+CREATE PROCEDURE st_XuatHangChiTiet_Count_Key(IN ID_XuatHang_CT INT)
+BEGIN
+  DECLARE n INT;
+  SELECT COUNT(*) INTO n FROM tbXuatHangChiTiet c WHERE c.ID_XuatHang_CT = ID_XuatHang_CT;
+  SELECT n;
+END //
+
+CREATE PROCEDURE st_XuatHangChiTiet_CountByID_XuatHang(IN ID_XuatHang INT, IN Hidden BOOLEAN)
+BEGIN
+  DECLARE n INT;
+  SELECT COUNT(*) INTO n FROM tbXuatHangChiTiet c WHERE c.ID_XuatHang = ID_XuatHang AND c.Hidden = Hidden;
+  SELECT n;
+END //
+
+CREATE PROCEDURE st_XuatHangChiTiet_CountByMaDVT(IN MaDVT VARCHAR(10), IN Hidden BOOLEAN)
+BEGIN
+  DECLARE n INT;
+  SELECT COUNT(*) INTO n FROM tbXuatHangChiTiet c WHERE c.MaDVT = MaDVT AND c.Hidden = Hidden;
+  SELECT n;
+END //
+
+CREATE PROCEDURE st_XuatHangChiTiet_CountBy_MaDVT_ID_XuatHang(IN MaDVT VARCHAR(10), IN ID_XuatHang INT)
+BEGIN
+  DECLARE n INT;
+  SELECT COUNT(*) INTO n FROM tbXuatHangChiTiet c WHERE c.MaDVT = MaDVT AND c.ID_XuatHang = ID_XuatHang;
+  SELECT n;
+END //
+
+CREATE PROCEDURE st_XuatHangChiTiet_SelectAll()
+BEGIN
+  SELECT * FROM tbXuatHangChiTiet c ORDER BY c.ID_XuatHang, c.ID_XuatHang_CT;
+END //
+
+CREATE PROCEDURE st_XuatHangChiTiet_SelectAll_Key()
+BEGIN
+  SELECT c.ID_XuatHang_CT FROM tbXuatHangChiTiet c ORDER BY c.ID_XuatHang_CT;
+END //
+
+CREATE PROCEDURE st_XuatHangChiTiet_SelectAll_Hidden(IN Hidden BOOLEAN)
+BEGIN
+  SELECT * FROM tbXuatHangChiTiet c WHERE c.Hidden = Hidden ORDER BY c.ID_XuatHang, c.ID_XuatHang_CT;
+END //
+
+CREATE PROCEDURE st_XuatHangChiTiet_SelectByID(IN ID_XuatHang_CT INT)
+BEGIN
+  SELECT * FROM tbXuatHangChiTiet c WHERE c.ID_XuatHang_CT = ID_XuatHang_CT;
+END //
+
+CREATE PROCEDURE st_XuatHangChiTiet_SelectByID_XuatHang(IN ID_XuatHang INT, IN Hidden BOOLEAN)
+BEGIN
+  SELECT * FROM tbXuatHangChiTiet c WHERE c.ID_XuatHang = ID_XuatHang AND c.Hidden = Hidden ORDER BY c.ID_XuatHang_CT;
+END //
+
+CREATE PROCEDURE st_XuatHangChiTiet_SelectByID_XuatHang_All(IN ID_XuatHang INT)
+BEGIN
+  SELECT * FROM tbXuatHangChiTiet c WHERE c.ID_XuatHang = ID_XuatHang ORDER BY c.ID_XuatHang_CT;
+END //
+
+CREATE PROCEDURE st_XuatHangChiTiet_SelectByMaDVT(IN MaDVT VARCHAR(10), IN Hidden BOOLEAN)
+BEGIN
+  SELECT * FROM tbXuatHangChiTiet c WHERE c.MaDVT = MaDVT AND c.Hidden = Hidden ORDER BY c.ID_XuatHang_CT;
+END //
+
+CREATE PROCEDURE st_XuatHangChiTiet_SelectByMaDVT_All(IN MaDVT VARCHAR(10))
+BEGIN
+  SELECT * FROM tbXuatHangChiTiet c WHERE c.MaDVT = MaDVT ORDER BY c.ID_XuatHang_CT;
+END //
+
+CREATE PROCEDURE st_XuatHangChiTiet_SelectBy_MaDVT_ID_XuatHang(IN MaDVT VARCHAR(10), IN ID_XuatHang INT)
+BEGIN
+  SELECT * FROM tbXuatHangChiTiet c WHERE c.MaDVT = MaDVT AND c.ID_XuatHang = ID_XuatHang ORDER BY c.ID_XuatHang_CT;
+END //
+
+-- Bill lines with product and unit names, by product code (filtered on ID_XuatHang by the caller).
+CREATE VIEW v_XuatHangChiTiet_Has_TenHangHoa AS
+  SELECT c.*, h.TenHangHoa, d.TenDVT, c.SoLuong * c.DonGia AS ThanhTien
+  FROM tbXuatHangChiTiet c
+  LEFT JOIN tbHangHoa h ON h.MaHangHoa = c.MaHangHoa
+  LEFT JOIN tbDVT d ON d.MaDVT = c.MaDVT
+  ORDER BY c.MaHangHoa, c.ID_XuatHang_CT //
+
+-- Bill lines with their bill's date, code and customer, and product and unit names.
+CREATE VIEW v_NhatKyBanHang_ChiTiet AS
+  SELECT c.*, x.NgayXuat, x.MaXuatHang, x.MaKhachHang, x.TenKhachHang, x.CoHoaDonDo, h.TenHangHoa, d.TenDVT,
+    c.SoLuong * c.DonGia AS ThanhTien
+  FROM tbXuatHangChiTiet c
+  JOIN tbXuatHang x ON x.ID_XuatHang = c.ID_XuatHang
+  LEFT JOIN tbHangHoa h ON h.MaHangHoa = c.MaHangHoa
+  LEFT JOIN tbDVT d ON d.MaDVT = c.MaDVT //
+
+-- The day's line report (filtered on NgayXuat by the caller).
+CREATE VIEW v_XuatHangChiTiet_BaoCaoBanHangTheoNgay AS
+  SELECT * FROM v_NhatKyBanHang_ChiTiet //
+
+-- ============== Sales reports ==============
+
+-- The day's overview: its bills, the goods sold (returned lines left out), paid and shipping.
+CREATE PROCEDURE uc_BaoCaoBanHang_TongQuan(IN NgayXuat DATETIME)
+BEGIN
+  SELECT COUNT(*) AS SoToaHang,
+    COALESCE(SUM((SELECT SUM(c.SoLuong * c.DonGia) FROM tbXuatHangChiTiet c WHERE c.ID_XuatHang = x.ID_XuatHang AND c.HangTraLai = 0)), 0) AS TienHang,
+    COALESCE(SUM(x.ThanhToan), 0) AS ThanhToan, COALESCE(SUM(x.PhiVanChuyen), 0) AS PhiVanChuyen
+  FROM tbXuatHang x WHERE DATEDIFF(NgayXuat, x.NgayXuat) = 0;
+END //
+
+-- A customer's total paid and shipping on the bills of a year.
+CREATE PROCEDURE uc_TongTien_ThanhToan_AND_PhiVC(IN MaKhachHang VARCHAR(20), IN Nam INT)
+BEGIN
+  SELECT COALESCE(SUM(x.ThanhToan), 0) AS ThanhToan, COALESCE(SUM(x.PhiVanChuyen), 0) AS PhiVanChuyen
+  FROM tbXuatHang x WHERE x.MaKhachHang = MaKhachHang AND YEAR(x.NgayXuat) = Nam;
+END //
+
+-- The sales journal from the day TuNgay to the day DenNgay; an empty filter means all.
+CREATE PROCEDURE uc_NhatKyBanHang(IN TuNgay DATETIME, IN DenNgay DATETIME, IN MaKhachHang VARCHAR(20), IN TenKhachHang VARCHAR(100), IN CoHoaDonDo VARCHAR(1))
+BEGIN
+  SELECT v.* FROM v_NhatKyBanHang_ChiTiet v
+  WHERE DATEDIFF(v.NgayXuat, TuNgay) >= 0 AND DATEDIFF(DenNgay, v.NgayXuat) >= 0
+    AND (COALESCE(MaKhachHang, '') = '' OR v.MaKhachHang = MaKhachHang)
+    AND (COALESCE(TenKhachHang, '') = '' OR v.TenKhachHang LIKE CONCAT('%', TenKhachHang, '%'))
+    AND (COALESCE(CoHoaDonDo, '') = '' OR v.CoHoaDonDo = CoHoaDonDo)
+  ORDER BY v.NgayXuat, v.MaXuatHang, v.ID_XuatHang_CT;
+END //
+
+-- A customer's sales journal from the day TuNgay to the day DenNgay.
+CREATE PROCEDURE uc_NhatKyXuatHangHang_TheoKhachHang(IN TuNgay DATETIME, IN DenNgay DATETIME, IN MaKhachHang VARCHAR(20))
+BEGIN
+  SELECT v.* FROM v_NhatKyBanHang_ChiTiet v
+  WHERE v.MaKhachHang = MaKhachHang AND DATEDIFF(v.NgayXuat, TuNgay) >= 0 AND DATEDIFF(DenNgay, v.NgayXuat) >= 0
+  ORDER BY v.NgayXuat, v.MaXuatHang, v.ID_XuatHang_CT;
+END //
+
+-- The total of each bill of a customer in a year (returned lines left out).
+CREATE PROCEDURE uc_TongTienToaHang_XuatHang(IN MaKhachHang VARCHAR(20), IN Nam INT)
+BEGIN
+  SELECT x.ID_XuatHang, x.MaXuatHang, x.NgayXuat, x.ThanhToan, x.PhiVanChuyen,
+    COALESCE(SUM(CASE WHEN c.HangTraLai = 0 THEN c.SoLuong * c.DonGia END), 0) AS TongTien
+  FROM tbXuatHang x LEFT JOIN tbXuatHangChiTiet c ON c.ID_XuatHang = x.ID_XuatHang
+  WHERE x.MaKhachHang = MaKhachHang AND YEAR(x.NgayXuat) = Nam
+  GROUP BY x.ID_XuatHang, x.MaXuatHang, x.NgayXuat, x.ThanhToan, x.PhiVanChuyen
+  ORDER BY x.NgayXuat, x.MaXuatHang;
+END //
+
+-- The total of each bill of a customer on a day (returned lines left out).
+CREATE PROCEDURE uc_TongTienToaHang_XuatHang_TheoNgay(IN MaKhachHang VARCHAR(20), IN NgayXuat DATETIME)
+BEGIN
+  SELECT x.ID_XuatHang, x.MaXuatHang, x.NgayXuat, x.ThanhToan, x.PhiVanChuyen,
+    COALESCE(SUM(CASE WHEN c.HangTraLai = 0 THEN c.SoLuong * c.DonGia END), 0) AS TongTien
+  FROM tbXuatHang x LEFT JOIN tbXuatHangChiTiet c ON c.ID_XuatHang = x.ID_XuatHang
+  WHERE x.MaKhachHang = MaKhachHang AND DATEDIFF(NgayXuat, x.NgayXuat) = 0
+  GROUP BY x.ID_XuatHang, x.MaXuatHang, x.NgayXuat, x.ThanhToan, x.PhiVanChuyen
+  ORDER BY x.NgayXuat, x.MaXuatHang;
+END //
+
+-- ============== Debt reports ==============
+-- A customer's debt on a day: the opening balance of that day's year (tbKhachHang_DauKy), plus the
+-- goods of its bills from the year's start to that day (lines not returned), less what was paid on
+-- those bills and the debt payments (tbKhachHang_TraNo) in the same time.
+
+CREATE PROCEDURE uc_BaoCaoCongNo(IN NgayXuat DATETIME)
+BEGIN
+  SELECT r.*, r.SoDuDauKy + r.TienHang - r.ThanhToan - r.TraNo AS ConNo
+  FROM (
+    SELECT k.MaKhachHang, k.TenKhachHang,
+      COALESCE((SELECT SUM(d.SoDuDauKy) FROM tbKhachHang_DauKy d
+        WHERE d.MaKhachHang = k.MaKhachHang AND d.Nam = YEAR(NgayXuat)), 0) AS SoDuDauKy,
+      COALESCE((SELECT SUM(c.SoLuong * c.DonGia) FROM tbXuatHangChiTiet c JOIN tbXuatHang x ON x.ID_XuatHang = c.ID_XuatHang
+        WHERE x.MaKhachHang = k.MaKhachHang AND c.HangTraLai = 0
+          AND YEAR(x.NgayXuat) = YEAR(NgayXuat) AND DATEDIFF(NgayXuat, x.NgayXuat) >= 0), 0) AS TienHang,
+      COALESCE((SELECT SUM(x.ThanhToan) FROM tbXuatHang x
+        WHERE x.MaKhachHang = k.MaKhachHang AND YEAR(x.NgayXuat) = YEAR(NgayXuat) AND DATEDIFF(NgayXuat, x.NgayXuat) >= 0), 0) AS ThanhToan,
+      COALESCE((SELECT SUM(t.SoTienTra) FROM tbKhachHang_TraNo t
+        WHERE t.MaKhachHang = k.MaKhachHang AND YEAR(t.NgayTra) = YEAR(NgayXuat) AND DATEDIFF(NgayXuat, t.NgayTra) >= 0), 0) AS TraNo
+    FROM tbKhachHang k
+  ) r
+  ORDER BY r.MaKhachHang;
+END //
+
+-- Every customer's debt so far (today).
+CREATE PROCEDURE uc_BaoCaoCongNo_TongQuan()
+BEGIN
+  CALL uc_BaoCaoCongNo(NOW());
+END //
+
+-- Every customer's debt over the whole year Nam.
+CREATE PROCEDURE uc_BaoCaoCongNo_Chung(IN Nam INT)
+BEGIN
+  CALL uc_BaoCaoCongNo(MAKEDATE(Nam + 1, 1) - INTERVAL 1 DAY);
+END //
+
+-- Customers with an opening balance and no bill.
+CREATE PROCEDURE uc_KhachHang_ChuaMuaHang_Has_NoDauKy()
+BEGIN
+  SELECT k.MaKhachHang, k.TenKhachHang, d.Nam, d.SoDuDauKy
+  FROM tbKhachHang_DauKy d JOIN tbKhachHang k ON k.MaKhachHang = d.MaKhachHang
+  WHERE d.SoDuDauKy <> 0 AND NOT EXISTS (SELECT 1 FROM tbXuatHang x WHERE x.MaKhachHang = k.MaKhachHang)
+  ORDER BY k.MaKhachHang, d.Nam;
+END //
+
 DELIMITER ;

@@ -322,7 +322,7 @@ namespace Library.Business
         {
             try
             {
-                string strSQL = "SELECT * FROM tbXuatHang" + strWhere+" Order By Time_Sort DESC,Id Desc";                
+                string strSQL = "SELECT * FROM tbXuatHang" + strWhere+" Order By NgayXuat DESC,ID_XuatHang Desc";                
                 return getDataTable_SQL_pro(strSQL);
             }
             catch (SqlException)

@@ -439,7 +439,7 @@ namespace Library.Business
         {
             try
             {
-                string strSQL = "SELECT * FROM tbXuatHangChiTiet" + strWhere + " Order By Time_Sort DESC,Id Desc";
+                string strSQL = "SELECT * FROM tbXuatHangChiTiet" + strWhere + " Order By ID_XuatHang_CT Desc";
                 return getDataTable_SQL_pro(strSQL);
             }
             catch (SqlException)
