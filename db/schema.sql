@@ -1539,4 +1539,147 @@ BEGIN
   ORDER BY k.MaKhachHang, d.Nam;
 END //
 
+-- ============== tbUser (Cls_User) ==============
+
+CREATE TABLE tbUser (
+  UserName VARCHAR(100) PRIMARY KEY,
+  Password VARCHAR(150),
+  NhomSuDung INT,
+  Hidden BOOLEAN NOT NULL DEFAULT 0
+) ENGINE=InnoDB //
+
+CREATE PROCEDURE st_User_Insert(IN UserName VARCHAR(100), IN Password VARCHAR(150), IN NhomSuDung INT, IN Hidden BOOLEAN)
+BEGIN
+  INSERT INTO tbUser (UserName, Password, NhomSuDung, Hidden) VALUES (UserName, Password, NhomSuDung, Hidden);
+END //
+
+CREATE PROCEDURE st_User_Update(IN UserName_find VARCHAR(100), IN UserName VARCHAR(100), IN Password VARCHAR(150), IN NhomSuDung INT)
+BEGIN
+  UPDATE tbUser u SET u.UserName = UserName, u.Password = Password, u.NhomSuDung = NhomSuDung WHERE u.UserName = UserName_find;
+END //
+
+CREATE PROCEDURE st_User_Update_Hidden(IN UserName VARCHAR(100), IN Hidden BOOLEAN)
+BEGIN
+  UPDATE tbUser u SET u.Hidden = Hidden WHERE u.UserName = UserName;
+END //
+
+CREATE PROCEDURE st_User_Delete(IN UserName VARCHAR(100))
+BEGIN
+  DELETE u FROM tbUser u WHERE u.UserName = UserName;
+END //
+
+CREATE PROCEDURE st_User_Count(IN Hidden BOOLEAN)
+BEGIN
+  DECLARE n INT;
+  SELECT COUNT(*) INTO n FROM tbUser u WHERE u.Hidden = Hidden;
+  SELECT n;
+END //
+
+CREATE PROCEDURE st_User_Count_Key(IN UserName VARCHAR(100))
+BEGIN
+  DECLARE n INT;
+  SELECT COUNT(*) INTO n FROM tbUser u WHERE u.UserName = UserName;
+  SELECT n;
+END //
+
+CREATE PROCEDURE st_User_CountByNhomSuDung(IN NhomSuDung INT, IN Hidden BOOLEAN)
+BEGIN
+  DECLARE n INT;
+  SELECT COUNT(*) INTO n FROM tbUser u WHERE u.NhomSuDung = NhomSuDung AND u.Hidden = Hidden;
+  SELECT n;
+END //
+
+CREATE PROCEDURE st_User_SelectAll()
+BEGIN
+  SELECT * FROM tbUser u ORDER BY u.UserName;
+END //
+
+CREATE PROCEDURE st_User_SelectAll_Key()
+BEGIN
+  SELECT u.UserName FROM tbUser u ORDER BY u.UserName;
+END //
+
+CREATE PROCEDURE st_User_SelectAll_Hidden(IN Hidden BOOLEAN)
+BEGIN
+  SELECT * FROM tbUser u WHERE u.Hidden = Hidden ORDER BY u.UserName;
+END //
+
+CREATE PROCEDURE st_User_SelectByID(IN UserName VARCHAR(100))
+BEGIN
+  SELECT * FROM tbUser u WHERE u.UserName = UserName;
+END //
+
+CREATE PROCEDURE st_User_SelectByNhomSuDung(IN NhomSuDung INT, IN Hidden BOOLEAN)
+BEGIN
+  SELECT * FROM tbUser u WHERE u.NhomSuDung = NhomSuDung AND u.Hidden = Hidden ORDER BY u.UserName;
+END //
+
+CREATE PROCEDURE st_User_SelectByNhomSuDung_All(IN NhomSuDung INT)
+BEGIN
+  SELECT * FROM tbUser u WHERE u.NhomSuDung = NhomSuDung ORDER BY u.UserName;
+END //
+
+-- ============== tbCauHinh (Cls_CauHinh) ==============
+
+CREATE TABLE tbCauHinh (
+  ID INT PRIMARY KEY,
+  ThamSo VARCHAR(30),
+  GiaTri VARCHAR(100),
+  Hidden BOOLEAN NOT NULL DEFAULT 0
+) ENGINE=InnoDB //
+
+CREATE PROCEDURE st_CauHinh_Insert(IN ID INT, IN ThamSo VARCHAR(30), IN GiaTri VARCHAR(100), IN Hidden BOOLEAN)
+BEGIN
+  INSERT INTO tbCauHinh (ID, ThamSo, GiaTri, Hidden) VALUES (ID, ThamSo, GiaTri, Hidden);
+END //
+
+CREATE PROCEDURE st_CauHinh_Update(IN ID_find INT, IN ID INT, IN ThamSo VARCHAR(30), IN GiaTri VARCHAR(100))
+BEGIN
+  UPDATE tbCauHinh h SET h.ID = ID, h.ThamSo = ThamSo, h.GiaTri = GiaTri WHERE h.ID = ID_find;
+END //
+
+CREATE PROCEDURE st_CauHinh_Update_Hidden(IN ID INT, IN Hidden BOOLEAN)
+BEGIN
+  UPDATE tbCauHinh h SET h.Hidden = Hidden WHERE h.ID = ID;
+END //
+
+CREATE PROCEDURE st_CauHinh_Delete(IN ID INT)
+BEGIN
+  DELETE h FROM tbCauHinh h WHERE h.ID = ID;
+END //
+
+CREATE PROCEDURE st_CauHinh_Count(IN Hidden BOOLEAN)
+BEGIN
+  DECLARE n INT;
+  SELECT COUNT(*) INTO n FROM tbCauHinh h WHERE h.Hidden = Hidden;
+  SELECT n;
+END //
+
+CREATE PROCEDURE st_CauHinh_Count_Key(IN ID INT)
+BEGIN
+  DECLARE n INT;
+  SELECT COUNT(*) INTO n FROM tbCauHinh h WHERE h.ID = ID;
+  SELECT n;
+END //
+
+CREATE PROCEDURE st_CauHinh_SelectAll()
+BEGIN
+  SELECT * FROM tbCauHinh h ORDER BY h.ID;
+END //
+
+CREATE PROCEDURE st_CauHinh_SelectAll_Key()
+BEGIN
+  SELECT h.ID FROM tbCauHinh h ORDER BY h.ID;
+END //
+
+CREATE PROCEDURE st_CauHinh_SelectAll_Hidden(IN Hidden BOOLEAN)
+BEGIN
+  SELECT * FROM tbCauHinh h WHERE h.Hidden = Hidden ORDER BY h.ID;
+END //
+
+CREATE PROCEDURE st_CauHinh_SelectByID(IN ID INT)
+BEGIN
+  SELECT * FROM tbCauHinh h WHERE h.ID = ID;
+END //
+
 DELIMITER ;

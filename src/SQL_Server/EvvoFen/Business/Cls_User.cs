@@ -251,7 +251,7 @@ namespace Library.Business
 
             try
             {
-                string StrSQL = "SELECT * FROM tbUser" + strWhere + " Order By Time_Sort DESC,Id Desc";
+                string StrSQL = "SELECT * FROM tbUser" + strWhere;
                 return getDataTable_SQL_pro(StrSQL);
             }
             catch (SqlException)
