@@ -2,15 +2,13 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
 using Library.Business;
+using static Library.Tests.Tables;
 
 namespace Library.Tests;
 
 // Users and configuration settings.
 public class AdminTests
 {
-    static string[] Column(DataTable table, string column) =>
-        table.Rows.Cast<DataRow>().Select(r => r[column].ToString()).ToArray();
-
     [Fact]
     public void ManagingUsers()
     {

@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Linq;
 using Library.Business;
+using static Library.Tests.Tables;
 
 namespace Library.Tests;
 
@@ -14,9 +15,6 @@ public class CatalogTests
         if (!Cls_LoaiHang.Exits_Key(category)) new Cls_LoaiHang(category, category, "Category " + category, false).doInsert();
         new Cls_HangHoa(position, code, "Product " + code, unit, category, 1, "", false).doInsert();
     }
-
-    static string[] Codes(DataTable table, string column) =>
-        table.Rows.Cast<DataRow>().Select(r => r[column].ToString()).ToArray();
 
     [Fact]
     public void ManagingConversions()
@@ -39,7 +37,7 @@ public class CatalogTests
         conversion.Hidden = true;
         Assert.Equal(1, conversion.doUpdateHidden());
         Assert.Equal(visible, Cls_DVTHoanDoi.countRows(false));
-        Assert.Contains(id.ToString(), Codes(Cls_DVTHoanDoi.getDataTable_Hidden(true), "Id"));
+        Assert.Contains(id.ToString(), Column(Cls_DVTHoanDoi.getDataTable_Hidden(true), "Id"));
 
         Assert.Equal(1, conversion.doDelete());
         Assert.False(Cls_DVTHoanDoi.Exits_Key(id));
@@ -55,7 +53,7 @@ public class CatalogTests
         new Cls_DVTHoanDoi("CG1", "CG3", 100, false).doInsert();
         new Cls_DVTHoanDoi("CG2", "CG3", 10, false).doInsert();
 
-        Assert.Equal(new[] { "CG2", "CG3" }, Codes(Cls_DVTHoanDoi.GetDVTHoanDoi_DVTGoc("CG1"), "MaDVT_HOANDOI").OrderBy(c => c));
+        Assert.Equal(new[] { "CG2", "CG3" }, Column(Cls_DVTHoanDoi.GetDVTHoanDoi_DVTGoc("CG1"), "MaDVT_HOANDOI").OrderBy(c => c));
         Assert.Equal(2, Cls_DVTHoanDoi.CountDVTHoanDoi_DVTGoc("CG1"));
         Assert.Equal(0, Cls_DVTHoanDoi.CountDVTHoanDoi_DVTGoc("CG3"));
     }
@@ -88,7 +86,7 @@ public class CatalogTests
         category = new Cls_LoaiHang { LoaiHang_find = 302, Hidden = true };
         Assert.Equal(1, category.doUpdateHidden());
         Assert.Equal(visible, Cls_LoaiHang.countRows(false));
-        Assert.Contains("302", Codes(Cls_LoaiHang.getDataTable_Hidden(true), "LoaiHang"));
+        Assert.Contains("302", Column(Cls_LoaiHang.getDataTable_Hidden(true), "LoaiHang"));
 
         Assert.Equal(1, category.doDelete());
         Assert.False(Cls_LoaiHang.Exits_Key(302));
@@ -127,7 +125,7 @@ public class CatalogTests
         product = new Cls_HangHoa { MaHangHoa_find = "PM3", Hidden = true };
         Assert.Equal(1, product.doUpdateHidden());
         Assert.Equal(visible - 1, Cls_HangHoa.countRows(false));
-        Assert.Contains("PM3", Codes(Cls_HangHoa.getDataTable_Hidden(true), "MaHangHoa"));
+        Assert.Contains("PM3", Column(Cls_HangHoa.getDataTable_Hidden(true), "MaHangHoa"));
 
         Assert.Equal(1, product.doDelete());
         Assert.False(Cls_HangHoa.Exits_Key("PM3"));
@@ -141,13 +139,13 @@ public class CatalogTests
         Product("PC3", 332, "PCU");
         new Cls_HangHoa { MaHangHoa_find = "PC1", Hidden = true }.doUpdateHidden();
 
-        Assert.Equal(new[] { "PC2", "PC1" }, Codes(Cls_HangHoa.getDataTable_With_LoaiHang(331), "MaHangHoa"));
-        Assert.Equal(new[] { "PC2" }, Codes(Cls_HangHoa.getDataTable_With_LoaiHang(331, false), "MaHangHoa"));
+        Assert.Equal(new[] { "PC2", "PC1" }, Column(Cls_HangHoa.getDataTable_With_LoaiHang(331), "MaHangHoa"));
+        Assert.Equal(new[] { "PC2" }, Column(Cls_HangHoa.getDataTable_With_LoaiHang(331, false), "MaHangHoa"));
         Assert.Equal(1, Cls_HangHoa.countByLoaiHang(331, true));
         Assert.Equal(0, Cls_HangHoa.countByLoaiHang(333, false));
 
         Assert.Equal(3, Cls_HangHoa.getDataTable_With_MaDVT("PCU").Rows.Count);
-        Assert.Equal(new[] { "PC2", "PC3" }, Codes(Cls_HangHoa.getDataTable_With_MaDVT("PCU", false), "MaHangHoa"));
+        Assert.Equal(new[] { "PC2", "PC3" }, Column(Cls_HangHoa.getDataTable_With_MaDVT("PCU", false), "MaHangHoa"));
         Assert.Equal(2, Cls_HangHoa.countByMaDVT("PCU", false));
     }
 
@@ -228,7 +226,7 @@ public class CatalogTests
         new Cls_HangHoa_DauKy("SP2", 2026, 8, false).doInsert();
 
         Assert.Equal(2, Cls_HangHoa_DauKy.getDataTable_With_MaHangHoa("SP1").Rows.Count);
-        Assert.Equal(new[] { "2025" }, Codes(Cls_HangHoa_DauKy.getDataTable_With_MaHangHoa("SP1", false), "Nam"));
+        Assert.Equal(new[] { "2025" }, Column(Cls_HangHoa_DauKy.getDataTable_With_MaHangHoa("SP1", false), "Nam"));
         Assert.Equal(1, Cls_HangHoa_DauKy.countByMaHangHoa("SP1", true));
 
         DataRow row = Cls_HangHoa_DauKy.GetData_Has_TenHangHoa_And_TenDVT(2026).Select("MaHangHoa='SP2'")[0];

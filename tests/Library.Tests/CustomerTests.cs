@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Linq;
 using Library.Business;
+using static Library.Tests.Tables;
 
 namespace Library.Tests;
 
@@ -13,9 +14,6 @@ public class CustomerTests
         if (!Cls_LoaiKhachHang.Exits_Key(type)) new Cls_LoaiKhachHang(type, type, "Type " + type, false).doInsert();
         new Cls_KhachHang(code, name ?? "Customer " + code, type, "Hue", "0900", 0, false).doInsert();
     }
-
-    static string[] Column(DataTable table, string column) =>
-        table.Rows.Cast<DataRow>().Select(r => r[column].ToString()).ToArray();
 
     [Fact]
     public void ManagingCustomerTypes()

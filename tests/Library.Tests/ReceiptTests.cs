@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Linq;
 using Library.Business;
+using static Library.Tests.Tables;
 
 namespace Library.Tests;
 
@@ -26,9 +27,6 @@ public class ReceiptTests
         new Cls_NhapHangChiTiet_PhanChia(line, number, weight, -1, false).doInsert();
         return Cls_NhapHangChiTiet_PhanChia.getMaxIdAuto();
     }
-
-    static string[] Column(DataTable table, string column) =>
-        table.Rows.Cast<DataRow>().Select(r => r[column].ToString()).ToArray();
 
     [Fact]
     public void ManagingReceipts()

@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Linq;
 using Library.Business;
+using static Library.Tests.Tables;
 
 namespace Library.Tests;
 
@@ -21,9 +22,6 @@ public class SalesTests
         new Cls_XuatHangChiTiet(bill, product, quantity, price, unit, returned, false).doInsert();
         return Cls_XuatHangChiTiet.getMaxIdAuto();
     }
-
-    static string[] Column(DataTable table, string column) =>
-        table.Rows.Cast<DataRow>().Select(r => r[column].ToString()).ToArray();
 
     [Fact]
     public void ManagingBills()
