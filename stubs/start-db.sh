@@ -16,8 +16,9 @@ PATH=$PATH:/usr/sbin
 
 if ! mariadb-admin --socket="$sock" -u root ping >/dev/null 2>&1; then
   if [ ! -d "$data/mysql" ]; then
-    mkdir -p "$data"
-    mariadb-install-db --user="$(id -un)" --datadir="$data" --auth-root-authentication-method=normal >"$data/install.log" 2>&1
+    rm -rf "$data" && mkdir -p "$data"
+    mariadb-install-db --no-defaults --user="$(id -un)" --datadir="$data" --auth-root-authentication-method=normal \
+      >"$data/install.log" 2>&1 || { cat "$data/install.log"; exit 1; }
   fi
   nohup mariadbd --no-defaults --user="$(id -un)" --datadir="$data" --socket="$sock" \
     --bind-address=127.0.0.1 --port=3306 --pid-file="$data/mariadb.pid" \
