@@ -1,6 +1,7 @@
 -- The QuanLyKho database for MariaDB (stand-in for the application's SQL Server database):
 -- tables, views and stored procedures, named as the C# in src/ calls them.
 -- Loaded by stubs/start-db.sh into a new, empty database.
+-- Counts are selected through an INT variable: COUNT(*) is BIGINT here but INT on SQL Server, and the C# casts it with (int).
 
 SET NAMES utf8mb4;
 DELIMITER //
