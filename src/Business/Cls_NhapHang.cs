@@ -192,7 +192,7 @@ namespace Library.Business
             public static int getMaxIdAuto()
             {
                 SqlConnection sCnn = new AccessDB().Conn;
-                string sSQL = "SELECT MAX(ID_NhapHang) FROM tbNhapHang";
+                string sSQL = "SELECT COALESCE(MAX(ID_NhapHang),0) FROM tbNhapHang";
                 SqlCommand sCmd = new SqlCommand(sSQL, sCnn);
                 sCmd.CommandType = CommandType.Text;
                 try

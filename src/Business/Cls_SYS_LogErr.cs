@@ -169,7 +169,7 @@ namespace Library.Business
         public static int getMaxIdAuto()
         {
             SqlConnection CN = new AccessDB().Conn;            
-            string sSQL = "SELECT MAX(Id) FROM " + TABLE_NAME;
+            string sSQL = "SELECT COALESCE(MAX(Id),0) FROM " + TABLE_NAME;
             SqlCommand CM = new SqlCommand(sSQL, CN);
             CM.CommandType = CommandType.Text;            
             try

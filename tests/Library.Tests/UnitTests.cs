@@ -101,6 +101,18 @@ public class UnitTests
     }
 
     [Fact]
+    public void MaxIdOfAnEmptyTableIsZero()
+    {
+        foreach (string table in new[] { "tbNhapHangChiTiet_PhanChia", "tbNhapHangChiTiet", "tbNhapHang", "tbXuatHangChiTiet", "tbXuatHang",
+                     "tbKhachHang_TraNo", "tbKhachHang_DauKy", "tbDonGiaKhachHang", "tbHangHoa_DauKy", "tbDVTHoanDoi", "tbSYS_LogErr" })
+            DBcommon.doSQL("DELETE FROM " + table);
+
+        Assert.Equal(new int[11], new[] { Cls_NhapHangChiTiet_PhanChia.getMaxIdAuto(), Cls_NhapHangChiTiet.getMaxIdAuto(), Cls_NhapHang.getMaxIdAuto(),
+            Cls_XuatHangChiTiet.getMaxIdAuto(), Cls_XuatHang.getMaxIdAuto(), Cls_KhachHang_TraNo.getMaxIdAuto(), Cls_KhachHang_DauKy.getMaxIdAuto(),
+            Cls_DonGiaKhachHang.getMaxIdAuto(), Cls_HangHoa_DauKy.getMaxIdAuto(), Cls_DVTHoanDoi.getMaxIdAuto(), Cls_SYS_LogErr.getMaxIdAuto() });
+    }
+
+    [Fact]
     public void LongMessageIsCutToTheLogColumn()
     {
         Assert.Null(Cls_DVT.getDataTable_Where("MaDVT = '" + new string('y', 300) + "' AND NoSuchColumn = 1", ""));

@@ -162,7 +162,7 @@ namespace Library.Business
 		public static int getMaxIdAuto()
 		{
 			SqlConnection cnn = new AccessDB().Conn;
-			string strSQL ="SELECT MAX(ID_DonGiaKhachHang) FROM tbDonGiaKhachHang";
+			string strSQL ="SELECT COALESCE(MAX(ID_DonGiaKhachHang),0) FROM tbDonGiaKhachHang";
 			SqlCommand cmd = new SqlCommand(strSQL,cnn);
 			cmd.CommandType=CommandType.Text;
 			try

@@ -244,7 +244,7 @@ namespace Library.Business
         public static int getMaxIdAuto()
         {
             SqlConnection Con = new AccessDB().Conn;
-            string sSQLCom = "SELECT MAX(ID_XuatHang) FROM tbXuatHang";
+            string sSQLCom = "SELECT COALESCE(MAX(ID_XuatHang),0) FROM tbXuatHang";
             SqlCommand Com = new SqlCommand(sSQLCom, Con);
             Com.CommandType = CommandType.Text;
             try

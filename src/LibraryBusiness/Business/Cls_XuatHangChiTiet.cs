@@ -334,7 +334,7 @@ namespace Library.Business
         public static int getMaxIdAuto()
         {
             SqlConnection Conn = new AccessDB().Conn;
-            string strSQL = "SELECT MAX(ID_XuatHang_CT) FROM tbXuatHangChiTiet";
+            string strSQL = "SELECT COALESCE(MAX(ID_XuatHang_CT),0) FROM tbXuatHangChiTiet";
             SqlCommand Comm = new SqlCommand(strSQL, Conn);
             Comm.CommandType = CommandType.Text;
             try

@@ -163,7 +163,7 @@ namespace Library.Business
         public static int getMaxIdAuto()
         {
             SqlConnection conn = new AccessDB().Conn;
-            string sql = "SELECT MAX(Id) FROM " + TABLE_NAME;
+            string sql = "SELECT COALESCE(MAX(Id),0) FROM " + TABLE_NAME;
             SqlCommand cmd = new SqlCommand(sql, conn) { CommandType = CommandType.Text };
             try
             {

@@ -301,7 +301,7 @@ namespace Library.Business
         public static int getMaxIdAuto()
         {
             SqlConnection conn = new AccessDB().Conn;
-            string sSQL = "SELECT MAX(ID_NHPC) FROM tbNhapHangChiTiet_PhanChia";
+            string sSQL = "SELECT COALESCE(MAX(ID_NHPC),0) FROM tbNhapHangChiTiet_PhanChia";
             SqlCommand cmd = new SqlCommand(sSQL, conn);
             cmd.CommandType = CommandType.Text;
             try

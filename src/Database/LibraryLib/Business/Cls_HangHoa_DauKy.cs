@@ -155,7 +155,7 @@ namespace Library.Business
         public static int getMaxIdAuto()
         {
             var cn = new AccessDB().Conn;
-            string sSQL = "SELECT MAX(ID) FROM tbHangHoa_DauKy";
+            string sSQL = "SELECT COALESCE(MAX(ID),0) FROM tbHangHoa_DauKy";
             var cm = new SqlCommand(sSQL, cn) { CommandType = CommandType.Text };
             try
             {

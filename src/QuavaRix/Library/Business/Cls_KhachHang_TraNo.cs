@@ -206,7 +206,7 @@ namespace Library.Business
         public static int getMaxIdAuto()
         {
             SqlConnection myConnection = new AccessDB().Conn;
-            string sSQL = "SELECT MAX(ID) FROM tbKhachHang_TraNo";
+            string sSQL = "SELECT COALESCE(MAX(ID),0) FROM tbKhachHang_TraNo";
 
             SqlCommand myCommand = new SqlCommand(sSQL, myConnection);
             myCommand.CommandType = CommandType.Text;

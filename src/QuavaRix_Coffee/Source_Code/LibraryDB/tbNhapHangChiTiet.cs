@@ -201,7 +201,7 @@ namespace Library.Business
         public static int getMaxIdAuto()
         {
             SqlConnection conn = new AccessDB().Conn;
-            string sSQL = "SELECT MAX(ID_NhapHangCT) FROM tbNhapHangChiTiet";
+            string sSQL = "SELECT COALESCE(MAX(ID_NhapHangCT),0) FROM tbNhapHangChiTiet";
             SqlCommand comm = new SqlCommand(sSQL, conn);
             comm.CommandType = CommandType.Text;
 

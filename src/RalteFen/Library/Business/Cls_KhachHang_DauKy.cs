@@ -231,7 +231,7 @@ namespace Library.Business
         public static int getMaxIdAuto()
         {
             SqlConnection myConnection = new AccessDB().Conn;
-            string sqlStr = "SELECT MAX(ID) FROM tbKhachHang_DauKy";
+            string sqlStr = "SELECT COALESCE(MAX(ID),0) FROM tbKhachHang_DauKy";
             SqlCommand myCommand = new SqlCommand(sqlStr, myConnection);
             myCommand.CommandType = CommandType.Text;
             try
