@@ -224,6 +224,7 @@ public class CatalogTests
         new Cls_HangHoa_DauKy("SP1", 2025, 12, false).doInsert();
         new Cls_HangHoa_DauKy("SP1", 2026, 30, true).doInsert();
         new Cls_HangHoa_DauKy("SP2", 2026, 8, false).doInsert();
+        new Cls_HangHoa_DauKy("SP2", 2027, 12.5, false).doInsert();
 
         Assert.Equal(2, Cls_HangHoa_DauKy.getDataTable_With_MaHangHoa("SP1").Rows.Count);
         Assert.Equal(new[] { "2025" }, Column(Cls_HangHoa_DauKy.getDataTable_With_MaHangHoa("SP1", false), "Nam"));
@@ -236,6 +237,7 @@ public class CatalogTests
         Assert.Equal(1, Cls_HangHoa_DauKy.Count_MaHang_And_Nam("SP1", 2025));
         Assert.Equal(0, Cls_HangHoa_DauKy.Count_MaHang_And_Nam("SP2", 2025));
         Assert.Equal(30, Cls_HangHoa_DauKy.GetSoDuDauKy("SP1", 2026));
+        Assert.Equal(12.5, Cls_HangHoa_DauKy.GetSoDuDauKy("SP2", 2027));
     }
 
     [Fact]

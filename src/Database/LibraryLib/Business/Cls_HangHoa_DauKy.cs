@@ -596,14 +596,14 @@ namespace Library.Business
                 return 0;
             }
         }
-        public static int GetSoDuDauKy(String maHangHoa, int nam)
+        public static double GetSoDuDauKy(String maHangHoa, int nam)
         {
             try
             {
                 String sSQL = "Select TonDauKy From tbHangHoa_DauKy WHERE MaHangHoa=@MaHangHoa AND  Nam=" + nam;
                 SqlParameter param = new SqlParameter(fn_MaHangHoa, SqlDbType.NVarChar, len_MaHangHoa);
                 param.Value = maHangHoa; 
-                return Convert.ToInt32(DBcommon.GetValue_SQL(sSQL, new SqlParameter[] { param }));
+                return Convert.ToDouble(DBcommon.GetValue_SQL(sSQL, new SqlParameter[] { param }));
             }
             catch
             {
