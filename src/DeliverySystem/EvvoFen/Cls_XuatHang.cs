@@ -804,8 +804,7 @@ namespace Library.Business
             Cls_XuatHangChiTiet.XoaXuatHangChiTiet(idXuatHang);
             Cls_XuatHang xuathang = new Cls_XuatHang();
             xuathang.ID_XuatHang_find = idXuatHang;
-            xuathang.doDelete();
-            return true;
+            return xuathang.doDelete() == 1;
         }
         public static void Update_TenKhachHang(string maKhachHang,string tenKhachHang)
         {
