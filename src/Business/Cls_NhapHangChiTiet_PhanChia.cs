@@ -6,7 +6,7 @@ namespace Library.Business
 {
 	public class Cls_NhapHangChiTiet_PhanChia
 	{
-		#region "Khaỉo stored"	
+		#region "Khai báo stored"	
 		protected const String st_NhapHangChiTiet_PhanChia_Insert	        = "st_NhapHangChiTiet_PhanChia_Insert";			
 		protected const String st_NhapHangChiTiet_PhanChia_Update           = "st_NhapHangChiTiet_PhanChia_Update";
 		protected const String st_NhapHangChiTiet_PhanChia_Update_Hidden    = "st_NhapHangChiTiet_PhanChia_Update_Hidden";
@@ -18,7 +18,7 @@ namespace Library.Business
 		protected const String TABLE_NAME = "tbNhapHangChiTiet_PhanChia";
 		#endregion
 
-		#region"Khaỉo table PhanChia"
+		#region"Khai báo table PhanChia"
 			public const String fn_ID_NHPC = "ID_NHPC";
 			public const int len_ID_NHPC = 4;
 			public const String fn_ID_NhapHangCT = "ID_NhapHangCT";
@@ -32,7 +32,7 @@ namespace Library.Business
             public const String fn_Hidden = "Hidden";
             public const int len_Hidden = 1;
 		#endregion
-		#region"Khaỉo bi˙ến"
+		#region"Khai báo biến"
 	
 			protected String sSQL;
 			private int _iD_NHPC_find;
@@ -209,7 +209,7 @@ namespace Library.Business
         #region "Truy xuất dữ liệu"
 
         /// <summary>
-        /// Hàm dùng để đếm số lượng hàng của grid hiên thị
+        /// Hàm dùng để đếm số lượng hàng của grid hiển thị
         /// </summary>
         public static int countRows(bool Hidden)
         {
@@ -236,7 +236,7 @@ namespace Library.Business
             }
         }
         /// <summary>
-        /// Hàm kỉm tra gi˘ chính có kết quả trả về khi gọi stored 
+        /// Hàm kiểm tra khóa chính có kết quả trả về khi gọi stored 
         /// </summary>
 		public bool Exits_Key()    
 		{
@@ -266,7 +266,7 @@ namespace Library.Business
 		}
 
         /// <summary>
-        /// Hàm kỉm tra gi˘ chính có kết quả trả về khi gọi stored 
+        /// Hàm kiểm tra khóa chính có kết quả trả về khi gọi stored 
         /// </summary>
 		public static bool Exits_Key(int key_ID_NHPC)
 		{
@@ -348,7 +348,7 @@ namespace Library.Business
         }
 
         /// <summary>
-        /// Hàm lấy tất cả các gi˘ chính từ database 
+        /// Hàm lấy tất cả các khóa chính từ database 
         /// </summary>
         public static DataTable getDataTable_My_Key()
         {
@@ -377,7 +377,7 @@ namespace Library.Business
         }
 
         /// <summary>
-        /// Hàm lấy các gi˘ chính từ database xét điều kiện
+        /// Hàm lấy các khóa chính từ database xét điều kiện
         /// </summary>
         /// <param name="strWhere">strWhere</param>
         public static DataTable getDataTable_Time( string strWhere)
@@ -490,7 +490,7 @@ namespace Library.Business
         }
 
         /// <summary>
-        /// Hàm lấy table theo gi˘ chính
+        /// Hàm lấy table theo khóa chính
         /// </summary>
         /// <param name="key_ID_NHPC">key_ID_NHPC</param>
         public static DataTable getDataTable_My(int key_ID_NHPC)
