@@ -88,8 +88,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                Log_DB l = new Log_DB();
-                l.setLog(TABLE_NAME, ex.Message);
+                new Log_DB().setLog(TABLE_NAME, ex.Message);
                 throw ex;
             }
             finally
@@ -116,8 +115,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                Log_DB l = new Log_DB();
-                l.setLog(TABLE_NAME, ex.Message);
+                new Log_DB().setLog(TABLE_NAME, ex.Message);
                 throw ex;
             }
             finally
@@ -145,8 +143,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                Log_DB l = new Log_DB();
-                l.setLog(TABLE_NAME, ex.Message);
+                new Log_DB().setLog(TABLE_NAME, ex.Message);
                 throw ex;
             }
             finally
@@ -175,8 +172,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                Log_DB l = new Log_DB();
-                l.setLog(TABLE_NAME, ex.Message);
+                new Log_DB().setLog(TABLE_NAME, ex.Message);
                 throw ex;
             }
             finally
@@ -205,8 +201,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                Log_DB l = new Log_DB();
-                l.setLog(TABLE_NAME, ex.Message);
+                new Log_DB().setLog(TABLE_NAME, ex.Message);
                 throw ex;
             }
             finally
@@ -265,8 +260,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                Log_DB l = new Log_DB();
-                l.setLog(TABLE_NAME, sSQL + " - " + ex.Message);
+                new Log_DB().setLog(TABLE_NAME, sSQL + " - " + ex.Message);
                 throw ex;
             }
             finally
@@ -297,8 +291,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                Log_DB l = new Log_DB();
-                l.setLog(TABLE_NAME, ex.Message);
+                new Log_DB().setLog(TABLE_NAME, ex.Message);
                 throw ex;
             }
             finally
@@ -330,8 +323,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                Log_DB l = new Log_DB();
-                l.setLog(TABLE_NAME, ex.Message);
+                new Log_DB().setLog(TABLE_NAME, ex.Message);
                 throw ex;
             }
             finally
@@ -365,8 +357,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                Log_DB l = new Log_DB();
-                l.setLog(TABLE_NAME, ex.Message);
+                new Log_DB().setLog(TABLE_NAME, ex.Message);
                 throw ex;
             }
             finally
@@ -422,8 +413,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                Log_DB l = new Log_DB();
-                l.setLog(TABLE_NAME, ex.Message);
+                new Log_DB().setLog(TABLE_NAME, ex.Message);
                 throw ex;
             }
             finally
@@ -455,8 +445,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                Log_DB l = new Log_DB();
-                l.setLog(TABLE_NAME, ex.Message);
+                new Log_DB().setLog(TABLE_NAME, ex.Message);
                 throw ex;
             }
             finally
@@ -484,8 +473,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                Log_DB l = new Log_DB();
-                l.setLog(TABLE_NAME, ex.Message);
+                new Log_DB().setLog(TABLE_NAME, ex.Message);
                 throw ex;
             }
             finally
@@ -514,8 +502,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                Log_DB l = new Log_DB();
-                l.setLog(TABLE_NAME, ex.Message);
+                new Log_DB().setLog(TABLE_NAME, ex.Message);
                 return -1;
             }
             finally
@@ -543,8 +530,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                Log_DB l = new Log_DB();
-                l.setLog(TABLE_NAME, ex.Message);
+                new Log_DB().setLog(TABLE_NAME, ex.Message);
                 return -1;
             }
             finally

@@ -198,8 +198,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                MyLog.Log_DB LogWrite_err = new MyLog.Log_DB();
-                LogWrite_err.setLog(TABLE_NAME, ex.Message);
+                new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
                 throw ex;
             }
             finally
@@ -229,8 +228,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                MyLog.Log_DB LogWrite_err = new MyLog.Log_DB();
-                LogWrite_err.setLog(TABLE_NAME, ex.Message);
+                new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
                 throw ex;
             }
             finally
@@ -259,8 +257,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                MyLog.Log_DB LogWrite_err = new MyLog.Log_DB();
-                LogWrite_err.setLog(TABLE_NAME, ex.Message);
+                new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
                 throw ex;
             }
             finally
@@ -291,8 +288,7 @@ namespace Library.Business
            
             catch (SqlException ex)
             {
-                MyLog.Log_DB LogWrite_err = new MyLog.Log_DB();
-                LogWrite_err.setLog(TABLE_NAME, ex.Message);
+                new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
                 throw ex;
             }
             finally
@@ -321,8 +317,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                MyLog.Log_DB LogWrite_err = new MyLog.Log_DB();
-                LogWrite_err.setLog(TABLE_NAME, ex.Message);
+                new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
                 throw ex;
             }
             finally
@@ -346,8 +341,7 @@ namespace Library.Business
             catch (SqlException ex)
             {
 
-                MyLog.Log_DB LogWrite_err = new MyLog.Log_DB();
-                LogWrite_err.setLog(TABLE_NAME, ex.Message);
+                new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
                 throw ex;
             }
         }
@@ -364,8 +358,7 @@ namespace Library.Business
             catch (SqlException ex)
             {
 
-                MyLog.Log_DB LogWrite_err = new MyLog.Log_DB();
-                LogWrite_err.setLog(TABLE_NAME, ex.Message);
+                new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
                 throw ex;
             }
         }
@@ -424,8 +417,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                MyLog.Log_DB LogWrite_err = new MyLog.Log_DB();
-                LogWrite_err.setLog(TABLE_NAME, sSQL + " - " + ex.Message);
+                new MyLog.Log_DB().setLog(TABLE_NAME, sSQL + " - " + ex.Message);
 
                 throw ex;
             }
@@ -454,8 +446,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                MyLog.Log_DB LogWrite_err = new MyLog.Log_DB();
-                LogWrite_err.setLog(TABLE_NAME, ex.Message);
+                new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
                 throw ex;
             }
             finally
@@ -485,8 +476,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                MyLog.Log_DB LogWrite_err = new MyLog.Log_DB();
-                LogWrite_err.setLog(TABLE_NAME, ex.Message);
+                new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
                 throw ex;
             }
             finally
@@ -519,8 +509,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                MyLog.Log_DB LogWrite_err = new MyLog.Log_DB();
-                LogWrite_err.setLog(TABLE_NAME, ex.Message);
+                new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
 
                 throw ex;
             }
@@ -548,8 +537,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                MyLog.Log_DB LogWrite_err = new MyLog.Log_DB();
-                LogWrite_err.setLog(TABLE_NAME, ex.Message);
+                new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
 
                 throw ex;
             }
@@ -576,8 +564,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                MyLog.Log_DB LogWrite_err = new MyLog.Log_DB();
-                LogWrite_err.setLog(TABLE_NAME, ex.Message);
+                new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
                 return "";
             }
 
@@ -610,8 +597,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                MyLog.Log_DB LogWrite_err = new MyLog.Log_DB();
-                LogWrite_err.setLog(TABLE_NAME, ex.Message);
+                new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
 
                 throw ex;
             }
@@ -643,8 +629,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                MyLog.Log_DB LogWrite_err = new MyLog.Log_DB();
-                LogWrite_err.setLog(TABLE_NAME, ex.Message);
+                new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
 
                 return null;
             }
@@ -673,8 +658,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                MyLog.Log_DB LogWrite_err = new MyLog.Log_DB();
-                LogWrite_err.setLog(TABLE_NAME, ex.Message);
+                new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
                 throw ex;
             }
             finally
@@ -706,8 +690,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                MyLog.Log_DB LogWrite_err = new MyLog.Log_DB();
-                LogWrite_err.setLog(TABLE_NAME, ex.Message);
+                new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
 
                 throw ex;
             }
@@ -739,8 +722,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                MyLog.Log_DB LogWrite_err = new MyLog.Log_DB();
-                LogWrite_err.setLog(TABLE_NAME, ex.Message);
+                new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
 
                 return null;
             }
@@ -769,8 +751,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                MyLog.Log_DB LogWrite_err = new MyLog.Log_DB();
-                LogWrite_err.setLog(TABLE_NAME, ex.Message);
+                new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
                 throw ex;
             }
             finally
@@ -833,8 +814,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                MyLog.Log_DB LogWrite_err = new MyLog.Log_DB();
-                LogWrite_err.setLog(TABLE_NAME, ex.Message);
+                new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
                 throw ex;
             }
              finally
@@ -868,8 +848,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                MyLog.Log_DB LogWrite_err = new MyLog.Log_DB();
-                LogWrite_err.setLog(TABLE_NAME, ex.Message);
+                new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
                 throw ex;
             }
             finally
@@ -901,8 +880,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                MyLog.Log_DB LogWrite_err = new MyLog.Log_DB();
-                LogWrite_err.setLog(TABLE_NAME, ex.Message);
+                new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
                 throw ex;
             }
             finally
@@ -932,8 +910,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                MyLog.Log_DB LogWrite_err = new MyLog.Log_DB();
-                LogWrite_err.setLog(TABLE_NAME, ex.Message);
+                new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
                 return -1;
             }
             finally
@@ -963,8 +940,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                MyLog.Log_DB LogWrite_err = new MyLog.Log_DB();
-                LogWrite_err.setLog(TABLE_NAME, ex.Message);
+                new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
                 return -1;
             }
             finally
@@ -992,8 +968,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                MyLog.Log_DB LogWrite_err = new MyLog.Log_DB();
-                LogWrite_err.setLog(TABLE_NAME, ex.Message);
+                new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
                 return -1;
             }
             finally
@@ -1035,8 +1010,7 @@ namespace Library.Business
             }
             catch (Exception ex)
             {
-                MyLog.Log_DB LogWrite_err = new MyLog.Log_DB();
-                LogWrite_err.setLog(TABLE_NAME, ex.Message);
+                new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
                 return false;
             }
             finally

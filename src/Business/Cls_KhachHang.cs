@@ -226,8 +226,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                Log_DB log = new Log_DB();
-                log.setLog(TABLE_NAME, ex.Message);
+                new Log_DB().setLog(TABLE_NAME, ex.Message);
                 throw ex;
             }
             finally
@@ -264,8 +263,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                Log_DB log = new Log_DB();
-                log.setLog(TABLE_NAME, ex.Message);
+                new Log_DB().setLog(TABLE_NAME, ex.Message);
                 throw ex;
             }
             finally
@@ -301,8 +299,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                Log_DB log = new Log_DB();
-                log.setLog(TABLE_NAME, ex.Message);
+                new Log_DB().setLog(TABLE_NAME, ex.Message);
                 throw ex;
             }
             finally
@@ -338,8 +335,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                Log_DB log = new Log_DB();
-                log.setLog(TABLE_NAME, ex.Message);
+                new Log_DB().setLog(TABLE_NAME, ex.Message);
                 throw ex;
             }
             finally
@@ -375,8 +371,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                Log_DB log = new Log_DB();
-                log.setLog(TABLE_NAME, ex.Message);
+                new Log_DB().setLog(TABLE_NAME, ex.Message);
                 throw ex;
             }
             finally
@@ -456,8 +451,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                Log_DB log = new Log_DB();
-                log.setLog(TABLE_NAME, sSQL + " - " + ex.Message);
+                new Log_DB().setLog(TABLE_NAME, sSQL + " - " + ex.Message);
                 throw ex;
             }
             finally
@@ -498,8 +492,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                Log_DB log = new Log_DB();
-                log.setLog(TABLE_NAME, ex.Message);
+                new Log_DB().setLog(TABLE_NAME, ex.Message);
                 throw ex;
             }
             finally
@@ -542,8 +535,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                Log_DB log = new Log_DB();
-                log.setLog(TABLE_NAME, ex.Message);
+                new Log_DB().setLog(TABLE_NAME, ex.Message);
                 throw ex;
             }
             finally
@@ -590,8 +582,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                Log_DB log = new Log_DB();
-                log.setLog(TABLE_NAME, ex.Message);
+                new Log_DB().setLog(TABLE_NAME, ex.Message);
                 throw ex;
             }
             finally
@@ -632,8 +623,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                Log_DB log = new Log_DB();
-                log.setLog(TABLE_NAME, ex.Message);
+                new Log_DB().setLog(TABLE_NAME, ex.Message);
                 throw ex;
             }
             finally
@@ -671,8 +661,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                Log_DB log = new Log_DB();
-                log.setLog(TABLE_NAME, ex.Message);
+                new Log_DB().setLog(TABLE_NAME, ex.Message);
                 return null;
             }
             finally
@@ -709,8 +698,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                Log_DB log = new Log_DB();
-                log.setLog(TABLE_NAME, ex.Message);
+                new Log_DB().setLog(TABLE_NAME, ex.Message);
                 throw ex;
             }
             finally
@@ -788,8 +776,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                Log_DB log = new Log_DB();
-                log.setLog(TABLE_NAME, ex.Message);
+                new Log_DB().setLog(TABLE_NAME, ex.Message);
                 throw ex;
             }
             finally
@@ -831,8 +818,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                Log_DB log = new Log_DB();
-                log.setLog(TABLE_NAME, ex.Message);
+                new Log_DB().setLog(TABLE_NAME, ex.Message);
                 throw ex;
             }
             finally
@@ -869,8 +855,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                Log_DB log = new Log_DB();
-                log.setLog(TABLE_NAME, ex.Message);
+                new Log_DB().setLog(TABLE_NAME, ex.Message);
                 throw ex;
             }
             finally
@@ -906,8 +891,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                Log_DB log = new Log_DB();
-                log.setLog(TABLE_NAME, ex.Message);
+                new Log_DB().setLog(TABLE_NAME, ex.Message);
                 return -1;
             }
             finally
@@ -943,8 +927,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                Log_DB log = new Log_DB();
-                log.setLog(TABLE_NAME, ex.Message);
+                new Log_DB().setLog(TABLE_NAME, ex.Message);
                 return -1;
             }
             finally

@@ -98,8 +98,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                MyLog.Log_DB logTable = new MyLog.Log_DB();
-                logTable.setLog(TABLE_NAME, ex.Message);
+                new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
                 throw ex;
             }
             finally { if (cmd != null) cmd.Dispose(); if (conn != null) conn.Close(); }
@@ -120,8 +119,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                MyLog.Log_DB logTable = new MyLog.Log_DB();
-                logTable.setLog(TABLE_NAME, ex.Message);
+                new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
                 throw ex;
             }
             finally { if (cmd != null) cmd.Dispose(); if (conn != null) conn.Close(); }
@@ -143,8 +141,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                MyLog.Log_DB logTable = new MyLog.Log_DB();
-                logTable.setLog(TABLE_NAME, ex.Message);
+                new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
                 throw ex;
             }
             finally { if (cmd != null) cmd.Dispose(); if (conn != null) conn.Close(); }
@@ -166,8 +163,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                MyLog.Log_DB logTable = new MyLog.Log_DB();
-                logTable.setLog(TABLE_NAME, ex.Message);
+                new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
                 throw ex;
             }
             finally { if (cmd != null) cmd.Dispose(); if (conn != null) conn.Close(); }
@@ -190,8 +186,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                MyLog.Log_DB logTable = new MyLog.Log_DB();
-                logTable.setLog(TABLE_NAME, ex.Message);
+                new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
                 throw ex;
             }
             finally { if (cmd != null) cmd.Dispose(); if (conn != null) conn.Close(); }
@@ -245,8 +240,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                MyLog.Log_DB logTable = new MyLog.Log_DB();
-                logTable.setLog(TABLE_NAME, sSQL + " - " + ex.Message);
+                new MyLog.Log_DB().setLog(TABLE_NAME, sSQL + " - " + ex.Message);
                 throw ex;
             }
             finally
@@ -272,8 +266,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                MyLog.Log_DB logTable = new MyLog.Log_DB();
-                logTable.setLog(TABLE_NAME, ex.Message);
+                new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
                 throw ex;
             }
             finally { if (tb != null) tb.Dispose(); if (cmd != null) cmd.Dispose(); if (conn != null) conn.Close(); }
@@ -298,8 +291,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                MyLog.Log_DB logTable = new MyLog.Log_DB();
-                logTable.setLog(TABLE_NAME, ex.Message);
+                new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
                 throw ex;
             }
             finally { if (da != null) da.Dispose(); if (tb != null) tb.Dispose(); if (cmd != null) cmd.Dispose(); if (conn != null) conn.Close(); }
@@ -323,8 +315,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                MyLog.Log_DB logTable = new MyLog.Log_DB();
-                logTable.setLog(TABLE_NAME, ex.Message);
+                new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
                 throw ex;
             }
             finally { if (cmd != null) cmd.Dispose(); if (conn != null) conn.Close(); }
@@ -348,8 +339,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                MyLog.Log_DB logTable = new MyLog.Log_DB();
-                logTable.setLog(TABLE_NAME, ex.Message);
+                new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
                 throw ex;
             }
             finally { if (cmd != null) cmd.Dispose(); if (conn != null) conn.Close(); }
@@ -371,8 +361,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                MyLog.Log_DB logTable = new MyLog.Log_DB();
-                logTable.setLog(TABLE_NAME, ex.Message);
+                new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
                 return "";
             }
             finally { if (cmd != null) cmd.Dispose(); if (conn != null) conn.Close(); }
@@ -415,8 +404,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                MyLog.Log_DB logTable = new MyLog.Log_DB();
-                logTable.setLog(TABLE_NAME, ex.Message);
+                new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
                 throw ex;
             }
             finally { if (cmd != null) conn.Dispose(); if (conn != null) conn.Close(); }
@@ -439,8 +427,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                MyLog.Log_DB logTable = new MyLog.Log_DB();
-                logTable.setLog(TABLE_NAME, ex.Message);
+                new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
                 throw ex;
             }
             finally { if (cmd != null) conn.Dispose(); if (conn != null) conn.Close(); }
@@ -463,8 +450,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                MyLog.Log_DB logTable = new MyLog.Log_DB();
-                logTable.setLog(TABLE_NAME, ex.Message);
+                new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
                 throw ex;
             }
             finally { if (cmd != null) conn.Dispose(); if (conn != null) conn.Close(); }
@@ -488,8 +474,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                MyLog.Log_DB logTable = new MyLog.Log_DB();
-                logTable.setLog(TABLE_NAME, ex.Message);
+                new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
                 return -1;
             }
             finally { if (cmd != null) conn.Dispose(); if (conn != null) conn.Close(); }
@@ -512,8 +497,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                MyLog.Log_DB logTable = new MyLog.Log_DB();
-                logTable.setLog(TABLE_NAME, ex.Message);
+                new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
                 return -1;
             }
             finally { if (cmd != null) conn.Dispose(); if (conn != null) conn.Close(); }
@@ -535,8 +519,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                MyLog.Log_DB logTable = new MyLog.Log_DB();
-                logTable.setLog(TABLE_NAME, ex.Message);
+                new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
                 return -1;
             }
             finally { if (cmd != null) conn.Dispose(); if (conn != null) conn.Close(); }

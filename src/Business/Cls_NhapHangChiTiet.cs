@@ -139,8 +139,7 @@ namespace Library.Business
             catch (SqlException ex)
             {
 
-                MyLog.Log_DB _myLog = new MyLog.Log_DB();
-                _myLog.setLog(TABLE_NAME, ex.Message);
+                new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
 
                 throw ex;
             }
@@ -165,8 +164,7 @@ namespace Library.Business
             catch (SqlException ex)
             {
 
-                MyLog.Log_DB _myLog = new MyLog.Log_DB();
-                _myLog.setLog(TABLE_NAME, ex.Message);
+                new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
                 throw ex;
             }
             finally { if (comm != null) comm.Dispose(); if (conn != null) conn.Close(); }
@@ -190,8 +188,7 @@ namespace Library.Business
             catch (SqlException ex)
             {
 
-                MyLog.Log_DB _myLog = new MyLog.Log_DB();
-                _myLog.setLog(TABLE_NAME, ex.Message);
+                new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
                 throw ex;
             }
             finally { if (comm != null) comm.Dispose(); if (conn != null) conn.Close(); }
@@ -213,8 +210,7 @@ namespace Library.Business
             catch (SqlException ex)
             {
 
-                MyLog.Log_DB _myLog = new MyLog.Log_DB();
-                _myLog.setLog(TABLE_NAME, ex.Message);
+                new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
                 throw ex;
             }
             finally { if (comm != null) comm.Dispose(); if (conn != null) conn.Close(); }
@@ -238,8 +234,7 @@ namespace Library.Business
             catch (SqlException ex)
             {
 
-                MyLog.Log_DB _myLog = new MyLog.Log_DB();
-                _myLog.setLog(TABLE_NAME, ex.Message);
+                new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
                 throw ex;
             }
             finally { if (comm != null) comm.Dispose(); if (conn != null) conn.Close(); }
@@ -263,8 +258,7 @@ namespace Library.Business
             catch (SqlException ex)
             {
 
-                MyLog.Log_DB _myLog = new MyLog.Log_DB();
-                _myLog.setLog(TABLE_NAME, ex.Message);
+                new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
                 throw ex;
             }
             finally { if (comm != null) comm.Dispose(); if (conn != null) conn.Close(); }
@@ -319,8 +313,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                MyLog.Log_DB _myLog = new MyLog.Log_DB();
-                _myLog.setLog(TABLE_NAME, sSQL + " - " + ex.Message);
+                new MyLog.Log_DB().setLog(TABLE_NAME, sSQL + " - " + ex.Message);
                 throw ex;
             }
             finally { if (table != null) table.Dispose(); if (comm != null)  comm.Dispose(); if (conn != null) conn.Close(); }
@@ -345,8 +338,7 @@ namespace Library.Business
             catch (SqlException ex)
             {
 
-                MyLog.Log_DB _myLog = new MyLog.Log_DB();
-                _myLog.setLog(TABLE_NAME, ex.Message);
+                new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
                 throw ex;
             }
             finally { if (table != null) table.Dispose(); if (comm != null) comm.Dispose(); if (conn != null) conn.Close(); }
@@ -373,8 +365,7 @@ namespace Library.Business
             catch (SqlException ex)
             {
 
-                MyLog.Log_DB _myLog = new MyLog.Log_DB();
-                _myLog.setLog(TABLE_NAME, ex.Message);
+                new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
                 throw ex;
             }
             finally { if(adapter != null) adapter.Dispose(); if (table != null) table.Dispose(); if (comm != null) comm.Dispose(); if (conn != null) conn.Close(); }
@@ -401,8 +392,7 @@ namespace Library.Business
             catch (SqlException ex)
             {
 
-                MyLog.Log_DB _myLog = new MyLog.Log_DB();
-                _myLog.setLog(TABLE_NAME, ex.Message);
+                new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
                 throw ex;
             }
             finally { if (comm != null) comm.Dispose(); if (conn != null) conn.Close(); }
@@ -431,8 +421,7 @@ namespace Library.Business
             catch (SqlException ex)
             {
 
-                MyLog.Log_DB _myLog = new MyLog.Log_DB();
-                _myLog.setLog(TABLE_NAME, ex.Message);
+                new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
                 throw ex;
             }
             finally { if (comm != null) comm.Dispose(); if (conn != null) conn.Close(); }
@@ -460,8 +449,7 @@ namespace Library.Business
             catch (SqlException ex)
             {
 
-                MyLog.Log_DB _myLog = new MyLog.Log_DB();
-                _myLog.setLog(TABLE_NAME, ex.Message);
+                new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
                 return null;
             }
             finally { if (comm != null) comm.Dispose(); if (conn != null) conn.Close(); }
@@ -485,8 +473,7 @@ namespace Library.Business
             catch (SqlException ex)
             {
 
-                MyLog.Log_DB _myLog = new MyLog.Log_DB();
-                _myLog.setLog(TABLE_NAME, ex.Message);
+                new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
                 throw ex;
             }
             finally { if (comm != null) comm.Dispose(); if (conn != null) conn.Close(); }
@@ -515,8 +502,7 @@ namespace Library.Business
             catch (SqlException ex)
             {
 
-                MyLog.Log_DB _myLog = new MyLog.Log_DB();
-                _myLog.setLog(TABLE_NAME, ex.Message);
+                new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
                 throw ex;
             }
             finally { if (comm != null) comm.Dispose(); if (conn != null) conn.Close(); }
@@ -544,8 +530,7 @@ namespace Library.Business
             catch (SqlException ex)
             {
 
-                MyLog.Log_DB _myLog = new MyLog.Log_DB();
-                _myLog.setLog(TABLE_NAME, ex.Message);
+                new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
                 return null;
             }
             finally { if (comm != null) comm.Dispose(); if (conn != null) conn.Close(); }
@@ -569,8 +554,7 @@ namespace Library.Business
             catch (SqlException ex)
             {
 
-                MyLog.Log_DB _myLog = new MyLog.Log_DB();
-                _myLog.setLog(TABLE_NAME, ex.Message);
+                new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
                 throw ex;
             }
             finally { if (comm != null) comm.Dispose(); if (conn != null) conn.Close(); }
@@ -622,8 +606,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                MyLog.Log_DB _myLog = new MyLog.Log_DB();
-                _myLog.setLog(TABLE_NAME, ex.Message);
+                new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
                 throw ex;
             }
             finally { if (comm != null) conn.Dispose(); if (conn != null) conn.Close(); }
@@ -651,8 +634,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                MyLog.Log_DB _myLog = new MyLog.Log_DB();
-                _myLog.setLog(TABLE_NAME, ex.Message);
+                new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
                 throw ex;
             }
             finally { if (comm != null) conn.Dispose(); if (conn != null) conn.Close(); }
@@ -677,8 +659,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                MyLog.Log_DB _myLog = new MyLog.Log_DB();
-                _myLog.setLog(TABLE_NAME, ex.Message);
+                new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
                 throw ex;
             }
             finally { if (comm != null) conn.Dispose(); if (conn != null) conn.Close(); }
@@ -703,8 +684,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                MyLog.Log_DB _myLog = new MyLog.Log_DB();
-                _myLog.setLog(TABLE_NAME, ex.Message);
+                new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
                 return -1;
             }
             finally { if (comm != null) conn.Dispose(); if (conn != null) conn.Close(); }
@@ -727,8 +707,7 @@ namespace Library.Business
             }
             catch (SqlException ex)
             {
-                MyLog.Log_DB _myLog = new MyLog.Log_DB();
-                _myLog.setLog(TABLE_NAME, ex.Message);
+                new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
                 return -1;
             }
             finally { if (comm != null) conn.Dispose(); if (conn != null) conn.Close(); }

@@ -104,8 +104,7 @@ namespace Library.Business
             }
             catch (SqlException exc)
             {
-                Log_DB _Log_DB = new Log_DB();
-                _Log_DB.setLog(TABLE_NAME, exc.Message);
+                new Log_DB().setLog(TABLE_NAME, exc.Message);
                 throw exc;
             }
             finally
@@ -135,8 +134,7 @@ namespace Library.Business
             }
             catch (SqlException exc)
             {
-                Log_DB _Log_DB = new Log_DB();
-                _Log_DB.setLog(TABLE_NAME, exc.Message);
+                new Log_DB().setLog(TABLE_NAME, exc.Message);
                 throw exc;
             }
             finally
@@ -165,8 +163,7 @@ namespace Library.Business
             }
             catch (SqlException exc)
             {
-                Log_DB _Log_DB = new Log_DB();
-                _Log_DB.setLog(TABLE_NAME, exc.Message);
+                new Log_DB().setLog(TABLE_NAME, exc.Message);
                 throw exc;
             }
             finally
@@ -202,8 +199,7 @@ namespace Library.Business
             }
             catch (SqlException exc)
             {
-                Log_DB _Log_DB = new Log_DB();
-                _Log_DB.setLog(TABLE_NAME, exc.Message);
+                new Log_DB().setLog(TABLE_NAME, exc.Message);
                 throw exc;
             }
             finally
@@ -234,8 +230,7 @@ namespace Library.Business
             }
             catch (SqlException exc)
             {
-                Log_DB _Log_DB = new Log_DB();
-                _Log_DB.setLog(TABLE_NAME, exc.Message);
+                new Log_DB().setLog(TABLE_NAME, exc.Message);
                 throw exc;
             }
             finally
@@ -302,8 +297,7 @@ namespace Library.Business
             }
             catch (SqlException exc)
             {
-                Log_DB _Log_DB = new Log_DB();
-                _Log_DB.setLog(TABLE_NAME, sSQL + " - " + exc.Message);
+                new Log_DB().setLog(TABLE_NAME, sSQL + " - " + exc.Message);
                 throw exc;
             }
             finally
@@ -333,8 +327,7 @@ namespace Library.Business
             }
             catch (SqlException exc)
             {
-                Log_DB _Log_DB = new Log_DB();
-                _Log_DB.setLog(TABLE_NAME, exc.Message);
+                new Log_DB().setLog(TABLE_NAME, exc.Message);
                 throw exc;
             }
             finally
@@ -367,8 +360,7 @@ namespace Library.Business
             }
             catch (SqlException exc)
             {
-                Log_DB _Log_DB = new Log_DB();
-                _Log_DB.setLog(TABLE_NAME, exc.Message);
+                new Log_DB().setLog(TABLE_NAME, exc.Message);
                 throw exc;
             }
             finally
@@ -401,8 +393,7 @@ namespace Library.Business
             }
             catch (SqlException exc)
             {
-                Log_DB _Log_DB = new Log_DB();
-                _Log_DB.setLog(TABLE_NAME, exc.Message);
+                new Log_DB().setLog(TABLE_NAME, exc.Message);
                 throw exc;
             }
             finally
@@ -435,8 +426,7 @@ namespace Library.Business
             }
             catch (SqlException exc)
             {
-                Log_DB _Log_DB = new Log_DB();
-                _Log_DB.setLog(TABLE_NAME, exc.Message);
+                new Log_DB().setLog(TABLE_NAME, exc.Message);
                 throw exc;
             }
             finally
@@ -469,8 +459,7 @@ namespace Library.Business
             }
             catch (SqlException exc)
             {
-                Log_DB _Log_DB = new Log_DB();
-                _Log_DB.setLog(TABLE_NAME, exc.Message);
+                new Log_DB().setLog(TABLE_NAME, exc.Message);
                 return null;
             }
             finally
@@ -501,8 +490,7 @@ namespace Library.Business
             }
             catch (SqlException exc)
             {
-                Log_DB _Log_DB = new Log_DB();
-                _Log_DB.setLog(TABLE_NAME, exc.Message);
+                new Log_DB().setLog(TABLE_NAME, exc.Message);
                 throw exc;
             }
             finally
@@ -567,8 +555,7 @@ namespace Library.Business
             }
             catch (SqlException exc)
             {
-                Log_DB _Log_DB = new Log_DB();
-                _Log_DB.setLog(TABLE_NAME, exc.Message);
+                new Log_DB().setLog(TABLE_NAME, exc.Message);
                 throw exc;
             }
             finally
@@ -603,7 +590,7 @@ namespace Library.Business
             }
             catch (SqlException exc)
             {
-                Log_DB _Log_DB = new Log_DB(); _Log_DB.setLog(TABLE_NAME, exc.Message);
+                new Log_DB().setLog(TABLE_NAME, exc.Message);
                 throw exc;
             }
             finally
@@ -636,7 +623,7 @@ namespace Library.Business
             }
             catch (SqlException exc)
             {
-                Log_DB _Log_DB = new Log_DB(); _Log_DB.setLog(TABLE_NAME, exc.Message);
+                new Log_DB().setLog(TABLE_NAME, exc.Message);
                 throw exc;
             }
             finally
@@ -670,7 +657,7 @@ namespace Library.Business
             }
             catch (SqlException exc)
             {
-                Log_DB _Log_DB = new Log_DB(); _Log_DB.setLog(TABLE_NAME, exc.Message);
+                new Log_DB().setLog(TABLE_NAME, exc.Message);
                 return -1;
             }
             finally
@@ -701,7 +688,7 @@ namespace Library.Business
             }
             catch (SqlException exc)
             {
-                Log_DB _Log_DB = new Log_DB(); _Log_DB.setLog(TABLE_NAME, exc.Message);
+                new Log_DB().setLog(TABLE_NAME, exc.Message);
                 return -1;
             }
             finally
