@@ -269,9 +269,7 @@ namespace Library.Business
 
          public static DataTable getDataTable_NULL()
         {
-            SqlConnection conn;
-            Library.DataAccess.AccessDB objconnsql = new Library.DataAccess.AccessDB();
-            conn = objconnsql.Conn;
+            SqlConnection conn = new Library.DataAccess.AccessDB().Conn;
 
             string sSQL = "Select Top 0 * From tbHangHoa";
             SqlCommand cmd = new SqlCommand(sSQL, conn);
@@ -300,9 +298,7 @@ namespace Library.Business
 
         public static DataTable getDataTable_My_Key()
         {
-            SqlConnection conn;
-            Library.DataAccess.AccessDB objconnsql = new Library.DataAccess.AccessDB();
-            conn = objconnsql.Conn;
+            SqlConnection conn = new Library.DataAccess.AccessDB().Conn;
 
             SqlCommand cmd = new SqlCommand(st_HangHoa_SelectAll_Key, conn);
             cmd.CommandType = CommandType.StoredProcedure;
@@ -397,9 +393,7 @@ namespace Library.Business
 
         public static DataTable getDataTable_SQL_pro(string sSQL)
         {
-            SqlConnection conn;
-            Library.DataAccess.AccessDB objconnsql = new Library.DataAccess.AccessDB();
-            conn = objconnsql.Conn;
+            SqlConnection conn = new Library.DataAccess.AccessDB().Conn;
 
             SqlCommand cmd = new SqlCommand("st_processSQL", conn);
             cmd.CommandType = CommandType.StoredProcedure;
@@ -577,9 +571,7 @@ namespace Library.Business
 
         public static DataTable getDataTable_With_LoaiHang(int LoaiHang, Boolean Hidden)
         {
-            SqlConnection conn;
-            Library.DataAccess.AccessDB objconnsql = new Library.DataAccess.AccessDB();
-            conn = objconnsql.Conn;
+            SqlConnection conn = new Library.DataAccess.AccessDB().Conn;
 
             SqlCommand cmd = new SqlCommand("st_HangHoa_SelectByLoaiHang", conn);
             cmd.CommandType = CommandType.StoredProcedure;
@@ -610,9 +602,7 @@ namespace Library.Business
 
         public static DataTable getDataTable_With_LoaiHang(int LoaiHang)
         {
-            SqlConnection conn;
-            Library.DataAccess.AccessDB objconnsql = new Library.DataAccess.AccessDB();
-            conn = objconnsql.Conn;
+            SqlConnection conn = new Library.DataAccess.AccessDB().Conn;
 
             SqlCommand cmd = new SqlCommand("st_HangHoa_SelectByLoaiHang_All", conn);
             cmd.CommandType = CommandType.StoredProcedure;
@@ -670,9 +660,7 @@ namespace Library.Business
 
         public static DataTable getDataTable_With_MaDVT(string MaDVT, Boolean Hidden)
         {
-            SqlConnection conn;
-            Library.DataAccess.AccessDB objconnsql = new Library.DataAccess.AccessDB();
-            conn = objconnsql.Conn;
+            SqlConnection conn = new Library.DataAccess.AccessDB().Conn;
 
             SqlCommand cmd = new SqlCommand("st_HangHoa_SelectByMaDVT", conn);
             cmd.CommandType = CommandType.StoredProcedure;
@@ -703,9 +691,7 @@ namespace Library.Business
 
         public static DataTable getDataTable_With_MaDVT(string MaDVT)
         {
-            SqlConnection conn;
-            Library.DataAccess.AccessDB objconnsql = new Library.DataAccess.AccessDB();
-            conn = objconnsql.Conn;
+            SqlConnection conn = new Library.DataAccess.AccessDB().Conn;
 
             SqlCommand cmd = new SqlCommand("st_HangHoa_SelectByMaDVT_All", conn);
             cmd.CommandType = CommandType.StoredProcedure;

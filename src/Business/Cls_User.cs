@@ -88,8 +88,7 @@ namespace Library.Business
         #region Business
         public static int countRows(bool Hidden)
         {
-            AccessDB _AccessDB = new AccessDB();
-            SqlConnection Conn = _AccessDB.Conn;
+            SqlConnection Conn = new AccessDB().Conn;
 
             SqlCommand Cm = new SqlCommand("st_User_Count", Conn);
             Cm.CommandType = CommandType.StoredProcedure;
@@ -118,8 +117,7 @@ namespace Library.Business
 
         public bool Exits_Key()
         {
-            AccessDB _AccessDB = new AccessDB();
-            SqlConnection Conn = _AccessDB.Conn;
+            SqlConnection Conn = new AccessDB().Conn;
 
             SqlCommand Cm = new SqlCommand("st_User_Count_Key", Conn);
             Cm.CommandType = CommandType.StoredProcedure;
@@ -147,8 +145,7 @@ namespace Library.Business
 
         public static bool Exits_Key(string key_UserName)
         {
-            AccessDB _AccessDB = new AccessDB();
-            SqlConnection Conn = _AccessDB.Conn;
+            SqlConnection Conn = new AccessDB().Conn;
 
             SqlCommand Cm = new SqlCommand("st_User_Count_Key", Conn);
             Cm.CommandType = CommandType.StoredProcedure;
@@ -181,8 +178,7 @@ namespace Library.Business
         public static DataTable getDataTable_NULL()
         {
             
-            AccessDB _AccessDB = new AccessDB();
-            SqlConnection Conn = _AccessDB.Conn;
+            SqlConnection Conn = new AccessDB().Conn;
 
             string StrSQL = "Select Top 0 * From tbUser";
             SqlCommand Cm = new SqlCommand(StrSQL, Conn);
@@ -213,8 +209,7 @@ namespace Library.Business
         public static DataTable getDataTable_My_Key()
         {
             
-            AccessDB _AccessDB = new AccessDB();
-            SqlConnection Conn = _AccessDB.Conn;
+            SqlConnection Conn = new AccessDB().Conn;
 
             SqlCommand Cm = new SqlCommand(st_User_SelectAll_Key, Conn);
 
@@ -279,8 +274,7 @@ namespace Library.Business
 
         public static DataTable getDataTable_SQL_pro(string sSQL)
         {
-            AccessDB _AccessDB = new AccessDB();
-            SqlConnection Conn = _AccessDB.Conn;
+            SqlConnection Conn = new AccessDB().Conn;
 
             SqlCommand Cm = new SqlCommand("st_processSQL", Conn);
             Cm.CommandType = CommandType.StoredProcedure;
@@ -311,8 +305,7 @@ namespace Library.Business
 
         public static DataTable getDataTable_My()
         {
-            AccessDB _AccessDB = new AccessDB();
-            SqlConnection Conn = _AccessDB.Conn;
+            SqlConnection Conn = new AccessDB().Conn;
 
             SqlCommand Cm = new SqlCommand(st_User_SelectAll, Conn);
             Cm.CommandType = CommandType.StoredProcedure;
@@ -341,8 +334,7 @@ namespace Library.Business
 
         public static DataTable getDataTable_Hidden(bool Hidden)
         {
-            AccessDB _AccessDB = new AccessDB();
-            SqlConnection Conn = _AccessDB.Conn;
+            SqlConnection Conn = new AccessDB().Conn;
 
             SqlCommand Cm = new SqlCommand(
                 "st_User_SelectAll_Hidden"
@@ -375,8 +367,7 @@ namespace Library.Business
 
         public static DataTable getDataTable_My(string key_UserName)
         {
-            AccessDB _AccessDB = new AccessDB();
-            SqlConnection Conn = _AccessDB.Conn;
+            SqlConnection Conn = new AccessDB().Conn;
 
             SqlCommand Cm = new SqlCommand(st_User_SelectByID, Conn);
             Cm.CommandType = CommandType.StoredProcedure;
@@ -406,8 +397,7 @@ namespace Library.Business
 
         public static DataTable getDataTable_With_NhomSuDung(int NhomSuDung,bool Hidden)
         {
-            AccessDB _AccessDB = new AccessDB();
-            SqlConnection Conn = _AccessDB.Conn;
+            SqlConnection Conn = new AccessDB().Conn;
 
             SqlCommand Cm = new SqlCommand("st_User_SelectByNhomSuDung",Conn);
             Cm.CommandType = CommandType.StoredProcedure;
@@ -439,8 +429,7 @@ namespace Library.Business
 
         public static DataTable getDataTable_With_NhomSuDung(int NhomSuDung)
         {
-            AccessDB _AccessDB = new AccessDB();
-            SqlConnection Conn = _AccessDB.Conn;
+            SqlConnection Conn = new AccessDB().Conn;
 
             SqlCommand Cm = new SqlCommand("st_User_SelectByNhomSuDung_All", Conn);
             Cm.CommandType = CommandType.StoredProcedure;
@@ -472,8 +461,7 @@ namespace Library.Business
 
         public static int countByNhomSuDung(int NhomSuDung,bool Hidden)
         {
-            AccessDB _AccessDB = new AccessDB();
-            SqlConnection Conn = _AccessDB.Conn;
+            SqlConnection Conn = new AccessDB().Conn;
 
             SqlCommand Cm = new SqlCommand("st_User_CountByNhomSuDung", Conn);
             Cm.CommandType = CommandType.StoredProcedure;
@@ -505,8 +493,7 @@ namespace Library.Business
 
         public static bool doSQL(string sSQL)
         {
-            AccessDB _AccessDB = new AccessDB();
-            SqlConnection Conn = _AccessDB.Conn;
+            SqlConnection Conn = new AccessDB().Conn;
 
             SqlCommand Cm = new SqlCommand("st_processSQL", Conn);
             Cm.CommandType = CommandType.StoredProcedure;
@@ -534,8 +521,7 @@ namespace Library.Business
 
         public int doInsert()
         {
-            AccessDB _AccessDB = new AccessDB();
-            SqlConnection Conn = _AccessDB.Conn;
+            SqlConnection Conn = new AccessDB().Conn;
 
             SqlCommand Cm = new SqlCommand(st_User_Insert, Conn);
             Cm.CommandType = CommandType.StoredProcedure;
@@ -568,8 +554,7 @@ namespace Library.Business
 
         public int doUpdate()
         {
-            AccessDB _AccessDB = new AccessDB();
-            SqlConnection Conn = _AccessDB.Conn;
+            SqlConnection Conn = new AccessDB().Conn;
 
             SqlCommand Cm = new SqlCommand(st_User_Update, Conn);
             Cm.CommandType = CommandType.StoredProcedure;
@@ -603,8 +588,7 @@ namespace Library.Business
 
         public static int doUpdate_KEY(string Key_UserName_Old, string Key_UserName_New)
         {
-            AccessDB _AccessDB = new AccessDB();
-            SqlConnection Conn = _AccessDB.Conn;
+            SqlConnection Conn = new AccessDB().Conn;
             string StrSQL = "Update tbUser Set UserName=@UserName_New"
                      + " Where UserName=@UserName_old";
             
@@ -636,8 +620,7 @@ namespace Library.Business
 
         public int doUpdateHidden()
         {
-            AccessDB _AccessDB = new AccessDB();
-            SqlConnection Conn = _AccessDB.Conn;
+            SqlConnection Conn = new AccessDB().Conn;
 
             SqlCommand Cm = new SqlCommand(st_User_Update_Hidden, Conn);
             Cm.CommandType = CommandType.StoredProcedure;
@@ -671,8 +654,7 @@ namespace Library.Business
 
         public int doDelete()
         {
-            AccessDB _AccessDB = new AccessDB();
-            SqlConnection Conn = _AccessDB.Conn;
+            SqlConnection Conn = new AccessDB().Conn;
 
             SqlCommand Cm = new SqlCommand(st_User_Delete, Conn);
             Cm.CommandType = CommandType.StoredProcedure;
