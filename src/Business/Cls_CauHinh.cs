@@ -83,8 +83,7 @@ namespace Library.Business
             try
             {
                 SqlCon.Open();
-                int slBanghi = (int)Cmd.ExecuteScalar();
-                return slBanghi;
+                return (int)Cmd.ExecuteScalar();
             }
             catch (SqlException ex)
             {
@@ -219,8 +218,7 @@ namespace Library.Business
             try
             {
                 string _sSQL = "SELECT * FROM tbCauHinh" + strWhere;
-                DataTable dt = getDataTable_SQL_pro(_sSQL);
-                return dt;
+                return getDataTable_SQL_pro(_sSQL);
             }
             catch (SqlException ) { return null; }
             
@@ -237,8 +235,7 @@ namespace Library.Business
                     strWhere = ""; else strWhere = " WHERE " + strWhere;
 
                 _sSQL = "SELECT * FROM tbCauHinh" + strWhere + FieldSort;
-                DataTable dt = getDataTable_SQL_pro(_sSQL);
-                return dt;
+                return getDataTable_SQL_pro(_sSQL);
             }
             catch (SqlException) { return null; }            
         }

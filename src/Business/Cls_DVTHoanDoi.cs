@@ -99,8 +99,7 @@ namespace Library.Business
             try
             {
                 conn.Open();
-                int iR = (int)cmd.ExecuteScalar();
-                return iR;
+                return (int)cmd.ExecuteScalar();
             }
             catch (SqlException e)
             {

@@ -193,8 +193,7 @@ namespace Library.Business
             try
             {
                 conn.Open();
-                int rows = (int)cmd.ExecuteScalar();
-                return rows;
+                return (int)cmd.ExecuteScalar();
             }
             catch (SqlException ex)
             {

@@ -94,8 +94,7 @@ namespace Library.Business
             try
             {
                 cn.Open();
-                var iTotal = (int)cm.ExecuteScalar();
-                return iTotal;
+                return (int)cm.ExecuteScalar();
             }
             catch (SqlException ex)
             {

@@ -221,8 +221,7 @@ namespace Library.Business
             try
             {
                 myConnection.Open();
-                int reval = (int)myCommand.ExecuteScalar();
-                return reval;
+                return (int)myCommand.ExecuteScalar();
             }
             catch (SqlException ex)
             {
@@ -257,8 +256,7 @@ namespace Library.Business
             {
                 myCommand.Parameters.Add("@MaKhachHang", System.Data.SqlDbType.NVarChar).Value = MaKhachHang;
                 myConnection.Open();
-                int reval = (int)myCommand.ExecuteScalar();
-                if (reval == 1) return true;
+                if ((int)myCommand.ExecuteScalar() == 1) return true;
                 else return false;
             }
             catch (SqlException ex)
@@ -293,8 +291,7 @@ namespace Library.Business
             {
                 myCommand.Parameters.Add("@MaKhachHang", System.Data.SqlDbType.NVarChar).Value = key_MaKhachHang;
                 myConnection.Open();
-                int reval = (int)myCommand.ExecuteScalar();
-                if (reval == 1) return true;
+                if ((int)myCommand.ExecuteScalar() == 1) return true;
                 else return false;
             }
             catch (SqlException ex)

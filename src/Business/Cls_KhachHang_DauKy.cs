@@ -73,8 +73,7 @@ namespace Library.Business
 						new SqlParameter(Cls_KhachHang_DauKy.fn_MaKhachHang, SqlDbType.NVarChar, Cls_KhachHang_DauKy.len_MaKhachHang)
 				    };
                 mPara[0].Value = maKhachHang;
-                int count = System.Convert.ToInt16(DBcommon.GetValue_SQL(sqlstr, mPara));
-                return count;
+                return Convert.ToInt16(DBcommon.GetValue_SQL(sqlstr, mPara));
             }
             catch
             {
@@ -163,8 +162,7 @@ namespace Library.Business
             try
             {
                 myConnection.Open();
-                int count = (int)myCommand.ExecuteScalar();
-                return count;
+                return (int)myCommand.ExecuteScalar();
             }
             catch (SqlException exSql)
             {
@@ -187,8 +185,7 @@ namespace Library.Business
             {
                 myCommand.Parameters.Add("@ID", SqlDbType.Int).Value = ID;
                 myConnection.Open();
-                int count = (int)myCommand.ExecuteScalar();
-                if (count == 1) return true;
+                if ((int)myCommand.ExecuteScalar() == 1) return true;
                 return false;
             }
             catch (SqlException exSql)
@@ -212,8 +209,7 @@ namespace Library.Business
             {
                 myCommand.Parameters.Add("@ID", SqlDbType.Int).Value = key_ID;
                 myConnection.Open();
-                int count = (int)myCommand.ExecuteScalar();
-                if (count == 1) return true;
+                if ((int)myCommand.ExecuteScalar() == 1) return true;
                 return false;
             }
             catch (SqlException exSql)

@@ -126,9 +126,7 @@ namespace Library.Business
             try
             {
                 myConnection.Open();
-                int ret = (int)myCommand.ExecuteScalar();
-
-                return ret;
+                return (int)myCommand.ExecuteScalar();
             }
             catch (SqlException myException)
             {

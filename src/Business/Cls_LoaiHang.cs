@@ -114,8 +114,7 @@ namespace Library.Business
             try
             {
                 cnn.Open();
-                int i = (int)cmd.ExecuteScalar();
-                return i;
+                return (int)cmd.ExecuteScalar();
             }
             catch (SqlException e)
             {

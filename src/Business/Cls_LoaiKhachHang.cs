@@ -93,8 +93,7 @@ namespace Library.Business
             try
             {
                 conn.Open();
-                int row = (int)cmd.ExecuteScalar();
-                return row;
+                return (int)cmd.ExecuteScalar();
             }
             catch (SqlException ex)
             {

@@ -76,8 +76,7 @@ namespace Library.Business
                     paraTNgay.Value = tuNgay;
                     SqlParameter paraDNgay = new SqlParameter("DenNgay", SqlDbType.DateTime);
                     paraDNgay.Value = denNgay;
-                    DataTable dt = DBcommon.getDataTable_produce("uc_NhatKyNhapHang", paraTNgay, paraDNgay);
-                    return dt;
+                    return DBcommon.getDataTable_produce("uc_NhatKyNhapHang", paraTNgay, paraDNgay);
                 }
                 catch (Exception ex)
                 {

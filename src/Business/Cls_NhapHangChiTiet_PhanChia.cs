@@ -221,8 +221,7 @@ namespace Library.Business
             try
             {
                 conn.Open();
-                int count = (int)cmd.ExecuteScalar();
-                return count;
+                return (int)cmd.ExecuteScalar();
             }
             catch (SqlException ex)
             {

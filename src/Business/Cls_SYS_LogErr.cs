@@ -106,8 +106,7 @@ namespace Library.Business
             try
             {
                 CN.Open();
-                int i = (int)CM.ExecuteScalar();
-                return i;
+                return (int)CM.ExecuteScalar();
             }
             catch (SqlException Ex)
             {

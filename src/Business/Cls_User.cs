@@ -97,8 +97,7 @@ namespace Library.Business
             {
                 Conn.Open();
 
-                int effect_rows = (int)Cm.ExecuteScalar();
-                return effect_rows;
+                return (int)Cm.ExecuteScalar();
 
             }
             catch (SqlException exc)
@@ -126,8 +125,7 @@ namespace Library.Business
                 Cm.Parameters.Add("@UserName", SqlDbType.NVarChar).Value = UserName;
                 Conn.Open();
 
-                int effect_rows = (int)Cm.ExecuteScalar();
-                if (effect_rows == 1) return true;
+                if ((int)Cm.ExecuteScalar() == 1) return true;
                 return false;
             }
             catch (SqlException exc)
@@ -154,8 +152,7 @@ namespace Library.Business
                 Cm.Parameters.Add("@UserName", SqlDbType.NVarChar).Value = key_UserName;
                 Conn.Open();
 
-                int effect_rows = (int)Cm.ExecuteScalar();
-                if (effect_rows == 1) return true;
+                if ((int)Cm.ExecuteScalar() == 1) return true;
                 return false;
             }
             catch (SqlException exc)
@@ -472,8 +469,7 @@ namespace Library.Business
             {
                 Conn.Open();
                 
-                int effect_rows = (int)Cm.ExecuteScalar();
-                return effect_rows;
+                return (int)Cm.ExecuteScalar();
 
             }
             catch (SqlException exc)

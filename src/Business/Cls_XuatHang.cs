@@ -181,8 +181,7 @@ namespace Library.Business
             {
                 Con.Open();
 
-                int result = (int)Com.ExecuteScalar();
-                return result;
+                return (int)Com.ExecuteScalar();
             }
             catch (SqlException ex)
             {
@@ -848,8 +847,7 @@ namespace Library.Business
                 pCoHoaDonDo.Value = strCoHoaDonDo;
               
                 string fn = "uc_NhatKyBanHang";
-                DataTable dtb = DBcommon.getDataTable_produce(fn, new SqlParameter[] {pTuNgay, pDenNgay, pMaKhachHang, pTenKhachHang, pCoHoaDonDo });
-                return dtb;
+                return DBcommon.getDataTable_produce(fn, new SqlParameter[] {pTuNgay, pDenNgay, pMaKhachHang, pTenKhachHang, pCoHoaDonDo });
             }
             catch (Exception ex)
             {

@@ -97,8 +97,7 @@ namespace Library.Business
 			try 
 			{
 				cnn.Open();
-				int count = (int)cmd.ExecuteScalar();
-				return count;
+				return (int)cmd.ExecuteScalar();
 			} 
 			catch (SqlException ex1) 
 			{
