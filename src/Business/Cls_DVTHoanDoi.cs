@@ -528,9 +528,9 @@ namespace Library.Business
                 string sSql = "Select HeSo From tbDVTHoanDoi Where MaDVT_Goc=@MaDVT_Goc AND MaDVT_HoanDoi=@MaDVT_HoanDoi"    ;
                 SqlParameter p_1   = new SqlParameter(Cls_DVTHoanDoi.fn_MaDVT_GOC, maDVT_QuyDoi)        ;
                 SqlParameter p_2   = new SqlParameter(Cls_DVTHoanDoi.fn_MaDVT_HOANDOI , maDVT_Chuan)      ;
-                string strRe = DBcommon.GetValue_SQL(sSql, new[]{p_1,p_2}) ;
-                if (strRe == string.Empty ) throw new System.Exception("Dữ liệu hệ số quy đổi trong ĐVT không đúng");
-                return Convert.ToDouble(strRe) * soLuong;                
+                string heSo = DBcommon.GetValue_SQL(sSql, new[]{p_1,p_2}) ;
+                if (heSo == string.Empty ) throw new System.Exception("Dữ liệu hệ số quy đổi trong ĐVT không đúng");
+                return Convert.ToDouble(heSo) * soLuong;                
             }
             catch (System.Exception e)
             {

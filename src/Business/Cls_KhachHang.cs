@@ -408,18 +408,18 @@ namespace Library.Business
             try
             {
                 string strSQL;
-                string str1, str2;
+                string sWhere, sOrderBy;
                 if (FieldSort.Trim().Length == 0)
-                    str2 = "";
+                    sOrderBy = "";
                 else
-                    str2 = " Order By " + FieldSort;
+                    sOrderBy = " Order By " + FieldSort;
 
                 if (strWhere.Trim().Length == 0)
-                    str1 = "";
+                    sWhere = "";
                 else
-                    str1 = " WHERE " + strWhere;
+                    sWhere = " WHERE " + strWhere;
 
-                strSQL = "SELECT * FROM " + TABLE_NAME + str1 + str2;
+                strSQL = "SELECT * FROM " + TABLE_NAME + sWhere + sOrderBy;
                 return getDataTable_SQL_pro(strSQL);
             }
             catch (SqlException)

@@ -737,10 +737,10 @@ namespace Library.Business
         {
             try
             {
-                string getTongTienDaTra = "select SUM(" + fn_SoTienTra + ") as SoTienTra from tbKhachHang_TraNo  Where " + fn_MaKhachHang + "=@" + fn_MaKhachHang + " AND Year(" + fn_NgayTra + ")=" + nam;
+                string sql = "select SUM(" + fn_SoTienTra + ") as SoTienTra from tbKhachHang_TraNo  Where " + fn_MaKhachHang + "=@" + fn_MaKhachHang + " AND Year(" + fn_NgayTra + ")=" + nam;
                 SqlParameter MaKhach = new SqlParameter(fn_MaKhachHang, SqlDbType.NVarChar,len_MaKhachHang);
                 MaKhach.Value = maKhachHang;
-                string tongtien = DBcommon.GetValue_SQL(getTongTienDaTra, MaKhach);
+                string tongtien = DBcommon.GetValue_SQL(sql, MaKhach);
                 if (tongtien == "") tongtien = "0";
                 return Convert.ToDouble(tongtien);
             }

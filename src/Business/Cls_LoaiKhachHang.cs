@@ -331,10 +331,10 @@ namespace Library.Business
             {
                 conn.Open();
                 cmd.CommandType = CommandType.Text;
-                String iRowAffected = cmd.ExecuteScalar().ToString();
+                String maxSTT = cmd.ExecuteScalar().ToString();
 
-                if (iRowAffected == "") return 0;
-                return int.Parse(iRowAffected);
+                if (maxSTT == "") return 0;
+                return int.Parse(maxSTT);
             }
             catch (SqlException ex)
             {
@@ -353,10 +353,10 @@ namespace Library.Business
                 conn.Open();
                 cmd.CommandType = System.Data.CommandType.StoredProcedure;
                 cmd.Parameters.Add("@STT", SqlDbType.Int).Value = STT;
-                string iRowAffected = cmd.ExecuteScalar().ToString();
+                string id = cmd.ExecuteScalar().ToString();
 
-                if (iRowAffected == "") return "";
-                return iRowAffected;
+                if (id == "") return "";
+                return id;
             }
             catch (SqlException ex)
             {

@@ -723,15 +723,15 @@ namespace Library.Business
         {
             try
             {
-                SqlParameter pra_Tungay = new SqlParameter();
-                pra_Tungay.ParameterName = "NgayNhap";
-                pra_Tungay.SqlDbType = SqlDbType.DateTime;
-                pra_Tungay.Value = date;
+                SqlParameter pra_NgayNhap = new SqlParameter();
+                pra_NgayNhap.ParameterName = "NgayNhap";
+                pra_NgayNhap.SqlDbType = SqlDbType.DateTime;
+                pra_NgayNhap.Value = date;
 
                 string sql = "Select * From v_NhapHangChiTiet Where "
                     + RenviRex.MyDateTime.BuilDateWhere_Equa("NgayNhap");
 
-                DataTable myTable = DBcommon.GetDataTable_SQL(sql, pra_Tungay);
+                DataTable myTable = DBcommon.GetDataTable_SQL(sql, pra_NgayNhap);
                 myTable.Columns.Add("CoChiaBanh", typeof(System.String));
 
                 foreach (DataRow row in myTable.Rows)

@@ -243,8 +243,8 @@ namespace Library.Business
         public static int getMaxIdAuto()
         {
             SqlConnection Con = new AccessDB().Conn;
-            string sSQLCom = "SELECT COALESCE(MAX(ID_XuatHang),0) FROM tbXuatHang";
-            SqlCommand Com = new SqlCommand(sSQLCom, Con);
+            string sSQL = "SELECT COALESCE(MAX(ID_XuatHang),0) FROM tbXuatHang";
+            SqlCommand Com = new SqlCommand(sSQL, Con);
             Com.CommandType = CommandType.Text;
             try
             {

@@ -99,10 +99,10 @@ namespace Library.Business
 				cnn.Open();
 				return (int)cmd.ExecuteScalar();
 			} 
-			catch (SqlException ex1) 
+			catch (SqlException ex) 
 			{
-				new Log_DB().setLog(TABLE_NAME,ex1.Message.ToString());
-				throw ex1;
+				new Log_DB().setLog(TABLE_NAME,ex.Message.ToString());
+				throw ex;
 			}
 			finally
 			{
@@ -122,10 +122,10 @@ namespace Library.Business
 				cnn.Open();
 				if (((int)cmd.ExecuteScalar())==1) return true; else return false;
 			}
-			catch(SqlException ex1)
+			catch(SqlException ex)
 			{
-				new Log_DB().setLog(TABLE_NAME,ex1.Message.ToString());
-				throw ex1; 
+				new Log_DB().setLog(TABLE_NAME,ex.Message.ToString());
+				throw ex; 
 			}
 			finally
 			{
@@ -146,10 +146,10 @@ namespace Library.Business
 				cnn.Open();
 				if (((int)cmd.ExecuteScalar())==1) return true; else return false;
 			}
-			catch(SqlException ex1)
+			catch(SqlException ex)
 			{
-				new Log_DB().setLog(TABLE_NAME,ex1.Message.ToString());
-				throw ex1;
+				new Log_DB().setLog(TABLE_NAME,ex.Message.ToString());
+				throw ex;
 			}
 			finally
 			{
@@ -169,10 +169,10 @@ namespace Library.Business
 				cnn.Open();
 				return (int)cmd.ExecuteScalar();
 			}
-			catch(SqlException ex1)
+			catch(SqlException ex)
 			{
-				new Log_DB().setLog(TABLE_NAME,ex1.Message.ToString());
-				throw ex1;
+				new Log_DB().setLog(TABLE_NAME,ex.Message.ToString());
+				throw ex;
 			}
 			finally
 			{
@@ -194,10 +194,10 @@ namespace Library.Business
 				da.Fill(My_Table);
 				return My_Table;
 			}
-			catch(SqlException ex1)
+			catch(SqlException ex)
 			{
-				new Log_DB().setLog(TABLE_NAME,ex1.Message.ToString());
-				throw ex1;
+				new Log_DB().setLog(TABLE_NAME,ex.Message.ToString());
+				throw ex;
 			}
 			finally
 			{
@@ -219,10 +219,10 @@ namespace Library.Business
 				da.Fill(My_Table);
 				return My_Table;
 			}
-			catch(SqlException ex1)
+			catch(SqlException ex)
 			{
-				new Log_DB().setLog(TABLE_NAME,ex1.Message.ToString());
-				throw ex1;
+				new Log_DB().setLog(TABLE_NAME,ex.Message.ToString());
+				throw ex;
 			}
 			finally
 			{
@@ -279,10 +279,10 @@ namespace Library.Business
 				da.Fill(My_Table);
 				return My_Table;
 			}
-			catch(SqlException ex1)
+			catch(SqlException ex)
 			{
-				new Log_DB().setLog(TABLE_NAME,sSQL + " - " + ex1.Message.ToString());
-				throw ex1;
+				new Log_DB().setLog(TABLE_NAME,sSQL + " - " + ex.Message.ToString());
+				throw ex;
 			}
 			finally
 			{
@@ -304,10 +304,10 @@ namespace Library.Business
 				da.Fill(My_Table);
 				return My_Table;
 			}
-			catch(SqlException ex1)
+			catch(SqlException ex)
 			{
-				new Log_DB().setLog(TABLE_NAME,ex1.Message.ToString());
-				throw ex1;
+				new Log_DB().setLog(TABLE_NAME,ex.Message.ToString());
+				throw ex;
 			}
 			finally
 			{
@@ -330,10 +330,10 @@ namespace Library.Business
 				da.Fill(My_Table);
 				return My_Table;
 			}
-			catch(SqlException ex1)
+			catch(SqlException ex)
 			{
-				new Log_DB().setLog(TABLE_NAME,ex1.Message.ToString());
-				throw ex1;
+				new Log_DB().setLog(TABLE_NAME,ex.Message.ToString());
+				throw ex;
 			}
 			finally
 			{
@@ -358,10 +358,10 @@ namespace Library.Business
 				da.Fill(My_Table);
 				return My_Table;
 			}
-			catch(SqlException ex1)
+			catch(SqlException ex)
 			{
-				new Log_DB().setLog(TABLE_NAME,ex1.Message.ToString());
-				throw ex1;
+				new Log_DB().setLog(TABLE_NAME,ex.Message.ToString());
+				throw ex;
 			}
 			finally
 			{
@@ -384,10 +384,10 @@ namespace Library.Business
 				da.Fill(My_Table);
 				return My_Table;
 			}
-			catch(SqlException ex1)
+			catch(SqlException ex)
 			{
-				new Log_DB().setLog(TABLE_NAME,ex1.Message.ToString());
-				throw ex1;
+				new Log_DB().setLog(TABLE_NAME,ex.Message.ToString());
+				throw ex;
 			}
 			finally
 			{
@@ -409,9 +409,9 @@ namespace Library.Business
 				da.Fill(My_Table);
 				return My_Table;
 			}
-			catch(SqlException ex1)
+			catch(SqlException ex)
 			{
-				new Log_DB().setLog(TABLE_NAME,ex1.Message.ToString());
+				new Log_DB().setLog(TABLE_NAME,ex.Message.ToString());
 				return null;
 			}
 			finally
@@ -432,10 +432,10 @@ namespace Library.Business
 				cnn.Open();
 				return (int) cmd.ExecuteScalar();
 			}
-			catch(SqlException ex1)
+			catch(SqlException ex)
 			{
-				new Log_DB().setLog(TABLE_NAME,ex1.Message.ToString());
-				throw ex1;
+				new Log_DB().setLog(TABLE_NAME,ex.Message.ToString());
+				throw ex;
 			}
 			finally
 			{
@@ -455,9 +455,9 @@ namespace Library.Business
 				cmd.ExecuteNonQuery();
 				return true;
 			}
-			catch(SqlException ex1)
+			catch(SqlException ex)
 			{
-				throw ex1;
+				throw ex;
 			}
 			finally
 			{
@@ -482,10 +482,10 @@ namespace Library.Business
 				cmd.ExecuteNonQuery();
 				return 1;
 			}
-			catch(SqlException ex1)
+			catch(SqlException ex)
 			{
-				new Log_DB().setLog(TABLE_NAME,ex1.Message.ToString());
-				throw ex1;
+				new Log_DB().setLog(TABLE_NAME,ex.Message.ToString());
+				throw ex;
 			}
 			finally
 			{
@@ -508,10 +508,10 @@ namespace Library.Business
 				cmd.ExecuteNonQuery();
 				return 1;
 			}
-			catch(SqlException ex1)
+			catch(SqlException ex)
 			{
-				new Log_DB().setLog(TABLE_NAME,ex1.Message.ToString());
-				throw ex1;
+				new Log_DB().setLog(TABLE_NAME,ex.Message.ToString());
+				throw ex;
 			}
 			finally
 			{
@@ -536,10 +536,10 @@ namespace Library.Business
 				cmd.ExecuteNonQuery();
 				return 1;
 			}
-			catch(SqlException ex1)
+			catch(SqlException ex)
 			{
-				new Log_DB().setLog(TABLE_NAME,ex1.Message.ToString());
-				throw ex1;
+				new Log_DB().setLog(TABLE_NAME,ex.Message.ToString());
+				throw ex;
 			}
 			finally
 			{
@@ -560,9 +560,9 @@ namespace Library.Business
 				cmd.ExecuteNonQuery();
 				return 1;
 			}
-			catch(SqlException ex1)
+			catch(SqlException ex)
 			{
-				new Log_DB().setLog(TABLE_NAME,ex1.Message.ToString());
+				new Log_DB().setLog(TABLE_NAME,ex.Message.ToString());
 				return -1;
 			}
 			finally
@@ -583,9 +583,9 @@ namespace Library.Business
 				cmd.ExecuteNonQuery();
 				return 1;
 			}
-			catch(SqlException ex1)
+			catch(SqlException ex)
 			{
-				new Log_DB().setLog(TABLE_NAME,ex1.Message.ToString());
+				new Log_DB().setLog(TABLE_NAME,ex.Message.ToString());
 				return -1;
 			}
 			finally
@@ -600,10 +600,10 @@ namespace Library.Business
     {
         try
         {
-            string vsSql = "Select * From v_DonGiaKhachHang_Has_TenHangHoa_MoTaLoaiHang_TenDVT";
-            return DBcommon.GetDataTable_SQL(vsSql);
+            string sSQL = "Select * From v_DonGiaKhachHang_Has_TenHangHoa_MoTaLoaiHang_TenDVT";
+            return DBcommon.GetDataTable_SQL(sSQL);
         }
-        catch (Exception vE) { throw (vE); }
+        catch (Exception ex) { throw (ex); }
     }
 		#endregion
 		#region Procedures  public nếu có
@@ -614,10 +614,10 @@ namespace Library.Business
             System.Data.SqlClient.SqlParameter prMaHangHoa = new SqlParameter(fn_MaHangHoa, SqlDbType.NVarChar, len_MaHangHoa);
             prMaHangHoa.Value = maHangHoa;
 
-            string srtSQL = "DELETE FROM " + TABLE_NAME + " WHERE " + fn_MaHangHoa + "=@" + fn_MaHangHoa;
-            DBcommon.doSQL(srtSQL, prMaHangHoa);
+            string strSQL = "DELETE FROM " + TABLE_NAME + " WHERE " + fn_MaHangHoa + "=@" + fn_MaHangHoa;
+            DBcommon.doSQL(strSQL, prMaHangHoa);
         }
-        catch (Exception vE) { throw (vE); }
+        catch (Exception ex) { throw (ex); }
     }
 		#endregion
 	}
