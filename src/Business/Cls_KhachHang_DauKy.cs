@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using Library.DataAccess;
-using Library.Business;
 using MyLog;
 
 namespace Library.Business

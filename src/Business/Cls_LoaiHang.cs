@@ -2,7 +2,6 @@ using System;
 using System.Data.SqlClient;
 using Library.DataAccess;
 using System.Data;
-using System.Security.Cryptography;
 
 
 namespace Library.Business

@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using Library.DataAccess;
-using Library.Business;
 
 namespace Library.Business
 {
@@ -812,7 +811,7 @@ namespace Library.Business
                 string result = DBcommon.GetValue_SQL(sql, pra_MaHangHoa);
                 if (result == string.Empty)
                     result = "";
-                return result.ToString();
+                return result;
             }
             catch (Exception ex)
             { throw ex; }

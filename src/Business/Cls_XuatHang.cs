@@ -100,7 +100,7 @@ namespace Library.Business
         public  string MaXuatHang
         {
             get { return _maXuatHang; }
-            set { _maXuatHang = (value); }
+            set { _maXuatHang = value; }
         }
 
         

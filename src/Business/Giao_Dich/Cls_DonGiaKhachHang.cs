@@ -101,7 +101,7 @@ namespace Library.Business
 			} 
 			catch (SqlException ex) 
 			{
-				new Log_DB().setLog(TABLE_NAME,ex.Message.ToString());
+				new Log_DB().setLog(TABLE_NAME,ex.Message);
 				throw ex;
 			}
 			finally
@@ -124,7 +124,7 @@ namespace Library.Business
 			}
 			catch(SqlException ex)
 			{
-				new Log_DB().setLog(TABLE_NAME,ex.Message.ToString());
+				new Log_DB().setLog(TABLE_NAME,ex.Message);
 				throw ex; 
 			}
 			finally
@@ -148,7 +148,7 @@ namespace Library.Business
 			}
 			catch(SqlException ex)
 			{
-				new Log_DB().setLog(TABLE_NAME,ex.Message.ToString());
+				new Log_DB().setLog(TABLE_NAME,ex.Message);
 				throw ex;
 			}
 			finally
@@ -171,7 +171,7 @@ namespace Library.Business
 			}
 			catch(SqlException ex)
 			{
-				new Log_DB().setLog(TABLE_NAME,ex.Message.ToString());
+				new Log_DB().setLog(TABLE_NAME,ex.Message);
 				throw ex;
 			}
 			finally
@@ -196,7 +196,7 @@ namespace Library.Business
 			}
 			catch(SqlException ex)
 			{
-				new Log_DB().setLog(TABLE_NAME,ex.Message.ToString());
+				new Log_DB().setLog(TABLE_NAME,ex.Message);
 				throw ex;
 			}
 			finally
@@ -221,7 +221,7 @@ namespace Library.Business
 			}
 			catch(SqlException ex)
 			{
-				new Log_DB().setLog(TABLE_NAME,ex.Message.ToString());
+				new Log_DB().setLog(TABLE_NAME,ex.Message);
 				throw ex;
 			}
 			finally
@@ -236,7 +236,7 @@ namespace Library.Business
 			{
 				string sSQL;
 				sSQL="SELECT * FROM tbDonGiaKhachHang" + strWhere;
-				return getDataTable_SQL_pro(sSQL.ToString());
+				return getDataTable_SQL_pro(sSQL);
 			}
 			catch(SqlException)
 			{
@@ -258,7 +258,7 @@ namespace Library.Business
 					strWhere=" WHERE " + strWhere;
 
 				sSQL="SELECT * FROM tbDonGiaKhachHang" + strWhere + FieldSort;
-				return getDataTable_SQL_pro(sSQL.ToString());
+				return getDataTable_SQL_pro(sSQL);
 			}
 			catch(SqlException)
 			{
@@ -281,7 +281,7 @@ namespace Library.Business
 			}
 			catch(SqlException ex)
 			{
-				new Log_DB().setLog(TABLE_NAME,sSQL + " - " + ex.Message.ToString());
+				new Log_DB().setLog(TABLE_NAME,sSQL + " - " + ex.Message);
 				throw ex;
 			}
 			finally
@@ -306,7 +306,7 @@ namespace Library.Business
 			}
 			catch(SqlException ex)
 			{
-				new Log_DB().setLog(TABLE_NAME,ex.Message.ToString());
+				new Log_DB().setLog(TABLE_NAME,ex.Message);
 				throw ex;
 			}
 			finally
@@ -332,7 +332,7 @@ namespace Library.Business
 			}
 			catch(SqlException ex)
 			{
-				new Log_DB().setLog(TABLE_NAME,ex.Message.ToString());
+				new Log_DB().setLog(TABLE_NAME,ex.Message);
 				throw ex;
 			}
 			finally
@@ -360,7 +360,7 @@ namespace Library.Business
 			}
 			catch(SqlException ex)
 			{
-				new Log_DB().setLog(TABLE_NAME,ex.Message.ToString());
+				new Log_DB().setLog(TABLE_NAME,ex.Message);
 				throw ex;
 			}
 			finally
@@ -386,7 +386,7 @@ namespace Library.Business
 			}
 			catch(SqlException ex)
 			{
-				new Log_DB().setLog(TABLE_NAME,ex.Message.ToString());
+				new Log_DB().setLog(TABLE_NAME,ex.Message);
 				throw ex;
 			}
 			finally
@@ -411,7 +411,7 @@ namespace Library.Business
 			}
 			catch(SqlException ex)
 			{
-				new Log_DB().setLog(TABLE_NAME,ex.Message.ToString());
+				new Log_DB().setLog(TABLE_NAME,ex.Message);
 				return null;
 			}
 			finally
@@ -434,7 +434,7 @@ namespace Library.Business
 			}
 			catch(SqlException ex)
 			{
-				new Log_DB().setLog(TABLE_NAME,ex.Message.ToString());
+				new Log_DB().setLog(TABLE_NAME,ex.Message);
 				throw ex;
 			}
 			finally
@@ -484,7 +484,7 @@ namespace Library.Business
 			}
 			catch(SqlException ex)
 			{
-				new Log_DB().setLog(TABLE_NAME,ex.Message.ToString());
+				new Log_DB().setLog(TABLE_NAME,ex.Message);
 				throw ex;
 			}
 			finally
@@ -510,7 +510,7 @@ namespace Library.Business
 			}
 			catch(SqlException ex)
 			{
-				new Log_DB().setLog(TABLE_NAME,ex.Message.ToString());
+				new Log_DB().setLog(TABLE_NAME,ex.Message);
 				throw ex;
 			}
 			finally
@@ -538,7 +538,7 @@ namespace Library.Business
 			}
 			catch(SqlException ex)
 			{
-				new Log_DB().setLog(TABLE_NAME,ex.Message.ToString());
+				new Log_DB().setLog(TABLE_NAME,ex.Message);
 				throw ex;
 			}
 			finally
@@ -562,7 +562,7 @@ namespace Library.Business
 			}
 			catch(SqlException ex)
 			{
-				new Log_DB().setLog(TABLE_NAME,ex.Message.ToString());
+				new Log_DB().setLog(TABLE_NAME,ex.Message);
 				return -1;
 			}
 			finally
@@ -585,7 +585,7 @@ namespace Library.Business
 			}
 			catch(SqlException ex)
 			{
-				new Log_DB().setLog(TABLE_NAME,ex.Message.ToString());
+				new Log_DB().setLog(TABLE_NAME,ex.Message);
 				return -1;
 			}
 			finally
@@ -603,7 +603,7 @@ namespace Library.Business
             string sSQL = "Select * From v_DonGiaKhachHang_Has_TenHangHoa_MoTaLoaiHang_TenDVT";
             return DBcommon.GetDataTable_SQL(sSQL);
         }
-        catch (Exception ex) { throw (ex); }
+        catch (Exception ex) { throw ex; }
     }
 		#endregion
 		#region Procedures  public nếu có
@@ -611,13 +611,13 @@ namespace Library.Business
     {
         try
         {
-            System.Data.SqlClient.SqlParameter prMaHangHoa = new SqlParameter(fn_MaHangHoa, SqlDbType.NVarChar, len_MaHangHoa);
+            SqlParameter prMaHangHoa = new SqlParameter(fn_MaHangHoa, SqlDbType.NVarChar, len_MaHangHoa);
             prMaHangHoa.Value = maHangHoa;
 
             string strSQL = "DELETE FROM " + TABLE_NAME + " WHERE " + fn_MaHangHoa + "=@" + fn_MaHangHoa;
             DBcommon.doSQL(strSQL, prMaHangHoa);
         }
-        catch (Exception ex) { throw (ex); }
+        catch (Exception ex) { throw ex; }
     }
 		#endregion
 	}
