@@ -534,7 +534,7 @@ namespace Library.Business
         public int doInsert()
         {
             SqlConnection myConnection = new AccessDB().Conn;
-            SqlCommand myCommand = new SqlCommand("st_KhachHang_DauKy_Insert", myConnection);
+            SqlCommand myCommand = new SqlCommand(st_KhachHang_DauKy_Insert, myConnection);
             myCommand.CommandType = CommandType.StoredProcedure;
             try
             {
@@ -562,7 +562,7 @@ namespace Library.Business
         public int doUpdate()
         {
             SqlConnection myConnection = new AccessDB().Conn;
-            SqlCommand myCommand = new SqlCommand("st_KhachHang_DauKy_Update", myConnection);
+            SqlCommand myCommand = new SqlCommand(st_KhachHang_DauKy_Update, myConnection);
             myCommand.CommandType = CommandType.StoredProcedure;
             try
             {
@@ -617,7 +617,7 @@ namespace Library.Business
         public int doUpdateHidden()
         {
             SqlConnection myConnection = new AccessDB().Conn;
-            SqlCommand myCommand = new SqlCommand("st_KhachHang_DauKy_Update_Hidden", myConnection);
+            SqlCommand myCommand = new SqlCommand(st_KhachHang_DauKy_Update_Hidden, myConnection);
             myCommand.CommandType = CommandType.StoredProcedure;
             try
             {
@@ -643,7 +643,7 @@ namespace Library.Business
         public int doDelete()
         {
             SqlConnection myConnection = new AccessDB().Conn;
-            SqlCommand myCommand = new SqlCommand("st_KhachHang_DauKy_Delete", myConnection);
+            SqlCommand myCommand = new SqlCommand(st_KhachHang_DauKy_Delete, myConnection);
             myCommand.CommandType = CommandType.StoredProcedure;
             try
             {

@@ -459,8 +459,7 @@ namespace Library.Business
         {
             SqlConnection conn = new Library.DataAccess.AccessDB().Conn;
             SqlCommand cmd;
-            string sql = "st_LoaiKhachHang_Update_Hidden";
-            cmd = new SqlCommand(sql, conn);
+            cmd = new SqlCommand(st_LoaiKhachHang_Update_Hidden, conn);
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.Add("@LoaiKhachHang", SqlDbType.Int).Value = this.LoaiKhachHang_find;
             cmd.Parameters.Add("@Hidden", SqlDbType.Bit).Value = this.Hidden;

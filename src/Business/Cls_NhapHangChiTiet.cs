@@ -771,7 +771,7 @@ namespace Library.Business
             try
             {
                 string sql = "Select SoLuong From tbNhapHangChiTiet Where MaHangHoa=@MaHangHoa AND ID_NhapHang=" + ID_NhapHang;
-                SqlParameter pra_MaHangHoa = new SqlParameter(fn_MaHangHoa, SqlDbType.NVarChar, 10);
+                SqlParameter pra_MaHangHoa = new SqlParameter(fn_MaHangHoa, SqlDbType.NVarChar, len_MaHangHoa);
                 pra_MaHangHoa.Value = maHangHoa;
 
                 string result = DBcommon.GetValue_SQL(sql, pra_MaHangHoa);
@@ -788,7 +788,7 @@ namespace Library.Business
             try
             {
                 string sql = "Select ID_NhapHangCT From tbNhapHangChiTiet Where MaHangHoa=@MaHangHoa AND ID_NhapHang=" + ID_NhapHang;
-                SqlParameter pra_MaHangHoa = new SqlParameter(fn_MaHangHoa, SqlDbType.NVarChar, 10);
+                SqlParameter pra_MaHangHoa = new SqlParameter(fn_MaHangHoa, SqlDbType.NVarChar, len_MaHangHoa);
                 pra_MaHangHoa.Value = maHangHoa;
 
                 string result = DBcommon.GetValue_SQL(sql, pra_MaHangHoa);
@@ -805,7 +805,7 @@ namespace Library.Business
             try
             {
                 string sql = "Select MaDVT From tbNhapHangChiTiet Where MaHangHoa=@MaHangHoa AND ID_NhapHang=" + ID_NhapHang;
-                SqlParameter pra_MaHangHoa = new SqlParameter(fn_MaHangHoa, SqlDbType.NVarChar, 10);
+                SqlParameter pra_MaHangHoa = new SqlParameter(fn_MaHangHoa, SqlDbType.NVarChar, len_MaHangHoa);
                 pra_MaHangHoa.Value = maHangHoa;
 
                 string result = DBcommon.GetValue_SQL(sql, pra_MaHangHoa);

@@ -1288,7 +1288,7 @@ namespace Library.Business
         {
             try
             {
-                SqlParameter spMaKH = new SqlParameter("MaKhachHang", SqlDbType.NVarChar, 20);
+                SqlParameter spMaKH = new SqlParameter("MaKhachHang", SqlDbType.NVarChar, Cls_XuatHang.len_MaKhachHang);
                 spMaKH.Value = maKhachHang;
                 SqlParameter spNgayXuat = new SqlParameter("NgayXuat", SqlDbType.DateTime);
                 spNgayXuat.Value = ngayXuat;
@@ -1328,7 +1328,7 @@ namespace Library.Business
         {
             try
             {
-                SqlParameter spMaKH = new SqlParameter("MaKhachHang", SqlDbType.NVarChar, 20);
+                SqlParameter spMaKH = new SqlParameter("MaKhachHang", SqlDbType.NVarChar, Cls_XuatHang.len_MaKhachHang);
                 spMaKH.Value = maKhachHang;
 
                 SqlParameter spNam = new SqlParameter("Nam", SqlDbType.Int);
@@ -1347,7 +1347,7 @@ namespace Library.Business
         {
             try
             {
-                SqlParameter spMaKH = new SqlParameter("MaKhachHang", SqlDbType.NVarChar, 20);
+                SqlParameter spMaKH = new SqlParameter("MaKhachHang", SqlDbType.NVarChar, Cls_XuatHang.len_MaKhachHang);
                 spMaKH.Value = maKhachHang;
 
                 SqlParameter spNgayXuat = new SqlParameter("NgayXuat", SqlDbType.DateTime);
