@@ -413,7 +413,7 @@ namespace Library.Business
             }
         }
 
-        #region ClassName - Update
+        #region Update
         public int doUpdate()
         {
             SqlConnection conn = new AccessDB().Conn;

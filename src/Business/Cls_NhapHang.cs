@@ -40,7 +40,7 @@ namespace Library.Business
             private bool _hidden;
         #endregion
 
-        #region "Properties"
+        #region "Business methods"
             public static string GetPhieuNhapHangMax(DateTime date)
             {
                 try

@@ -97,7 +97,7 @@ namespace Library.Business
 
         #endregion
 
-        #region phương thức - Methods  '
+        #region phương thức - Methods
 
         #region Phương thức khởi tạo
 
