@@ -76,8 +76,7 @@ namespace Library.Business
         public static int countRows(bool Hidden)
         {
             SqlConnection SqlCon = new AccessDB().Conn;
-            string _sSQL = "st_CauHinh_Count";
-            SqlCommand Cmd = new SqlCommand(_sSQL, SqlCon);
+            SqlCommand Cmd = new SqlCommand("st_CauHinh_Count", SqlCon);
             Cmd.CommandType = System.Data.CommandType.StoredProcedure;
             Cmd.Parameters.Add("@Hidden", SqlDbType.Bit).Value = Hidden;
             try
@@ -101,8 +100,7 @@ namespace Library.Business
         public bool Exits_Key()
         {
             SqlConnection SqlCon = new AccessDB().Conn;
-            string _sSQL = "st_CauHinh_Count_Key";
-            SqlCommand Cmd = new SqlCommand(_sSQL, SqlCon);
+            SqlCommand Cmd = new SqlCommand("st_CauHinh_Count_Key", SqlCon);
             Cmd.CommandType = System.Data.CommandType.StoredProcedure;
             try
             {
@@ -129,8 +127,7 @@ namespace Library.Business
         public static bool Exits_Key(Int32 key_ID)
         {
             SqlConnection SqlCon = new AccessDB().Conn;
-            string _sSQL = "st_CauHinh_Count_Key";
-            SqlCommand Cmd = new SqlCommand(_sSQL, SqlCon);
+            SqlCommand Cmd = new SqlCommand("st_CauHinh_Count_Key", SqlCon);
             Cmd.CommandType = System.Data.CommandType.StoredProcedure;
             try
             {
@@ -187,8 +184,7 @@ namespace Library.Business
         public static DataTable getDataTable_My_Key()
         {
             SqlConnection SqlCon = new AccessDB().Conn;
-            string _sSQL = st_CauHinh_SelectAll_Key;
-            SqlCommand Cmd = new SqlCommand(_sSQL, SqlCon);
+            SqlCommand Cmd = new SqlCommand(st_CauHinh_SelectAll_Key, SqlCon);
             Cmd.CommandType = System.Data.CommandType.StoredProcedure;
             try
             {
@@ -243,8 +239,7 @@ namespace Library.Business
         public static DataTable getDataTable_SQL_pro(string sSQL)
         {
             SqlConnection SqlCon = new AccessDB().Conn;
-            string _sSQL = "st_processSQL";
-            SqlCommand Cmd = new SqlCommand(_sSQL, SqlCon);
+            SqlCommand Cmd = new SqlCommand("st_processSQL", SqlCon);
             Cmd.CommandType = System.Data.CommandType.StoredProcedure;
             DataTable tbl = new DataTable();
             try
@@ -275,8 +270,7 @@ namespace Library.Business
         public static DataTable getDataTable_My()
         {
             SqlConnection SqlCon = new AccessDB().Conn;
-            string _sSQL = st_CauHinh_SelectAll;
-            SqlCommand Cmd = new SqlCommand(_sSQL, SqlCon);
+            SqlCommand Cmd = new SqlCommand(st_CauHinh_SelectAll, SqlCon);
             Cmd.CommandType = System.Data.CommandType.StoredProcedure;
             SqlDataAdapter sqlAdap = new SqlDataAdapter(Cmd);
             DataTable tbl = new DataTable();
@@ -306,8 +300,7 @@ namespace Library.Business
         public static DataTable getDataTable_Hidden(bool Hidden)
         {
             SqlConnection SqlCon = new AccessDB().Conn;
-            string _sSQL = "st_CauHinh_SelectAll_Hidden";
-            SqlCommand Cmd = new SqlCommand(_sSQL, SqlCon);
+            SqlCommand Cmd = new SqlCommand("st_CauHinh_SelectAll_Hidden", SqlCon);
             Cmd.CommandType = System.Data.CommandType.StoredProcedure;
             Cmd.Parameters.Add("@Hidden", SqlDbType.Bit).Value = Hidden;
             SqlDataAdapter sqlAdap = new SqlDataAdapter(Cmd);
@@ -340,8 +333,7 @@ namespace Library.Business
         public static DataTable getDataTable_My(Int32 key_ID)
         {
             SqlConnection SqlCon = new AccessDB().Conn;
-            string _sSQL = st_CauHinh_SelectByID;
-            SqlCommand Cmd = new SqlCommand(_sSQL, SqlCon);
+            SqlCommand Cmd = new SqlCommand(st_CauHinh_SelectByID, SqlCon);
             Cmd.CommandType = System.Data.CommandType.StoredProcedure;
             try
             {
@@ -370,8 +362,7 @@ namespace Library.Business
         public static bool doSQL(string sSQL)
         {
             SqlConnection SqlCon = new AccessDB().Conn;
-            string _sSQL = "st_processSQL";
-            SqlCommand Cmd = new SqlCommand(_sSQL, SqlCon);
+            SqlCommand Cmd = new SqlCommand("st_processSQL", SqlCon);
             Cmd.CommandType = System.Data.CommandType.StoredProcedure;
             Cmd.Parameters.Add("@sSQL", System.Data.SqlDbType.NVarChar).Value = sSQL;
             try
@@ -395,8 +386,7 @@ namespace Library.Business
         public int doInsert()
         {
             SqlConnection SqlCon = new AccessDB().Conn;
-            string _sSQL = st_CauHinh_Insert;
-            SqlCommand Cmd = new SqlCommand(_sSQL, SqlCon);
+            SqlCommand Cmd = new SqlCommand(st_CauHinh_Insert, SqlCon);
             Cmd.CommandType = System.Data.CommandType.StoredProcedure;
             try
             {
@@ -426,8 +416,7 @@ namespace Library.Business
         public int doUpdate()
         {
             SqlConnection SqlCon = new AccessDB().Conn;
-            string _sSQL = st_CauHinh_Update;
-            SqlCommand Cmd = new SqlCommand(_sSQL, SqlCon);
+            SqlCommand Cmd = new SqlCommand(st_CauHinh_Update, SqlCon);
             Cmd.CommandType = System.Data.CommandType.StoredProcedure;
             try
             {
@@ -486,8 +475,7 @@ namespace Library.Business
         public int doUpdateHidden()
         {
             SqlConnection SqlCon = new AccessDB().Conn;
-            string _sSQL = st_CauHinh_Update_Hidden;
-            SqlCommand Cmd = new SqlCommand(_sSQL, SqlCon);
+            SqlCommand Cmd = new SqlCommand(st_CauHinh_Update_Hidden, SqlCon);
             Cmd.CommandType = System.Data.CommandType.StoredProcedure;
             try
             {
@@ -515,8 +503,7 @@ namespace Library.Business
         public int doDelete()
         {
             SqlConnection SqlCon = new AccessDB().Conn;
-            string _sSQL = st_CauHinh_Delete;
-            SqlCommand Cmd = new SqlCommand(_sSQL, SqlCon);
+            SqlCommand Cmd = new SqlCommand(st_CauHinh_Delete, SqlCon);
             Cmd.CommandType = System.Data.CommandType.StoredProcedure;
             try
             {

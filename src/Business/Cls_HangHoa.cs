@@ -183,8 +183,7 @@ namespace Library.Business
         {
             //Connect
             SqlConnection conn = new Library.DataAccess.AccessDB().Conn;
-            string sname_SQL = "st_HangHoa_Count";
-            SqlCommand cmd = new SqlCommand(sname_SQL, conn);
+            SqlCommand cmd = new SqlCommand("st_HangHoa_Count", conn);
             cmd.CommandType = CommandType.StoredProcedure;
 
             cmd.Parameters.Add("@Hidden", SqlDbType.Bit).Value = Hidden;
@@ -212,8 +211,7 @@ namespace Library.Business
         {
             //Connect
             SqlConnection conn = new Library.DataAccess.AccessDB().Conn;
-            string sname_SQL = "st_HangHoa_Count_Key";
-            SqlCommand cmd = new SqlCommand(sname_SQL, conn);
+            SqlCommand cmd = new SqlCommand("st_HangHoa_Count_Key", conn);
             cmd.CommandType = CommandType.StoredProcedure;
 
 
@@ -241,8 +239,7 @@ namespace Library.Business
         {
             //Connect
             SqlConnection conn = new Library.DataAccess.AccessDB().Conn;
-            string sname_SQL = "st_HangHoa_Count_Key";
-            SqlCommand cmd = new SqlCommand(sname_SQL, conn);
+            SqlCommand cmd = new SqlCommand("st_HangHoa_Count_Key", conn);
             cmd.CommandType = CommandType.StoredProcedure;
 
 

@@ -214,8 +214,7 @@ namespace Library.Business
         public static int countRows(bool Hidden)
         {
             SqlConnection conn = new AccessDB().Conn;
-            string strSQL = "st_NhapHangChiTiet_PhanChia_Count";
-            SqlCommand cmd = new SqlCommand(strSQL, conn);
+            SqlCommand cmd = new SqlCommand("st_NhapHangChiTiet_PhanChia_Count", conn);
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.Add("@Hidden", SqlDbType.Bit).Value = Hidden;
             try
@@ -240,8 +239,7 @@ namespace Library.Business
 		public bool Exits_Key()    
 		{
 			SqlConnection conn = new AccessDB().Conn;  
-            string strSQL = "st_NhapHangChiTiet_PhanChia_Count_Key";
-            SqlCommand cmd = new SqlCommand(strSQL, conn);
+            SqlCommand cmd = new SqlCommand("st_NhapHangChiTiet_PhanChia_Count_Key", conn);
 			cmd.CommandType = CommandType.StoredProcedure;
 		    try
 		    {
@@ -270,8 +268,7 @@ namespace Library.Business
 		public static bool Exits_Key(int key_ID_NHPC)
 		{
 			SqlConnection conn = new AccessDB().Conn;   
-            string strSQL = "st_NhapHangChiTiet_PhanChia_Count_Key";
-            SqlCommand cmd = new SqlCommand(strSQL, conn);
+            SqlCommand cmd = new SqlCommand("st_NhapHangChiTiet_PhanChia_Count_Key", conn);
 			cmd.CommandType = CommandType.StoredProcedure;              
             try
             {
@@ -352,8 +349,7 @@ namespace Library.Business
         public static DataTable getDataTable_My_Key()
         {
             SqlConnection conn = new AccessDB().Conn;
-            string strSQL = st_NhapHangChiTiet_PhanChia_SelectAll_Key;
-            SqlCommand cmd = new SqlCommand(strSQL,conn);
+            SqlCommand cmd = new SqlCommand(st_NhapHangChiTiet_PhanChia_SelectAll_Key, conn);
             cmd.CommandType = CommandType.StoredProcedure;
             try
             {
@@ -435,8 +431,7 @@ namespace Library.Business
         public static DataTable getDataTable_My()
         {
             SqlConnection conn = new AccessDB().Conn;
-            string strSQL = st_NhapHangChiTiet_PhanChia_SelectAll;
-            SqlCommand cmd = new SqlCommand(strSQL,conn);
+            SqlCommand cmd = new SqlCommand(st_NhapHangChiTiet_PhanChia_SelectAll, conn);
             cmd.CommandType = CommandType.StoredProcedure;
             SqlDataAdapter dap = new SqlDataAdapter(cmd);
             DataTable dt = new DataTable();
@@ -462,8 +457,7 @@ namespace Library.Business
         public static DataTable getDataTable_Hidden(bool Hidden)
         {
             SqlConnection conn = new AccessDB().Conn;
-            string strSQL = "st_NhapHangChiTiet_PhanChia_SelectAll_Hidden";
-            SqlCommand cmd = new SqlCommand(strSQL, conn);
+            SqlCommand cmd = new SqlCommand("st_NhapHangChiTiet_PhanChia_SelectAll_Hidden", conn);
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.Add("@Hidden", System.Data.SqlDbType.Bit).Value = Hidden;
             SqlDataAdapter dap = new SqlDataAdapter(cmd);
@@ -495,8 +489,7 @@ namespace Library.Business
         public static DataTable getDataTable_My(int key_ID_NHPC)
         {
             SqlConnection conn = new AccessDB().Conn;
-            string strSQL = st_NhapHangChiTiet_PhanChia_SelectByID;
-            SqlCommand cmd = new SqlCommand(strSQL, conn);
+            SqlCommand cmd = new SqlCommand(st_NhapHangChiTiet_PhanChia_SelectByID, conn);
             cmd.CommandType = CommandType.StoredProcedure;            
             try
             {
@@ -523,8 +516,7 @@ namespace Library.Business
         public static DataTable getDataTable_With_ID_NhapHangCT(int ID_NhapHangCT, bool Hidden)
         {
             SqlConnection conn = new AccessDB().Conn;
-            string strSQL = "st_NhapHangChiTiet_PhanChia_SelectByID_NhapHangCT";
-            SqlCommand cmd = new SqlCommand(strSQL, conn);
+            SqlCommand cmd = new SqlCommand("st_NhapHangChiTiet_PhanChia_SelectByID_NhapHangCT", conn);
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.Add("@ID_NhapHangCT", SqlDbType.Int).Value = ID_NhapHangCT;
             cmd.Parameters.Add("@Hidden", SqlDbType.Bit).Value = Hidden;
@@ -551,8 +543,7 @@ namespace Library.Business
         public static DataTable getDataTable_With_ID_NhapHangCT(int ID_NhapHangCT)
         {
             SqlConnection conn = new AccessDB().Conn;
-            string strSQL = "st_NhapHangChiTiet_PhanChia_SelectByID_NhapHangCT_All";
-            SqlCommand cmd = new SqlCommand(strSQL, conn);
+            SqlCommand cmd = new SqlCommand("st_NhapHangChiTiet_PhanChia_SelectByID_NhapHangCT_All", conn);
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.Add("@ID_NhapHangCT", SqlDbType.Int).Value = ID_NhapHangCT;
             try
@@ -579,8 +570,7 @@ namespace Library.Business
         public static int countByID_NhapHangCT(int ID_NhapHangCT, bool Hidden)
         {
             SqlConnection conn = new AccessDB().Conn;
-            string strSQL = "st_NhapHangChiTiet_PhanChia_CountByID_NhapHangCT";
-            SqlCommand cmd = new SqlCommand(strSQL, conn);
+            SqlCommand cmd = new SqlCommand("st_NhapHangChiTiet_PhanChia_CountByID_NhapHangCT", conn);
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.Add("@ID_NhapHangCT", SqlDbType.NVarChar).Value = ID_NhapHangCT;
             cmd.Parameters.Add("@Hidden", SqlDbType.Bit).Value = Hidden;
