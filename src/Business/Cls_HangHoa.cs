@@ -1020,8 +1020,8 @@ namespace Library.Business
         {
             try
             {
-                String maDVt = getDataTable_My(maHangHoa).Rows[0][fn_MaDVT].ToString();
-                return  Cls_DVT.getDataTable_My(maDVt).Rows[0]["TenDVT"].ToString();
+                String maDVT = getDataTable_My(maHangHoa).Rows[0][fn_MaDVT].ToString();
+                return  Cls_DVT.getDataTable_My(maDVT).Rows[0][Cls_DVT.fn_TenDVT].ToString();
             }
             catch
             {
