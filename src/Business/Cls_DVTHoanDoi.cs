@@ -560,9 +560,9 @@ namespace Library.Business
                 SqlParameter p1 = new SqlParameter("MaDVT_Goc", maDVT);
                 return Convert.ToInt16(DBcommon.GetDataTable_SQL(sSql, new[] { p1 }).Rows[0][0]);
             }
-            catch (System.Exception)
+            catch (System.Exception e)
             {
-                return 0;                
+                throw e;                
             }
         }
     }

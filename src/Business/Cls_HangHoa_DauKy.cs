@@ -590,9 +590,9 @@ namespace Library.Business
                 param.Value = maHangHoa;
                 return Convert.ToInt16(DBcommon.GetValue_SQL(sSQL, new SqlParameter[] { param }));
             }
-            catch
+            catch (Exception ex)
             {
-                return 0;
+                throw ex;
             }
         }
         public static double GetSoDuDauKy(String maHangHoa, int nam)
@@ -604,7 +604,7 @@ namespace Library.Business
                 param.Value = maHangHoa; 
                 return Convert.ToDouble(DBcommon.GetValue_SQL(sSQL, new SqlParameter[] { param }));
             }
-            catch
+            catch (FormatException)
             {
                 return 0;
             }

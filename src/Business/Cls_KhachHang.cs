@@ -82,9 +82,9 @@ namespace Library.Business
                 if (value == string.Empty) return 0;
                 return Convert.ToDouble(value);
             }
-            catch
+            catch (Exception ex)
             {
-                return 0;
+                throw ex;
             }
         }
 

@@ -74,9 +74,9 @@ namespace Library.Business
                 mPara[0].Value = maKhachHang;
                 return Convert.ToInt16(DBcommon.GetValue_SQL(sqlstr, mPara));
             }
-            catch
+            catch (Exception ex)
             {
-                return 0;
+                throw ex;
             }
         }
         #endregion

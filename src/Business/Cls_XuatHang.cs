@@ -662,7 +662,7 @@ namespace Library.Business
                 string sSQL = "SELECT SUM(ThanhToan) FROM tbXuatHang WHERE datediff(day,NgayXuat,@NgayXuat)=0";
                 return Convert.ToDouble(DBcommon.GetValue_SQL(sSQL, new SqlParameter[] { pNgayXuat }));
             }
-            catch
+            catch (FormatException)
             {
                 return 0;
             }

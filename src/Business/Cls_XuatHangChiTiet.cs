@@ -1299,7 +1299,7 @@ namespace Library.Business
                     " dbo.tbXuatHang ON dbo.tbXuatHangChiTiet.ID_XuatHang = dbo.tbXuatHang.ID_XuatHang " +
                     " Where MaKhachHang=@MaKhachHang AND datediff(day,NgayXuat,@NgayXuat)=0", spMaKH, spNgayXuat));
             }
-            catch
+            catch (FormatException)
             {
                 return 0;
             }
@@ -1317,7 +1317,7 @@ namespace Library.Business
                     " dbo.tbXuatHang ON dbo.tbXuatHangChiTiet.ID_XuatHang = dbo.tbXuatHang.ID_XuatHang " +
                     " Where tbXuatHangChiTiet.ID_XuatHang=" + idXuatHang + " AND tbXuatHangChiTiet.HangTraLai=0"));
             }
-            catch
+            catch (FormatException)
             {
                 return 0;
             }

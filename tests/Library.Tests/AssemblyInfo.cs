@@ -1,3 +1,4 @@
+using System;
 using System.Data;
 using System.Linq;
 
@@ -11,4 +12,13 @@ static class Tables
     // The values of one column, as text, in the table's order.
     public static string[] Column(DataTable table, string column) =>
         table.Rows.Cast<DataRow>().Select(r => r[column].ToString()).ToArray();
+
+    // Runs a call while the database cannot be reached, as when its server is down.
+    public static T Unreachable<T>(Func<T> call)
+    {
+        string connection = Environment.GetEnvironmentVariable("QUANLYKHO_CONNECTION");
+        Environment.SetEnvironmentVariable("QUANLYKHO_CONNECTION", "Server=127.0.0.1;Port=3306;Database=NoSuchDatabase;User ID=root");
+        try { return call(); }
+        finally { Environment.SetEnvironmentVariable("QUANLYKHO_CONNECTION", connection); }
+    }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Data.SqlClient;
 using System.Linq;
 using Library.Business;
 using static Library.Tests.Tables;
@@ -56,6 +57,7 @@ public class CatalogTests
         Assert.Equal(new[] { "CG2", "CG3" }, Column(Cls_DVTHoanDoi.GetDVTHoanDoi_DVTGoc("CG1"), "MaDVT_HOANDOI").OrderBy(c => c));
         Assert.Equal(2, Cls_DVTHoanDoi.CountDVTHoanDoi_DVTGoc("CG1"));
         Assert.Equal(0, Cls_DVTHoanDoi.CountDVTHoanDoi_DVTGoc("CG3"));
+        Assert.Throws<SqlException>(() => Unreachable(() => Cls_DVTHoanDoi.CountDVTHoanDoi_DVTGoc("CG1")));
     }
 
     [Fact]
@@ -238,6 +240,9 @@ public class CatalogTests
         Assert.Equal(0, Cls_HangHoa_DauKy.Count_MaHang_And_Nam("SP2", 2025));
         Assert.Equal(30, Cls_HangHoa_DauKy.GetSoDuDauKy("SP1", 2026));
         Assert.Equal(12.5, Cls_HangHoa_DauKy.GetSoDuDauKy("SP2", 2027));
+        Assert.Equal(0, Cls_HangHoa_DauKy.GetSoDuDauKy("SP2", 2025));
+        Assert.Throws<SqlException>(() => Unreachable(() => Cls_HangHoa_DauKy.Count_MaHang_And_Nam("SP1", 2025)));
+        Assert.Throws<SqlException>(() => Unreachable(() => Cls_HangHoa_DauKy.GetSoDuDauKy("SP1", 2026)));
     }
 
     [Fact]

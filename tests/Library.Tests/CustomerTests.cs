@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Data.SqlClient;
 using System.Linq;
 using Library.Business;
 using static Library.Tests.Tables;
@@ -104,6 +105,7 @@ public class CustomerTests
 
         Assert.Equal(700, Cls_KhachHang.GetNoDauKy("KL1", 2026));
         Assert.Equal(0, Cls_KhachHang.GetNoDauKy("KL1", 2025));
+        Assert.Throws<SqlException>(() => Unreachable(() => Cls_KhachHang.GetNoDauKy("KL1", 2026)));
     }
 
     [Fact]
@@ -149,6 +151,7 @@ public class CustomerTests
         Cls_KhachHang_DauKy.XoaSoDuDauKy_Nam(1999);
         Assert.Empty(Cls_KhachHang_DauKy.GetData_Has_TenKhachHang_And_MoTaKKH(1999).Rows.Cast<DataRow>());
         Assert.Equal(1, Cls_KhachHang_DauKy.Count_MaKhachHang_And_Nam("BY1", 1998));
+        Assert.Throws<SqlException>(() => Unreachable(() => Cls_KhachHang_DauKy.Count_MaKhachHang_And_Nam("BY1", 1998)));
     }
 
     [Fact]

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Data.SqlClient;
 using System.Linq;
 using Library.Business;
 using static Library.Tests.Tables;
@@ -81,6 +82,7 @@ public class SalesTests
 
         Assert.Equal(150, Cls_XuatHang.GetTongTienDaThanhToan(day.Date));
         Assert.Equal(0, Cls_XuatHang.GetTongTienDaThanhToan(day.AddDays(5)));
+        Assert.Throws<SqlException>(() => Unreachable(() => Cls_XuatHang.GetTongTienDaThanhToan(day.Date)));
         Assert.Equal(new[] { "X0301", "X0302" }, Column(Cls_XuatHang.GetData_XuatHang_BaoCaoXuatHang(day), "MaXuatHang").OrderBy(c => c));
         Assert.Equal(new[] { "X0301", "X0302" }, Column(Cls_XuatHang.GetXuatHang_TheoNgayXuat(day), "MaXuatHang").OrderBy(c => c));
         Assert.Equal(3, Cls_XuatHangChiTiet.GetXuatHangChiTiet_BaoCaoXuatHang(day).Rows.Count);
@@ -224,6 +226,9 @@ public class SalesTests
 
         Assert.Equal(200, Cls_XuatHangChiTiet.GetTongTienToaHang(bill));
         Assert.Equal(250, Cls_XuatHangChiTiet.GetTongTienToaHang("SK1", day));
+        Assert.Equal(0, Cls_XuatHangChiTiet.GetTongTienToaHang("SK1", day.AddDays(1)));
+        Assert.Throws<SqlException>(() => Unreachable(() => Cls_XuatHangChiTiet.GetTongTienToaHang(bill)));
+        Assert.Throws<SqlException>(() => Unreachable(() => Cls_XuatHangChiTiet.GetTongTienToaHang("SK1", day)));
         Assert.Equal(new[] { ("X1201", 200.0), ("X1202", 70.0) }, Cls_XuatHangChiTiet.GetData_TongTien("SK1", 2034).Rows.Cast<DataRow>()
             .Select(r => ((string)r["MaXuatHang"], Convert.ToDouble(r["TongTien"]))));
         Assert.Equal(new[] { "X1201" }, Column(Cls_XuatHangChiTiet.GetData_TongTien("SK1", day), "MaXuatHang"));
