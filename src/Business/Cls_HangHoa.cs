@@ -548,7 +548,7 @@ namespace Library.Business
                 conn.Open();
                 cmd.CommandType = CommandType.StoredProcedure;
                 cmd.Parameters.Add("@STT", SqlDbType.Int).Value = STT;
-                string temp = cmd.ExecuteScalar().ToString();
+                string temp = Convert.ToString(cmd.ExecuteScalar());
                 if (temp == "") return "";
                 return temp;
             }
@@ -982,7 +982,7 @@ namespace Library.Business
                     this.MaHangHoa_find = dr[fn_MaHangHoa].ToString();
                     this.ViTriRec = index;
 
-                    this.doUpdateList();
+                    if (this.doUpdateList() == -1) return false;
                     temp = temp1;
 
                 }

@@ -423,7 +423,7 @@ namespace Library.Business
                 cmd.CommandType = CommandType.StoredProcedure;
                 cmd.Parameters.Add("@STT", SqlDbType.Int).Value = STT;
 
-                string ret = cmd.ExecuteScalar().ToString();
+                string ret = Convert.ToString(cmd.ExecuteScalar());
                 if (ret == "") return "";
                 return ret;
 

@@ -353,7 +353,7 @@ namespace Library.Business
                 conn.Open();
                 cmd.CommandType = System.Data.CommandType.StoredProcedure;
                 cmd.Parameters.Add("@STT", SqlDbType.Int).Value = STT;
-                string id = cmd.ExecuteScalar().ToString();
+                string id = Convert.ToString(cmd.ExecuteScalar());
 
                 if (id == "") return "";
                 return id;
