@@ -376,7 +376,7 @@ namespace Library.Business
             finally
             {
                 if (Cmd != null)
-                    SqlCon.Dispose();
+                    Cmd.Dispose();
                 if (SqlCon != null)
                     SqlCon.Close();
                     
@@ -406,7 +406,7 @@ namespace Library.Business
             finally
             {
                 if (Cmd != null)
-                    SqlCon.Dispose();
+                    Cmd.Dispose();
                 if (SqlCon != null)
                     SqlCon.Close();
                     
@@ -437,7 +437,7 @@ namespace Library.Business
             finally
             {
                 if (Cmd != null)
-                    SqlCon.Dispose();
+                    Cmd.Dispose();
                 if (SqlCon != null)
                     SqlCon.Close();
                 
@@ -465,7 +465,7 @@ namespace Library.Business
             finally
             {
                 if (Cmd != null)
-                    SqlCon.Dispose();
+                    Cmd.Dispose();
                 if (SqlCon != null)
                     SqlCon.Close();
                 
@@ -493,7 +493,7 @@ namespace Library.Business
             finally
             {
                 if (Cmd != null)
-                    SqlCon.Dispose();
+                    Cmd.Dispose();
                 if (SqlCon != null)
                     SqlCon.Close();
                 
@@ -520,7 +520,7 @@ namespace Library.Business
             finally
             {
                 if (Cmd != null)
-                    SqlCon.Dispose();
+                    Cmd.Dispose();
                 if (SqlCon != null)
                     SqlCon.Close();
                 

@@ -438,7 +438,7 @@ namespace Library.Business
             }
             finally
             {
-                if (Cmd != null) cn.Dispose();
+                if (Cmd != null) Cmd.Dispose();
                 if (cn != null) cn.Close();
             }
         }
@@ -474,7 +474,7 @@ namespace Library.Business
             }
             finally
             {
-                if (Cmd != null) cn.Dispose();
+                if (Cmd != null) Cmd.Dispose();
                 if (cn != null) cn.Close();
             }
         }
@@ -513,7 +513,7 @@ namespace Library.Business
             }
             finally
             {
-                if (Cmd != null) cn.Dispose();
+                if (Cmd != null) Cmd.Dispose();
                 if (cn != null) cn.Close();
             }
         }
@@ -545,7 +545,7 @@ namespace Library.Business
             }
             finally
             {
-                if (Cmd != null) cn.Dispose();
+                if (Cmd != null) Cmd.Dispose();
                 if (cn != null) cn.Close();
             }
         }
@@ -575,7 +575,7 @@ namespace Library.Business
             }
             finally
             {
-                if (Cmd != null) cn.Dispose();
+                if (Cmd != null) Cmd.Dispose();
                 if (cn != null) cn.Close();
             }
         }
@@ -608,7 +608,7 @@ namespace Library.Business
             }
             finally
             {
-                if (Cmd != null) cn.Dispose();
+                if (Cmd != null) Cmd.Dispose();
                 if (cn != null) cn.Close();
             }
         }

@@ -381,7 +381,7 @@ namespace Library.Business
             }
             finally
             {
-                if (cmd != null) conn.Dispose();
+                if (cmd != null) cmd.Dispose();
                 if (conn != null) conn.Close();
             }
         }
@@ -408,7 +408,7 @@ namespace Library.Business
             }
             finally
             {
-                if (cmd != null) conn.Dispose();
+                if (cmd != null) cmd.Dispose();
                 if (conn != null) conn.Close();
             }
         }
@@ -439,7 +439,7 @@ namespace Library.Business
             }
             finally
             {
-                if (cmd != null) conn.Dispose();
+                if (cmd != null) cmd.Dispose();
                 if (conn != null) conn.Close();
             }
         }
@@ -466,7 +466,7 @@ namespace Library.Business
             }
             finally
             {
-                if (cmd != null) conn.Dispose();
+                if (cmd != null) cmd.Dispose();
                 if (conn != null) conn.Close();
             }
         }
@@ -491,7 +491,7 @@ namespace Library.Business
             }
             finally
             {
-                if (cmd != null) conn.Dispose();
+                if (cmd != null) cmd.Dispose();
                 if (conn != null) conn.Close();
             }
         }
@@ -515,7 +515,7 @@ namespace Library.Business
             }
             finally
             {
-                if (cmd != null) conn.Dispose();
+                if (cmd != null) cmd.Dispose();
                 if (conn != null) conn.Close();
             }
         }

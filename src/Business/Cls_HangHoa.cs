@@ -764,7 +764,7 @@ namespace Library.Business
             }
             finally
             {
-                if (cmd != null) conn.Dispose();
+                if (cmd != null) cmd.Dispose();
                 if (conn != null) conn.Close();
             }
         }
@@ -801,7 +801,7 @@ namespace Library.Business
             }
              finally
             {
-               if (cmd != null) conn.Dispose();
+               if (cmd != null) cmd.Dispose();
                if (conn != null) conn.Close();
             }
             
@@ -835,7 +835,7 @@ namespace Library.Business
             }
             finally
             {
-                if (cmd != null) conn.Dispose();
+                if (cmd != null) cmd.Dispose();
                 if (conn != null) conn.Close();
             }
 
@@ -867,7 +867,7 @@ namespace Library.Business
             }
             finally
             {
-                if (cmd != null) conn.Dispose();
+                if (cmd != null) cmd.Dispose();
                 if (conn != null) conn.Close();
             }
         }
@@ -897,7 +897,7 @@ namespace Library.Business
             }
             finally
             {
-                if (cmd != null) conn.Dispose();
+                if (cmd != null) cmd.Dispose();
                 if (conn != null) conn.Close();
             }
 
@@ -927,7 +927,7 @@ namespace Library.Business
             }
             finally
             {
-                if (cmd != null) conn.Dispose();
+                if (cmd != null) cmd.Dispose();
                 if (conn != null) conn.Close();
             }
 
@@ -955,7 +955,7 @@ namespace Library.Business
             }
             finally
             {
-                if (cmd != null) conn.Dispose();
+                if (cmd != null) cmd.Dispose();
                 if (conn != null) conn.Close();
             }
 

@@ -442,7 +442,7 @@ namespace Library.Business
             }
             finally
             {
-                if (cm != null) cn.Dispose();
+                if (cm != null) cm.Dispose();
                 if (cn != null) cn.Close();
             }
         }
@@ -468,7 +468,7 @@ namespace Library.Business
             }
             finally
             {
-                if (cm != null) cn.Dispose();
+                if (cm != null) cm.Dispose();
                 if (cn != null) cn.Close();
             }
         }
@@ -493,7 +493,7 @@ namespace Library.Business
             }
             finally
             {
-                if (cm != null) cn.Dispose();
+                if (cm != null) cm.Dispose();
                 if (cn != null) cn.Close();
             }
         }
@@ -518,7 +518,7 @@ namespace Library.Business
             }
             finally
             {
-                if (cm != null) cn.Dispose();
+                if (cm != null) cm.Dispose();
                 if (cn != null) cn.Close();
             }
         }
@@ -542,7 +542,7 @@ namespace Library.Business
             }
             finally
             {
-                if (cm != null) cn.Dispose();
+                if (cm != null) cm.Dispose();
                 if (cn != null) cn.Close();
             }
         }
@@ -565,7 +565,7 @@ namespace Library.Business
             }
             finally
             {
-                if (cm != null) cn.Dispose();
+                if (cm != null) cm.Dispose();
                 if (cn != null) cn.Close();
             }
         }

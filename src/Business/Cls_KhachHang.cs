@@ -738,7 +738,7 @@ namespace Library.Business
             {
                 if (myCommand != null)
                 {
-                    myConnection.Dispose();
+                    myCommand.Dispose();
                     myCommand = null;
                 }
                 if (myConnection != null)
@@ -780,7 +780,7 @@ namespace Library.Business
             {
                 if (myCommand != null)
                 {
-                    myConnection.Dispose();
+                    myCommand.Dispose();
                     myCommand = null;
                 }
                 if (myConnection != null)
@@ -822,7 +822,7 @@ namespace Library.Business
             {
                 if (myCommand != null)
                 {
-                    myConnection.Dispose();
+                    myCommand.Dispose();
                     myCommand = null;
                 }
                 if (myConnection != null)
@@ -859,7 +859,7 @@ namespace Library.Business
             {
                 if (myCommand != null)
                 {
-                    myConnection.Dispose();
+                    myCommand.Dispose();
                     myCommand = null;
                 }
                 if (myConnection != null)
@@ -895,7 +895,7 @@ namespace Library.Business
             {
                 if (myCommand != null)
                 {
-                    myConnection.Dispose();
+                    myCommand.Dispose();
                     myCommand = null;
                 }
                 if (myConnection != null)
@@ -931,7 +931,7 @@ namespace Library.Business
             {
                 if (myCommand != null)
                 {
-                    myConnection.Dispose();
+                    myCommand.Dispose();
                     myCommand = null;
                 }
                 if (myConnection != null)

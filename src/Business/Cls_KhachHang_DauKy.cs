@@ -526,7 +526,7 @@ namespace Library.Business
             }
             finally
             {
-                if (myCommand != null) myConnection.Dispose();
+                if (myCommand != null) myCommand.Dispose();
                 if (myConnection != null) myConnection.Close();
             }
         }
@@ -554,7 +554,7 @@ namespace Library.Business
             }
             finally
             {
-                if (myCommand != null) myConnection.Dispose();
+                if (myCommand != null) myCommand.Dispose();
                 if (myConnection != null) myConnection.Close();
             }
         }
@@ -582,7 +582,7 @@ namespace Library.Business
             }
             finally
             {
-                if (myCommand != null) myConnection.Dispose();
+                if (myCommand != null) myCommand.Dispose();
                 if (myConnection != null) myConnection.Close();
             }
         }
@@ -609,7 +609,7 @@ namespace Library.Business
             }
             finally
             {
-                if (myCommand != null) myConnection.Dispose();
+                if (myCommand != null) myCommand.Dispose();
                 if (myConnection != null) myConnection.Close();
             }
         }
@@ -635,7 +635,7 @@ namespace Library.Business
             }
             finally
             {
-                if (myCommand != null) myConnection.Dispose();
+                if (myCommand != null) myCommand.Dispose();
                 if (myConnection != null) myConnection.Close();
             }
         }
@@ -659,7 +659,7 @@ namespace Library.Business
             }
             finally
             {
-                if (myCommand != null) myConnection.Dispose();
+                if (myCommand != null) myCommand.Dispose();
                 if (myConnection != null) myConnection.Close();
             }
         }

@@ -551,7 +551,7 @@ namespace Library.Business
             }
             finally
             {
-                myConnection.Dispose();
+                myCommand.Dispose();
                 myConnection.Close();
             }
         }
@@ -588,7 +588,7 @@ namespace Library.Business
             }
             finally
             {
-                myConnection.Dispose();
+                myCommand.Dispose();
                 myConnection.Close();
             }
         }
@@ -624,7 +624,7 @@ namespace Library.Business
             }
             finally
             {
-                myConnection.Dispose();
+                myCommand.Dispose();
                 myConnection.Close();
             }
             
@@ -654,7 +654,7 @@ namespace Library.Business
             }
             finally
             {
-                myConnection.Dispose();
+                myCommand.Dispose();
                 myConnection.Close();
             }
         }
@@ -679,7 +679,7 @@ namespace Library.Business
             }
             finally
             {
-                myConnection.Dispose();
+                myCommand.Dispose();
                 myConnection.Close();
             }
         }
@@ -706,7 +706,7 @@ namespace Library.Business
             }
             finally
             {
-                myConnection.Dispose();
+                myCommand.Dispose();
                 myConnection.Close();
             }
         }

@@ -458,7 +458,7 @@ namespace Library.Business
             }
             finally
             {
-                if (cmd != null) cnn.Dispose();
+                if (cmd != null) cmd.Dispose();
                 if (cnn != null) cnn.Close();
             }
         }
@@ -491,7 +491,7 @@ namespace Library.Business
             }
             finally
             {
-                if (cmd != null) cnn.Dispose();
+                if (cmd != null) cmd.Dispose();
                 if (cnn != null) cnn.Close();
             }
         }
@@ -523,7 +523,7 @@ namespace Library.Business
             }
             finally
             {
-                if (cmd != null) cnn.Dispose();
+                if (cmd != null) cmd.Dispose();
                 if (cnn != null) cnn.Close();
             }
         }
@@ -551,7 +551,7 @@ namespace Library.Business
             }
             finally
             {
-                if (cmd != null) cnn.Dispose();
+                if (cmd != null) cmd.Dispose();
                 if (cnn != null) cnn.Close();
             }
         }
@@ -579,7 +579,7 @@ namespace Library.Business
             }
             finally
             {
-                if (cmd != null) cnn.Dispose();
+                if (cmd != null) cmd.Dispose();
                 if (cnn != null) cnn.Close();
             }
         }
@@ -606,7 +606,7 @@ namespace Library.Business
             }
             finally
             {
-                if (cmd != null) cnn.Dispose();
+                if (cmd != null) cmd.Dispose();
                 if (cnn != null) cnn.Close();
             }
         }
@@ -633,7 +633,7 @@ namespace Library.Business
             }
             finally
             {
-                if (cmd != null) cnn.Dispose();
+                if (cmd != null) cmd.Dispose();
                 if (cnn != null) cnn.Close();
             }
         }

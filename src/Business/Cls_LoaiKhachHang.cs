@@ -382,7 +382,7 @@ namespace Library.Business
                 return true;
             }
             catch (SqlException ex) { throw ex; }
-            finally { if (cmd != null) conn.Dispose(); if (conn != null) conn.Close(); }
+            finally { if (cmd != null) cmd.Dispose(); if (conn != null) conn.Close(); }
         }
 
         public int doInsert()
@@ -406,7 +406,7 @@ namespace Library.Business
                 new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
                 throw ex;
             }
-            finally { if (cmd != null) conn.Dispose(); if (conn != null) conn.Close(); }
+            finally { if (cmd != null) cmd.Dispose(); if (conn != null) conn.Close(); }
         }
 
         public int doUpdate()
@@ -429,7 +429,7 @@ namespace Library.Business
                 new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
                 throw ex;
             }
-            finally { if (cmd != null) conn.Dispose(); if (conn != null) conn.Close(); }
+            finally { if (cmd != null) cmd.Dispose(); if (conn != null) conn.Close(); }
         }
 
         public static int doUpdate_KEY(String Key_LoaiKhachHang_Old, String Key_LoaiKhachHang_New)
@@ -452,7 +452,7 @@ namespace Library.Business
                 new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
                 throw ex;
             }
-            finally { if (cmd != null) conn.Dispose(); if (conn != null) conn.Close(); }
+            finally { if (cmd != null) cmd.Dispose(); if (conn != null) conn.Close(); }
         }
 
         public int doUpdateHidden()
@@ -475,7 +475,7 @@ namespace Library.Business
                 new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
                 return -1;
             }
-            finally { if (cmd != null) conn.Dispose(); if (conn != null) conn.Close(); }
+            finally { if (cmd != null) cmd.Dispose(); if (conn != null) conn.Close(); }
         }
 
         public int doUpdateList()
@@ -498,7 +498,7 @@ namespace Library.Business
                 new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
                 return -1;
             }
-            finally { if (cmd != null) conn.Dispose(); if (conn != null) conn.Close(); }
+            finally { if (cmd != null) cmd.Dispose(); if (conn != null) conn.Close(); }
         }
 
         public int doDelete()
@@ -520,7 +520,7 @@ namespace Library.Business
                 new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
                 return -1;
             }
-            finally { if (cmd != null) conn.Dispose(); if (conn != null) conn.Close(); }
+            finally { if (cmd != null) cmd.Dispose(); if (conn != null) conn.Close(); }
         }
 
         #endregion

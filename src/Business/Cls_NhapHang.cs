@@ -389,7 +389,7 @@ namespace Library.Business
                     throw ex;
                 }
                 finally { 
-                    if (sCmd != null) sCnn.Dispose(); 
+                    if (sCmd != null) sCmd.Dispose(); 
                     if (sCnn != null) sCnn.Close();
                 }
             }
@@ -419,7 +419,7 @@ namespace Library.Business
                     new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
                     throw ex;
                 }
-                finally { if (sCmd != null) sCnn.Dispose(); if (sCnn != null) sCnn.Close(); }
+                finally { if (sCmd != null) sCmd.Dispose(); if (sCnn != null) sCnn.Close(); }
             }
             public int doUpdate()
             {
@@ -444,7 +444,7 @@ namespace Library.Business
                     new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
                     throw ex;
                 }
-                finally { if (sCmd != null) sCnn.Dispose(); if (sCnn != null) sCnn.Close(); }
+                finally { if (sCmd != null) sCmd.Dispose(); if (sCnn != null) sCnn.Close(); }
             }
             public static int doUpdate_KEY(string Key_ID_NhapHang_Old, string Key_ID_NhapHang_New)
             {
@@ -465,7 +465,7 @@ namespace Library.Business
                     new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
                     throw ex;
                 }
-                finally { if (sCmd != null) sCnn.Dispose(); if (sCnn != null) sCnn.Close(); }
+                finally { if (sCmd != null) sCmd.Dispose(); if (sCnn != null) sCnn.Close(); }
             }
 
             public int doUpdateHidden()
@@ -486,7 +486,7 @@ namespace Library.Business
                     new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
                     return -1;
                 }
-                finally { if (sCmd != null) sCnn.Dispose(); if (sCnn != null) sCnn.Close(); }
+                finally { if (sCmd != null) sCmd.Dispose(); if (sCnn != null) sCnn.Close(); }
             }
             public int doDelete()
             {
@@ -505,7 +505,7 @@ namespace Library.Business
                     new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
                     return -1;
                 }
-                finally { if (sCmd != null) sCnn.Dispose(); if (sCnn != null) sCnn.Close(); }
+                finally { if (sCmd != null) sCmd.Dispose(); if (sCnn != null) sCnn.Close(); }
             }
         #endregion
     }

@@ -576,7 +576,7 @@ namespace Library.Business
             {
                 throw ex;
             }
-            finally { if (comm != null) conn.Dispose(); if (conn != null) conn.Close(); }
+            finally { if (comm != null) comm.Dispose(); if (conn != null) conn.Close(); }
         }
 
         #endregion
@@ -608,7 +608,7 @@ namespace Library.Business
                 new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
                 throw ex;
             }
-            finally { if (comm != null) conn.Dispose(); if (conn != null) conn.Close(); }
+            finally { if (comm != null) comm.Dispose(); if (conn != null) conn.Close(); }
         }
 
         //Update
@@ -636,7 +636,7 @@ namespace Library.Business
                 new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
                 throw ex;
             }
-            finally { if (comm != null) conn.Dispose(); if (conn != null) conn.Close(); }
+            finally { if (comm != null) comm.Dispose(); if (conn != null) conn.Close(); }
         }
 
         //Update khóa chính
@@ -661,7 +661,7 @@ namespace Library.Business
                 new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
                 throw ex;
             }
-            finally { if (comm != null) conn.Dispose(); if (conn != null) conn.Close(); }
+            finally { if (comm != null) comm.Dispose(); if (conn != null) conn.Close(); }
         }
 
         //UpdateHidden
@@ -686,7 +686,7 @@ namespace Library.Business
                 new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
                 return -1;
             }
-            finally { if (comm != null) conn.Dispose(); if (conn != null) conn.Close(); }
+            finally { if (comm != null) comm.Dispose(); if (conn != null) conn.Close(); }
         }
 
         //Delete
@@ -709,7 +709,7 @@ namespace Library.Business
                 new MyLog.Log_DB().setLog(TABLE_NAME, ex.Message);
                 return -1;
             }
-            finally { if (comm != null) conn.Dispose(); if (conn != null) conn.Close(); }
+            finally { if (comm != null) comm.Dispose(); if (conn != null) conn.Close(); }
         }
 
         #endregion

@@ -611,7 +611,7 @@ namespace Library.Business
             }
             finally
             {
-                if (cmd != null) conn.Dispose();
+                if (cmd != null) cmd.Dispose();
                 if (conn != null) conn.Close();
             }
         }
@@ -643,7 +643,7 @@ namespace Library.Business
             }
             finally
             {
-                if (cmd != null) conn.Dispose();
+                if (cmd != null) cmd.Dispose();
                 if (conn != null) conn.Close();
             }
         }
@@ -670,7 +670,7 @@ namespace Library.Business
             }
             finally
             {
-                if (cmd != null) conn.Dispose();
+                if (cmd != null) cmd.Dispose();
                 if (conn != null) conn.Close();
             }
         }
@@ -698,7 +698,7 @@ namespace Library.Business
 		    }
 		    finally
 		    {
-		        if (cmd != null) conn.Dispose();
+		        if (cmd != null) cmd.Dispose();
 		        if (conn != null) conn.Close();
 		    }
 		}
@@ -722,7 +722,7 @@ namespace Library.Business
             }
             finally
             {
-                if (cmd != null) conn.Dispose();
+                if (cmd != null) cmd.Dispose();
                 if (conn != null) conn.Close();
             }
         }
@@ -745,7 +745,7 @@ namespace Library.Business
             }
             finally
             {
-                if (cmd != null) conn.Dispose();
+                if (cmd != null) cmd.Dispose();
                 if (conn != null) conn.Close();
             }
         }		

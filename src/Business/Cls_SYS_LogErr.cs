@@ -388,7 +388,7 @@ namespace Library.Business
             }
             finally
             {
-                if (CM != null) CN.Dispose();
+                if (CM != null) CM.Dispose();
                 if (CN != null) CN.Close();
             }
         }
@@ -420,7 +420,7 @@ namespace Library.Business
             }
             finally
             {
-                if (CM != null) CN.Dispose();
+                if (CM != null) CM.Dispose();
                 if (CN != null) CN.Close();
             }
         }
@@ -453,7 +453,7 @@ namespace Library.Business
             }
             finally
             {
-                if (CM != null) CN.Dispose();
+                if (CM != null) CM.Dispose();
                 if (CN != null) CN.Close();
             }
         }
@@ -481,7 +481,7 @@ namespace Library.Business
             }
             finally
             {
-                if (CM != null) CN.Dispose();
+                if (CM != null) CM.Dispose();
                 if (CN != null) CN.Close();
             }
         }
@@ -506,7 +506,7 @@ namespace Library.Business
             }
             finally
             {
-                if (CM != null) CN.Dispose();
+                if (CM != null) CM.Dispose();
                 if (CN != null) CN.Close();
             }
         }
@@ -529,7 +529,7 @@ namespace Library.Business
             }
             finally
             {
-                if (CM != null) CN.Dispose();
+                if (CM != null) CM.Dispose();
                 if (CN != null) CN.Close();
             }
         }

@@ -509,7 +509,7 @@ namespace Library.Business
             }
             finally
             {
-                if (Cm != null) Conn.Dispose();
+                if (Cm != null) Cm.Dispose();
                 if (Conn != null) Conn.Close();
 
             }
@@ -542,7 +542,7 @@ namespace Library.Business
             }
             finally
             {
-                if (Cm != null) Conn.Dispose();
+                if (Cm != null) Cm.Dispose();
                 if (Conn != null) Conn.Close();
 
             }
@@ -576,7 +576,7 @@ namespace Library.Business
             }
             finally
             {
-                if (Cm != null) Conn.Dispose();
+                if (Cm != null) Cm.Dispose();
                 if (Conn != null) Conn.Close();
 
             }
@@ -608,7 +608,7 @@ namespace Library.Business
             }
             finally
             {
-                if (Cm != null) Conn.Dispose();
+                if (Cm != null) Cm.Dispose();
                 if (Conn != null) Conn.Close();
 
             }
@@ -641,7 +641,7 @@ namespace Library.Business
             }
             finally
             {
-                if (Cm != null) Conn.Dispose();
+                if (Cm != null) Cm.Dispose();
                 if (Conn != null) Conn.Close();
 
             }
@@ -671,7 +671,7 @@ namespace Library.Business
             }
             finally
             {
-                if (Cm != null) Conn.Dispose();
+                if (Cm != null) Cm.Dispose();
                 if (Conn != null) Conn.Close();
 
             }

@@ -477,7 +477,7 @@ namespace Library.Business
             }
             finally
             {
-                if (Com != null) Con.Dispose();
+                if (Com != null) Com.Dispose();
                 if (Con != null) Con.Close();
             }
         }
@@ -514,7 +514,7 @@ namespace Library.Business
             }
             finally
             {
-                if (Com != null) Con.Dispose();
+                if (Com != null) Com.Dispose();
                 if (Con != null) Con.Close();
             }
         }
@@ -550,7 +550,7 @@ namespace Library.Business
             }
             finally
             {
-                if (Com != null) Con.Dispose();
+                if (Com != null) Com.Dispose();
                 if (Con != null) Con.Close();
             }
         }
@@ -577,7 +577,7 @@ namespace Library.Business
             }
             finally
             {
-                if (Com != null) Con.Dispose();
+                if (Com != null) Com.Dispose();
                 if (Con != null) Con.Close();
             }
         }
@@ -603,7 +603,7 @@ namespace Library.Business
             }
             finally
             {
-                if (Com != null) Con.Dispose();
+                if (Com != null) Com.Dispose();
                 if (Con != null) Con.Close();
             }
         }
@@ -627,7 +627,7 @@ namespace Library.Business
             }
             finally
             {
-                if (Com != null) Con.Dispose();
+                if (Com != null) Com.Dispose();
                 if (Con != null) Con.Close();
             }
         }

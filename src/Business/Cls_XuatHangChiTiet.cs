@@ -969,7 +969,7 @@ namespace Library.Business
             }
             finally
             {
-                if (Comm != null) Conn.Dispose();
+                if (Comm != null) Comm.Dispose();
                 if (Conn != null) Conn.Close();
             }
         }
@@ -1012,7 +1012,7 @@ namespace Library.Business
             }
             finally
             {
-                if (Comm != null) Conn.Dispose();
+                if (Comm != null) Comm.Dispose();
                 if (Conn != null) Conn.Close();
             }
         }
@@ -1055,7 +1055,7 @@ namespace Library.Business
             }
             finally
             {
-                if (Comm != null) Conn.Dispose();
+                if (Comm != null) Comm.Dispose();
                 if (Conn != null) Conn.Close();
             }
         }
@@ -1094,7 +1094,7 @@ namespace Library.Business
             }
             finally
             {
-                if (Comm != null) Conn.Dispose();
+                if (Comm != null) Comm.Dispose();
                 if (Conn != null) Conn.Close();
             }
         }
@@ -1132,7 +1132,7 @@ namespace Library.Business
             }
             finally
             {
-                if (Comm != null) Conn.Dispose();
+                if (Comm != null) Comm.Dispose();
                 if (Conn != null) Conn.Close();
             }
         }
@@ -1170,7 +1170,7 @@ namespace Library.Business
             }
             finally
             {
-                if (Comm != null) Conn.Dispose();
+                if (Comm != null) Comm.Dispose();
                 if (Conn != null) Conn.Close();
             }
         }

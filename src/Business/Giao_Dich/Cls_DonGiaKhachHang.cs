@@ -461,7 +461,7 @@ namespace Library.Business
 			}
 			finally
 			{
-				if(!(cmd==null)) cnn.Dispose();
+				if(!(cmd==null)) cmd.Dispose();
 				if(!(cnn==null)) 	cnn.Close();
 			}
 		}
@@ -489,7 +489,7 @@ namespace Library.Business
 			}
 			finally
 			{
-				if(!(cmd==null)) cnn.Dispose();
+				if(!(cmd==null)) cmd.Dispose();
 				if(!(cnn==null)) 	cnn.Close();
 			}
 		}
@@ -515,7 +515,7 @@ namespace Library.Business
 			}
 			finally
 			{
-				if(!(cmd==null)) cnn.Dispose();
+				if(!(cmd==null)) cmd.Dispose();
 				if(!(cnn==null)) 	cnn.Close();
 			}
 		}
@@ -543,7 +543,7 @@ namespace Library.Business
 			}
 			finally
 			{
-				if(!(cmd==null)) cnn.Dispose();
+				if(!(cmd==null)) cmd.Dispose();
 				if(!(cnn==null)) 	cnn.Close();
 			}
 		}
@@ -567,7 +567,7 @@ namespace Library.Business
 			}
 			finally
 			{
-				if(!(cmd==null)) cnn.Dispose();
+				if(!(cmd==null)) cmd.Dispose();
 				if(!(cnn==null)) 	cnn.Close();
 			}
 		}
@@ -590,7 +590,7 @@ namespace Library.Business
 			}
 			finally
 			{
-				if(!(cmd==null)) cnn.Dispose();
+				if(!(cmd==null)) cmd.Dispose();
 				if(!(cnn==null)) 	cnn.Close();
 			}
 		}
